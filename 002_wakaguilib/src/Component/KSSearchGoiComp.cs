@@ -19,7 +19,7 @@ namespace waka.gui.lib.Component
         private waka.gui.lib.Controls.KSSearchYomiComp YomiComp;
         private KSSearchGoiOptComp SearchGoiOptComp;
 
-        private KSSearchCommon common_ = new KSSearchCommon(waka.lib.Models.SEARCHTYPE.KS_GOISEARCH);
+        private KSSearchCommon common_ = new KSSearchCommon(waka.lib.Models.SEARCHTYPE.goi);
         /// <summary>
         /// An assigned Common lacks the sub-control references the constructor wired in.
         /// </summary>
@@ -34,7 +34,7 @@ namespace waka.gui.lib.Component
                 InitializeComponent();
                 
                 // Set after InitializeComponent, which assigns the default SEARCHTYPE.
-                YomiComp.SearchType=waka.lib.Models.SEARCHTYPE.KS_GOISEARCH;
+                YomiComp.SearchType=waka.lib.Models.SEARCHTYPE.goi;
                 Common.YomiComp = YomiComp;
                 Common.ShiboriComp = this.ShiboriComp;
 
@@ -83,7 +83,7 @@ namespace waka.gui.lib.Component
         {
             this.YomiComp = new waka.gui.lib.Controls.KSSearchYomiComp();
             this.SearchGoiOptComp = new KSSearchGoiOptComp();
-            this.SearchButtonsComp = new WakaSearchButtonsComp(waka.lib.Models.SEARCHTYPE.KS_GOISEARCH);
+            this.SearchButtonsComp = new WakaSearchButtonsComp(waka.lib.Models.SEARCHTYPE.goi);
             this.ShiboriComp = new KSShiboriComp();
             this.SuspendLayout();
             // 

@@ -206,19 +206,19 @@ namespace waka.gui.lib.Component
             Control[] kokus = { labelKoku, chkRangeKokuHito, chkRangeKokuKatagaki, chkRangeKokuChu, chkRangeKokuOther };
             switch (appType)
             {
-                case WTLogin.AppType.ks:
-                case WTLogin.AppType.kw:
-                case WTLogin.AppType.ha:
+                case WTLogin.AppType.kosi:
+                case WTLogin.AppType.kshu:
+                case WTLogin.AppType.renga:
                     this.enableCons(kotas, false);
                     this.enableCons(kosis, true);
                     this.enableCons(kokus, false);
                     break;
-                case WTLogin.AppType.kt:
+                case WTLogin.AppType.kota:
                     this.enableCons(kotas, true);
                     this.enableCons(kosis, false);
                     this.enableCons(kokus, false);
                     break;
-                case WTLogin.AppType.nh:
+                case WTLogin.AppType.koku:
                     this.enableCons(kotas, false);
                     this.enableCons(kosis, false);
                     this.enableCons(kokus, true);

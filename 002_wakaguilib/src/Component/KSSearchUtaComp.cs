@@ -25,7 +25,7 @@ namespace waka.gui.lib.Component
         public event OnCountUtaban eventCountUtaban;
         public event OnCloseForm eventCloseForm;
 
-        private KSSearchCommon common_ = new KSSearchCommon(SEARCHTYPE.KASHU_UTA);
+        private KSSearchCommon common_ = new KSSearchCommon(SEARCHTYPE.utaban);
 
         public KSSearchCommon Common
         {
@@ -117,7 +117,7 @@ namespace waka.gui.lib.Component
 
         private void btnBack_Click(object sender, EventArgs e)
         {
-            (eventCloseForm)(this, new EventArgs());
+            eventCloseForm?.Invoke(this, new EventArgs());
         }
 
         /// <summary>
@@ -251,7 +251,7 @@ namespace waka.gui.lib.Component
 
         private void btnSansho_Click(object sender, EventArgs e)
         {
-            var frm = new FormSansho(SHIBORITYPE.KASHU, new List<AppType> { AppType }, "");
+            var frm = new FormSansho(SHIBORITYPE.kashu, new List<AppType> { AppType }, "");
 
             //テキストエリアに指定IDのテキストを表示する
             if (edtKashu.Text.Length > 0) frm.TargetText = edtKashu.Text;
@@ -405,7 +405,7 @@ namespace waka.gui.lib.Component
 
         private void btnHist_Click(object sender, EventArgs e)
         {
-            (eventOpenFormHistory)(sender, e);
+            eventOpenFormHistory?.Invoke(sender, e);
         }
 
         private void btnHanrei_Click(object sender, EventArgs e)

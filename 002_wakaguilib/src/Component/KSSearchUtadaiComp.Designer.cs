@@ -12,7 +12,7 @@ namespace waka.gui.lib.Component
         {
             YomiComp = new Controls.KSSearchYomiComp();
             SearchGoiOptComp = new KSSearchGoiOptComp();
-            SearchButtonsComp = new WakaSearchButtonsComp(waka.lib.Models.SEARCHTYPE.UTADAI);
+            SearchButtonsComp = new WakaSearchButtonsComp(waka.lib.Models.SEARCHTYPE.utadai);
             ShiboriComp = new KSShiboriComp();
             SuspendLayout();
             // 

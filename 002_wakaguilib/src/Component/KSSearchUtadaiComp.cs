@@ -23,7 +23,7 @@ namespace waka.gui.lib.Component
 		public Models.KSSearchCommon Common { get; set; }
 
 		private waka.lib.Models.SEARCHTYPE SearchType { get; } =
-			waka.lib.Models.SEARCHTYPE.UTADAI;
+			waka.lib.Models.SEARCHTYPE.utadai;
 
 		/// <summary>
 		/// 必要なデザイナ変数です。

@@ -87,12 +87,12 @@ namespace waka.gui.lib.Component
                 waka.gui.lib.Models.ShiboriItem sitem = (waka.gui.lib.Models.ShiboriItem)item.cmbShibori.Items[idx];
                 if (sitem.type == shiboriType)
                 {
-                    // A row with a Tag contributes only for KATANO4 to KATANO7, and then its Tag
+                    // A row with a Tag contributes only for kokuBunruiId to kokuKatagakiId, and then its Tag
                     // text is sent instead of the displayed text.
                     if (item.edtShibori.Tag != null)
                     {
                         if (
-                                new SHIBORITYPE[] { SHIBORITYPE.KATANO4, SHIBORITYPE.KATANO5, SHIBORITYPE.KATANO6, SHIBORITYPE.KATANO7 }.Contains(sitem.type)
+                                new SHIBORITYPE[] { SHIBORITYPE.kokuBunruiId, SHIBORITYPE.kokuSakushaId, SHIBORITYPE.kokuShuttenId, SHIBORITYPE.kokuKatagakiId }.Contains(sitem.type)
                             )
                         list.Add(item.edtShibori.Tag.ToString());
                     }
@@ -109,8 +109,8 @@ namespace waka.gui.lib.Component
             return sb.ToString();
         }
         /// <summary>
-        /// Joins the per-type parts with "&amp;" and drops types that gave nothing. A HEDER row "あ"
-        /// and a KEY row "花" give "HEDER=あ&amp;KEY=花".
+        /// Joins the per-type parts with "&amp;" and drops types that gave nothing. A kosikajin row "あ"
+        /// and a jidai row "花" give "kosikajin=あ&amp;jidai=花".
         /// </summary>
         public static string ToStringPHP(ShiboriCompList shiboriCompList)
         {
@@ -118,16 +118,16 @@ namespace waka.gui.lib.Component
             // This array sets the order of the pairs in the output. A type left out of it never
             // reaches the query.
             SHIBORITYPE[] types = new SHIBORITYPE[]{
-                SHIBORITYPE.HEDER,
-                SHIBORITYPE.KAMI,
-                SHIBORITYPE.SHIMO,
-                SHIBORITYPE.KEY,
-                SHIBORITYPE.A_CODE,
-                SHIBORITYPE.B_CODE,
-                SHIBORITYPE.KATANO4,
-                SHIBORITYPE.KATANO5,
-                SHIBORITYPE.KATANO6,
-                SHIBORITYPE.KATANO7 
+                SHIBORITYPE.kosikajin,
+                SHIBORITYPE.kashu,
+                SHIBORITYPE.shubetu,
+                SHIBORITYPE.jidai,
+                SHIBORITYPE.ku,
+                SHIBORITYPE.kotahito,
+                SHIBORITYPE.kokuBunruiId,
+                SHIBORITYPE.kokuSakushaId,
+                SHIBORITYPE.kokuShuttenId,
+                SHIBORITYPE.kokuKatagakiId 
             };
 
 
@@ -529,8 +529,8 @@ namespace waka.gui.lib.Component
         {
             datalst_ = new pelvodex.kihon.DataList();
             index_ = idx;
-            // Until UpdateList runs, the lookup dialogs and the combo list use AppType.All.
-            appTypes_ = new List<WTLogin.AppType>() { WTLogin.AppType.All };
+            // Until UpdateList runs, the lookup dialogs and the combo list use AppType.all.
+            appTypes_ = new List<WTLogin.AppType>() { WTLogin.AppType.all };
             edtShibori = i;
             cmbShibori = c;
             btnSansho = bs;
@@ -570,12 +570,12 @@ namespace waka.gui.lib.Component
             System.Console.WriteLine("ShiboriComp btnSansho1_Click 1 type={0}", type.ToString());
             switch (type)
             {
-                case SHIBORITYPE.HEDER:
-                case SHIBORITYPE.KAMI:
-                case SHIBORITYPE.SHIMO:
-                case SHIBORITYPE.KEY:
-                case SHIBORITYPE.A_CODE:
-                case SHIBORITYPE.B_CODE:
+                case SHIBORITYPE.kosikajin:
+                case SHIBORITYPE.kashu:
+                case SHIBORITYPE.shubetu:
+                case SHIBORITYPE.jidai:
+                case SHIBORITYPE.ku:
+                case SHIBORITYPE.kotahito:
                     waka.gui.lib.Forms.FormSansho dialog = new waka.gui.lib.Forms.FormSansho(type, AppTypes, "");
                     if (edtShibori.Text.Length > 0) dialog.TargetText = edtShibori.Text;
                     if (dialog.ShowDialog() == DialogResult.OK)
@@ -585,9 +585,9 @@ namespace waka.gui.lib.Component
                     break;
                 // Only these types store the dialog's ResultID in Tag, and CreateKeyValue sends
                 // that ID in place of the text.
-                case SHIBORITYPE.KATANO4:
-                case SHIBORITYPE.KATANO6:
-                case SHIBORITYPE.KATANO7:
+                case SHIBORITYPE.kokuBunruiId:
+                case SHIBORITYPE.kokuShuttenId:
+                case SHIBORITYPE.kokuKatagakiId:
                     waka.gui.lib.Forms.FormSansho dialogStudy =
                         new waka.gui.lib.Forms.FormSansho(type, AppTypes, "");
                     if (edtShibori.Text.Length > 0) dialogStudy.TargetText = edtShibori.Text;
@@ -600,7 +600,7 @@ namespace waka.gui.lib.Component
                     break;
                 // Uses a different dialog, seeded with the current text even when empty, and sets
                 // no Tag.
-                case SHIBORITYPE.KATANO5:
+                case SHIBORITYPE.kokuSakushaId:
                     waka.gui.lib.Form.FormSanshoHaiku dialogHaiku =
                         new waka.gui.lib.Form.FormSanshoHaiku(type, edtShibori.Text);
                     if (dialogHaiku.ShowDialog() == DialogResult.OK)

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using wakalib.login.Models;
 using static wakalib.login.Models.WTLogin;
-using waka.lib.Models.Constant;
+using static waka.lib.Models.Constant;
 using wakalib.login;
 using waka.lib.Models;
 using waka.lib.Documents;
@@ -422,12 +422,12 @@ namespace waka.gui.lib.Component
         private static Dictionary<string, AppType> AppTypeTable =
                     new Dictionary<string, AppType>()
                         {
-                            {"国歌大観"     , AppType.KOKKA    },
-                            {"私家集大成"   , AppType.SHIKA    },
-                            {"歌書集成"     , AppType.KASYO    },
-                            {"連歌大観"     , AppType.RENGA    },
-                            {"俳文学大系"   , AppType.HAIKU    },
-                            {"すべて"       , AppType.ALL      }
+                            {"国歌大観"     , AppType.kota    },
+                            {"私家集大成"   , AppType.kosi    },
+                            {"歌書集成"     , AppType.kshu    },
+                            {"連歌大観"     , AppType.renga    },
+                            {"俳文学大系"   , AppType.koku    },
+                            {"すべて"       , AppType.all      }
 
                         };
         private static Dictionary<string, string> ListBoxTable =
@@ -479,10 +479,10 @@ namespace waka.gui.lib.Component
                 this.ReadHaikuTree();
                 return;
             }
-            OrderType order = OrderType.奥付集巻数順;
+            OrderType order = OrderType.fileid;
             if (this.rdoOrderYear.Checked)
             {
-                order = OrderType.成立年順;
+                order = OrderType.year;
             }
             AppType appType = (AppType)tabControl1.SelectedTab.Tag;
             AppType[] appTypes = this.CreateAppTypes(appType);
@@ -493,10 +493,10 @@ namespace waka.gui.lib.Component
 
         private AppType[] CreateAppTypes(AppType appType)
         {
-            if (appType == AppType.ALL)
+            if (appType == AppType.all)
             {
                 // "すべて" covers the four series but not HAIKU.
-                return new AppType[] { AppType.KOKKA, AppType.SHIKA, AppType.KASYO , AppType.RENGA };
+                return new AppType[] { AppType.kota, AppType.kosi, AppType.kshu , AppType.renga };
             }
             else
             {
@@ -529,7 +529,7 @@ namespace waka.gui.lib.Component
             W2HaikuItem sh = (W2HaikuItem)treevw.SelectedNode?.Tag;
             if (sh?.id.Length > 0)
             {
-                await FormHonbun.openHonbunForm(sh.id, sh.mador, WTLogin.AppType.HAIKU, WakaKankyoUtil.get().FontSize);
+                await FormHonbun.openHonbunForm(sh.id, sh.mador, WTLogin.AppType.koku, WakaKankyoUtil.get().FontSize);
 
             }
         }

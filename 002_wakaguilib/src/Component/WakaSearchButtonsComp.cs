@@ -25,11 +25,11 @@ namespace waka.gui.lib.Component
 		/// </summary>
 		private static Dictionary<string, WTLogin.AppType> AppTable = new Dictionary<string, WTLogin.AppType>
 		{
-			{ "国歌大観", WTLogin.AppType.KOKA },
-			{ "私家集大成", WTLogin.AppType.SIKA },
-			{ "歌書集成", WTLogin.AppType.KASYO },
-			{ "連歌大観", WTLogin.AppType.RENGA },
-			{ "すべて", WTLogin.AppType.ZENBU },
+			{ "国歌大観", WTLogin.AppType.kota },
+			{ "私家集大成", WTLogin.AppType.kosi },
+			{ "歌書集成", WTLogin.AppType.kshu },
+			{ "連歌大観", WTLogin.AppType.renga },
+			{ "すべて", WTLogin.AppType.all },
 		};
 
 		private readonly SEARCHTYPE _searchType;
@@ -68,7 +68,7 @@ namespace waka.gui.lib.Component
 
 			var applis = includeAll 
 				? AppTable 
-				: AppTable.Where(m=>m.Value != WTLogin.AppType.ZENBU);
+				: AppTable.Where(m=>m.Value != WTLogin.AppType.all);
 
 			foreach(var ap in applis)
 			{
@@ -83,7 +83,7 @@ namespace waka.gui.lib.Component
 
 		private CheckBox GetAllCheckBox()
 		{
-			return flowApp_.Controls.Find(CreateButtonTitle(WTLogin.AppType.ZENBU), false)[0] as CheckBox;
+			return flowApp_.Controls.Find(CreateButtonTitle(WTLogin.AppType.all), false)[0] as CheckBox;
 		}
 
 
@@ -93,7 +93,7 @@ namespace waka.gui.lib.Component
 			set;
 		}
 		/// <summary>
-		/// Expects the ZENTAI layout, where every collection button is a CheckBox. Handlers are
+		/// Expects the all layout, where every collection button is a CheckBox. Handlers are
 		/// detached first so the Checked changes made here do not raise eventAppTypeChanged once
 		/// per box. They are reattached at the end.
 		/// </summary>
@@ -107,7 +107,7 @@ namespace waka.gui.lib.Component
 			btnSearch.Enabled = true;
 			// Toggling すべて copies its state to every box. Unchecking any single collection clears
 			// すべて, and checking the last unchecked one sets it.
-			if ((WTLogin.AppType)targetCheckBox.Tag == WTLogin.AppType.ZENBU)
+			if ((WTLogin.AppType)targetCheckBox.Tag == WTLogin.AppType.all)
 			{
 				foreach (var m in GetAllCheckBoxes(true))
 				{
@@ -182,20 +182,20 @@ namespace waka.gui.lib.Component
 
 			var explains = new[] { "国歌大観", "私家集大成", "歌書集成", "連歌大観", "すべて" };
 			var apps = new[] {
-				WTLogin.AppType.KOKA,
-				WTLogin.AppType.SIKA,
-				WTLogin.AppType.KASYO,
-				WTLogin.AppType.RENGA,
-				WTLogin.AppType.ZENBU
+				WTLogin.AppType.kota,
+				WTLogin.AppType.kosi,
+				WTLogin.AppType.kshu,
+				WTLogin.AppType.renga,
+				WTLogin.AppType.all
 			};
 
 			foreach (var item in AppTable.Select((v, i) => new { v, i }))
 			{
 				var previt = item.v;
 				ButtonBase checkBox = null;
-				if (_searchType == SEARCHTYPE.ZENTAI)
+				if (_searchType == SEARCHTYPE.all)
 				{
-					// ZENTAI allows several collections, all checked at first. Other search types
+					// all allows several collections, all checked at first. Other search types
 					// allow exactly one, through radio buttons.
 					checkBox = new CheckBox { Checked = true };
 				}
@@ -205,9 +205,9 @@ namespace waka.gui.lib.Component
 				}
 
 				// Renga search leaves only 連歌大観 and すべて selectable.
-				if (_searchType == SEARCHTYPE.RENGA)
+				if (_searchType == SEARCHTYPE.renku)
 				{
-					var list = new[] { WTLogin.AppType.KOKA, WTLogin.AppType.SIKA, WTLogin.AppType.KASYO };
+					var list = new[] { WTLogin.AppType.kota, WTLogin.AppType.kosi, WTLogin.AppType.kshu };
 					checkBox.Enabled = list.All(m => m != previt.Value);
 				}
 
@@ -239,7 +239,7 @@ namespace waka.gui.lib.Component
 			{
 				var con = flowApp_.Controls.Find("btn" + appit.Value.ToString(), true)[0];
 
-				if (_searchType == SEARCHTYPE.ZENTAI)
+				if (_searchType == SEARCHTYPE.all)
 				{
 					var checkBox = con as CheckBox;
 					checkBox.CheckedChanged += rdoKuniuta_CheckedChanged;
@@ -461,13 +461,13 @@ namespace waka.gui.lib.Component
 		}
 
 		/// <summary>
-		/// In ZENTAI mode this returns every checked type, which includes ZENBU when すべて is
+		/// In all mode this returns every checked type, which includes all when すべて is
 		/// checked. Otherwise it returns the single selected radio button's type.
 		/// </summary>
 		private List<WTLogin.AppType> GetCurrentAppType()
 		{
 			var appTypesList = new List<Control>(flowApp_.Controls.OfType<Control>());
-			if (_searchType == SEARCHTYPE.ZENTAI)
+			if (_searchType == SEARCHTYPE.all)
 			{
 				return appTypesList.Where(con => (con as CheckBox)?.Checked ?? false)
 									.Select(m=> (WTLogin.AppType)((m as CheckBox).Tag))

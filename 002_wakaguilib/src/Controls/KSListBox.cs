@@ -86,11 +86,12 @@ namespace waka.gui.lib.Controls {
 		private void drawText(DrawItemEventArgs e, System.Drawing.Brush brs, string txt) {
 			// 普通に描画
 			// インスタンスの作成
-			KjpTagList tagList = new KjpTagList();
+			TagList tagList = new TagList();
 			// タグの参照値
 			int idx = 0;
+			string err = "";
 			// テキストの解析
-			KjpTextUtil.parseText(txt, ref idx, false, ref tagList);
+			TagTextUtil.parseText(txt, ref idx, ref tagList, false, ref err);
 
 			float fontY = e.Font.Size;
 			float top = e.Bounds.Top;

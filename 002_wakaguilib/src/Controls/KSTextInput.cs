@@ -277,7 +277,7 @@ namespace waka.gui.lib.Controls
             mode = KSTextUtil.getModeFromText(this.Text);
             bool kanjiEnable = true;
             // Reading (YOMI) mode disables all four match-type items.
-            if (mode == KSTextUtil.MODE.YOMI)
+            if (mode == KSTextUtil.MODE.Yomi)
                 kanjiEnable = false;
             foreach (var m in table)
             {
@@ -362,15 +362,15 @@ namespace waka.gui.lib.Controls
         protected void onClickBubun(Object s, EventArgs e)
         {
             MenuItem item = (MenuItem)s;
-            if (item == this.bubunMenu_) changeType(KSTextUtil.TYPE.BUBUN);
-            if (item == this.zenpoMenu_) changeType(KSTextUtil.TYPE.ZENPO);
-            if (item == this.kouhoMenu_) changeType(KSTextUtil.TYPE.KOUHO);
-            if (item == this.kanzenMenu_) changeType(KSTextUtil.TYPE.KANZEN);
+            if (item == this.bubunMenu_) changeType(KSTextUtil.TYPE.Bubun);
+            if (item == this.zenpoMenu_) changeType(KSTextUtil.TYPE.Zenpo);
+            if (item == this.kouhoMenu_) changeType(KSTextUtil.TYPE.Kouho);
+            if (item == this.kanzenMenu_) changeType(KSTextUtil.TYPE.Kanzen);
         }
 
         protected void onClickKanji(Object s, EventArgs e)
         {
-            changeMode(KSTextUtil.MODE.YOMI);
+            changeMode(KSTextUtil.MODE.Yomi);
         }
 
         protected void onClickIchi(Object s, EventArgs e)
@@ -477,7 +477,7 @@ namespace waka.gui.lib.Controls
             buf = WakaUtil.daku2sei(buf);
             System.Console.WriteLine("textinput getcountku 2 dakudel buf={0}");
             var kan = WakaKankyoUtil.get();
-            var sansho = new FormSanshoItem("句の参照", SHIBORITYPE.KU, "GetOptKuList",
+            var sansho = new FormSanshoItem("句の参照", SHIBORITYPE.ku, "GetOptKuList",
                 "&yomi=" + buf,
                 "yomi", false);
             string url = kan.getURLFromFormSanshoItem(sansho, new List<WTLogin.AppType> { appType });
@@ -514,7 +514,7 @@ namespace waka.gui.lib.Controls
                 }
                 else
                 {
-                    FormSansho form = new FormSansho(SHIBORITYPE.KU, new List<WTLogin.AppType> { appType }, yomi);
+                    FormSansho form = new FormSansho(SHIBORITYPE.ku, new List<WTLogin.AppType> { appType }, yomi);
                     if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                     {
                         // Type, mode and position are read from the current text before it is
@@ -594,10 +594,10 @@ namespace waka.gui.lib.Controls
             this.kanzenMenu_ = new MenuItem("完全一致", new System.EventHandler(this.onClickBubun));
 
 
-            this.bubunMenu_.Tag = KSTextUtil.TYPE.BUBUN;
-            this.zenpoMenu_.Tag = KSTextUtil.TYPE.ZENPO;
-            this.kouhoMenu_.Tag = KSTextUtil.TYPE.KOUHO;
-            this.kanzenMenu_.Tag = KSTextUtil.TYPE.KANZEN;
+            this.bubunMenu_.Tag = KSTextUtil.TYPE.Bubun;
+            this.zenpoMenu_.Tag = KSTextUtil.TYPE.Zenpo;
+            this.kouhoMenu_.Tag = KSTextUtil.TYPE.Kouho;
+            this.kanzenMenu_.Tag = KSTextUtil.TYPE.Kanzen;
 
             this.ConMenu.MenuItems.Add(bubunMenu_);
             this.ConMenu.MenuItems.Add(zenpoMenu_);

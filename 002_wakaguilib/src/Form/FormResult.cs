@@ -132,7 +132,7 @@ namespace waka.gui.lib.Form
 
             bool isEnable = true;
             // Refining is not offered for UTADAI searches.
-            if (this.SearchType == SEARCHTYPE.UTADAI)
+            if (this.SearchType == SEARCHTYPE.utadai)
                 isEnable = false;
             this.btnSearchShibori.Enabled = isEnable;
         }
@@ -177,7 +177,7 @@ namespace waka.gui.lib.Form
                 await this.LoadDataNormal();
 
                 this.Text = "データを表示しています";
-                if (this.SearchType == SEARCHTYPE.UTADAI)
+                if (this.SearchType == SEARCHTYPE.utadai)
                 {
                     this.rdoSortKansu.Enabled = false;
                     this.rdoSortYear.Enabled = false;

@@ -7,7 +7,7 @@ using waka.lib.Models;
 using wakalib.login.Models;
 using static wakalib.login.Models.WTLogin;
 using kjlib.lib.Models;
-using waka.lib.Models.Constant;
+using static waka.lib.Models.Constant;
 using waka.gui.lib.Component;
 using waka.gui.lib.Models;
 
@@ -94,9 +94,9 @@ namespace waka.gui.lib.Form
 			//
 			// tabPageRenku
 			//
-			tabPageRenku.Tag = TABID.TAB_RENKU_INGREDIENTS;
-			tabPageHito.Tag = TABID.TAB_RENKU_HITO;
-			tabPageShutten.Tag = TABID.TAB_RENKU_TYPE;
+			tabPageRenku.Tag = TABID.TAB_RENKU;
+			tabPageHito.Tag = TABID.TAB_HITO;
+			tabPageShutten.Tag = TABID.TAB_BOOK;
 			this.tabControl1.Controls.Add(this.tabPageRenku);
 			this.tabControl1.Controls.Add(this.tabPageHito);
 			this.tabControl1.Controls.Add(this.tabPageShutten);
@@ -139,11 +139,11 @@ namespace waka.gui.lib.Form
 		{
 			switch (searchType)
 			{
-				case SEARCHTYPE.KU: return TABID.TAB_SEARCH_KU;
-				case SEARCHTYPE.GOI: return TABID.TAB_SEARCH_GOI;
-				case SEARCHTYPE.UTABAN: return TABID.TAB_UTABAN;
+				case SEARCHTYPE.ku: return TABID.TAB_KU;
+				case SEARCHTYPE.goi: return TABID.TAB_GOI;
+				case SEARCHTYPE.utaban: return TABID.TAB_UTABAN;
 			}
-			return TABID.TAB_NULL;
+			return TABID.TAB_INVALID;
 		}
         private FormSearchList frmSearch_ = null;
         private System.Windows.Forms.TabControl tabControl1;
@@ -183,10 +183,10 @@ namespace waka.gui.lib.Form
 			string[] pageTitle = new string[] { "国歌大観", "私家集大成", "歌書集成", "連歌大観" };
 			AppType[] tblAppType = new AppType[]
 			{
-				AppType.KOTAIKAN,// 国歌大観
-				AppType.SHIKASHUU,// 私家集大観
-				AppType.KASHO,// 歌書集成
-				AppType.RENKA,// 連歌大観
+				AppType.kota,// 国歌大観
+				AppType.kosi,// 私家集大観
+				AppType.kshu,// 歌書集成
+				AppType.renga,// 連歌大観
 			};
 			WakaKankyo kankyo = WakaKankyoUtil.get();
 			kankyo.addLog("formwaka","inituta pages=" + nPages.ToString());
@@ -255,8 +255,8 @@ namespace waka.gui.lib.Form
 			SearchKuComp.init(knk.LoginType);
 			foreach (var comp in utaComps_)
 				comp.init(knk.LoginType);
-			ListCompKashu.ListType = HonbunType.KASHUINFO;
-			ListCompKaidai.ListType = HonbunType.KAIDAI;
+			ListCompKashu.ListType = HonbunType.kashu;
+			ListCompKaidai.ListType = HonbunType.kaidai;
 			await ListCompKashu.init();
 			await ListCompKaidai.init();
 			if (knk.LoginType == LOGINTYPE.LOGINTYPE_CHARGE)
@@ -305,10 +305,10 @@ namespace waka.gui.lib.Form
 		{
 			switch (tabid)
 			{
-				case TABID.TAB_SEARCH_KU:
+				case TABID.TAB_KU:
 					SearchKuComp.Common.YomiComp.YomiLstLst.setValueFromIniGroup(predata);
 					break;
-				case TABID.TAB_SEARCH_GOI:
+				case TABID.TAB_GOI:
 					SearchGoiComp.Common.YomiComp.YomiLstLst.setValueFromIniGroup(predata);
 					break;
 			}
@@ -328,8 +328,8 @@ namespace waka.gui.lib.Form
 			this.tabPageKashu.Tag = TABID.TAB_KASHU;
 			this.tabPageKaidai.Tag = TABID.TAB_KAIDAI;
 			this.tabPageUtaban.Tag = TABID.TAB_UTABAN;
-			this.tabPageKu.Tag = TABID.TAB_SEARCH_KU;
-			this.tabPageGoi.Tag = TABID.TAB_SEARCH_GOI;
+			this.tabPageKu.Tag = TABID.TAB_KU;
+			this.tabPageGoi.Tag = TABID.TAB_GOI;
 
 			this.tabPageGoi.Enabled = true;
 			this.SearchKuComp.Common.EventYomiEmpty += new OnEventYomiEmpty(this.FormMain_EventYomiEmpty);
@@ -882,7 +882,7 @@ namespace waka.gui.lib.Form
 			// 
 			this.ListCompKaidai.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.ListCompKaidai.Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-			this.ListCompKaidai.ListType = waka.lib.Models.Constant.HonbunType.KAIDAI;
+			this.ListCompKaidai.ListType = waka.lib.Models.Constant.HonbunType.kaidai;
 			this.ListCompKaidai.Location = new System.Drawing.Point(0, 0);
 			this.ListCompKaidai.Margin = new System.Windows.Forms.Padding(0);
 			this.ListCompKaidai.Name = "ListCompKaidai";

@@ -41,7 +41,7 @@ namespace waka.gui.lib.Models
         {
             drawMode_ = mode;
         }
-        private SEARCHTYPE SearchType => SEARCHTYPE.GOI;
+        private SEARCHTYPE SearchType => SEARCHTYPE.goi;
 
         public enum KSDrawMode
         {

@@ -163,10 +163,10 @@ namespace waka.gui.lib.Models
             if (SearchButtonsComp != null)
             {
                 SearchButtonsComp.init(loginType);
-                // KOTABAN panels start the renku search; every other type uses the common search.
+                // renku panels start the renku search; every other type uses the common search.
                 switch(SearchType)
                 {
-                    case SEARCHTYPE.KOTABAN:
+                    case SEARCHTYPE.renku:
                         SearchButtonsComp.eventStartSearch += KSSearchCommon_SrartSearchRenku;
                         break;
                     default:
@@ -179,11 +179,11 @@ namespace waka.gui.lib.Models
                 SearchButtonsComp.eventOpenFormShioriAdd += KSSearchCommon_OpenFormShioriAdd;
                 SearchButtonsComp.eventClearEdit += KSSearchCommon_ClearEdit;
                 this.SearchButtonsComp.eventAppTypeChanged += KSSearchCommon_AppTypeChanged;
-                if (SearchType == SEARCHTYPE.UTASEARCH)
+                if (SearchType == SEARCHTYPE.goi)
                 {
                     SearchButtonsComp.BtnSansho.Enabled = false;
                 }
-                if (SearchType == SEARCHTYPE.KOTABAN)
+                if (SearchType == SEARCHTYPE.renku)
                 {
                     SearchButtonsComp.setGroupEnabledRenku(false);
                 }
@@ -277,7 +277,7 @@ namespace waka.gui.lib.Models
 
         private void KSSearchCommon_OpenFormShiori(object sender, EventArgs e)
         {
-            FormShiori frm = new FormShiori(SHIORITYPE.SHIORI, SearchType, YomiComp.YomiLstLst);
+            FormShiori frm = new FormShiori(SHIORITYPE.Shiori, SearchType, YomiComp.YomiLstLst);
             frm.ShowDialog();
         }
 
@@ -290,7 +290,7 @@ namespace waka.gui.lib.Models
                 MessageBox.Show("履歴はありません。履歴を保存する場合は\n「入力履歴を保存します」にチェックを入れてください");
                 return;
             }
-            FormShiori frm = new FormShiori(SHIORITYPE.HISTORY, SearchType, YomiComp.YomiLstLst);
+            FormShiori frm = new FormShiori(SHIORITYPE.Hist, SearchType, YomiComp.YomiLstLst);
             frm.ShowDialog();
         }
 
@@ -314,7 +314,7 @@ namespace waka.gui.lib.Models
             // The app filter is sent only when Renku is not among the selected apps; with Renku
             // selected the parameter is omitted. The enum names are joined, for example
             // "&app=A,B".
-            if (apps.All(m => m != WTLogin.AppType.Renku))
+            if (apps.All(m => m != WTLogin.AppType.all))
             {
                 url += "&app=" + String.Join(",", apps);
             }
@@ -362,7 +362,7 @@ namespace waka.gui.lib.Models
             // Only this single page is requested; no further pages are fetched.
             url += "&perPage=50000";
             url += "&" + YomiComp.YomiLstLst.ToStringPHP(SearchType);
-            if (apps.All(m => m != WTLogin.AppType.Renku))
+            if (apps.All(m => m != WTLogin.AppType.all))
             {
                 url += "&appType=" + String.Join(",", apps);
             }
@@ -699,13 +699,13 @@ namespace waka.gui.lib.Models
             if (apps.Count == 0)
                 return;
             ShiboriComp?.UpdateList(apps, searchType_);
-            if (searchType_ == SEARCHTYPE.KUSEARCH && SearchKotaHito != null)
+            if (searchType_ == SEARCHTYPE.ku && SearchKotaHito != null)
             {
                 // The author box is enabled only when exactly one app is selected and it is Kise.
-                bool b = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.Kise));
+                bool b = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.kota));
                 SearchKotaHito.Enabled = b;
             }
-            if (searchType_ == SEARCHTYPE.UTASEARCH)
+            if (searchType_ == SEARCHTYPE.goi)
             {
                 // apps is non-empty here because of the early return, so apps[0] is the first
                 // selected app.
@@ -720,15 +720,15 @@ namespace waka.gui.lib.Models
         }
         #endregion
         /// <summary>
-        /// Only KUSEARCH and KOTABAN enable the reference button, which remembers the input that
-        /// raised the event; UTASEARCH disables it in init.
+        /// Only ku and renku enable the reference button, which remembers the input that
+        /// raised the event; goi disables it in init.
         /// </summary>
         private void KSSearchCommon_EventYomiEnter(object sender, System.EventArgs e)
         {
             switch(SearchType)
             {
-                case SEARCHTYPE.KUSEARCH:
-                case SEARCHTYPE.KOTABAN:
+                case SEARCHTYPE.ku:
+                case SEARCHTYPE.renku:
                     SearchButtonsComp.BtnSansho.Enabled = true;
                     SearchButtonsComp.SanshoYomiEdit = (KSTextInput)sender;
                     break;
@@ -736,15 +736,15 @@ namespace waka.gui.lib.Models
         }
 
         /// <summary>
-        /// Only KUSEARCH and UTASEARCH panels take saved conditions; goi options apply only to
-        /// UTASEARCH.
+        /// Only ku and goi panels take saved conditions; goi options apply only to
+        /// goi.
         /// </summary>
         public void setValueFromIniGroup(IniGroup grp)
         {
             switch (SearchType)
             {
-                case SEARCHTYPE.KUSEARCH:
-                case SEARCHTYPE.UTASEARCH:
+                case SEARCHTYPE.ku:
+                case SEARCHTYPE.goi:
                     break;
                 default:
                     return;
@@ -752,7 +752,7 @@ namespace waka.gui.lib.Models
             SearchButtonsComp.setValueFromIniGroup(grp);
             YomiComp.YomiLstLst.setValueFromIniGroup(grp);
             ShiboriComp.setValueFromIniGroup(grp);
-            if (SearchType == SEARCHTYPE.UTASEARCH)
+            if (SearchType == SEARCHTYPE.goi)
             {
                 SearchGoiOptComp.setValueFromIniGroup(grp);
             }
@@ -764,8 +764,8 @@ namespace waka.gui.lib.Models
         {
             switch (SearchType)
             {
-                case SEARCHTYPE.KUSEARCH:
-                case SEARCHTYPE.UTASEARCH:
+                case SEARCHTYPE.ku:
+                case SEARCHTYPE.goi:
                     break;
                 default:
                     return;
@@ -773,7 +773,7 @@ namespace waka.gui.lib.Models
             SearchButtonsComp.getIniGroupFromComp(ref grp);
             YomiComp.YomiLstLst.getIniGroupFromComp(ref grp);
             ShiboriComp.getIniGroupFromComp(ref grp);
-            if (SearchType == SEARCHTYPE.UTASEARCH)
+            if (SearchType == SEARCHTYPE.goi)
             {
                 SearchGoiOptComp.getIniGroupFromComp(ref grp);
             }
@@ -788,8 +788,8 @@ namespace waka.gui.lib.Models
             WakaKankyo knk = WakaKankyoUtil.get();
             switch (SearchType)
             {
-                case SEARCHTYPE.KUSEARCH:
-                case SEARCHTYPE.UTASEARCH:
+                case SEARCHTYPE.ku:
+                case SEARCHTYPE.goi:
                     break;
                 default:
                     return;
@@ -802,7 +802,7 @@ namespace waka.gui.lib.Models
             getIniGroupFromComp(ref grp);
             grp[WakaUtil.FLD_SHURUI] = searchType_.ToString();
             
-            String pth = WakaUtil.getShioriPath(SHIORITYPE.HISTORY);
+            String pth = WakaUtil.getShioriPath(SHIORITYPE.Hist);
 
             IniFileWriter writer = new IniFileWriter(knk.Log);
             // The file is written in Shift_JIS.
@@ -868,8 +868,8 @@ namespace waka.gui.lib.Models
             // its last value.
             switch (SearchType)
             {
-                case SEARCHTYPE.KUSEARCH:
-                case SEARCHTYPE.UTASEARCH:
+                case SEARCHTYPE.ku:
+                case SEARCHTYPE.goi:
                 case SEARCHTYPE.KUSETSUGI:
                     NotSearch = SearchButtonsComp.ChkNotSearch.Checked;
                     break;
@@ -879,16 +879,16 @@ namespace waka.gui.lib.Models
             await YomiComp.searchYomiEach(SearchType, optsearch, optgoi);
 
             // UTADAI has its own count path and skips the ku and goi counts.
-            if(SearchType == SEARCHTYPE.UTADAI)
+            if(SearchType == SEARCHTYPE.utadai)
             {
                 await CountUtadaiAllNum();
                 return;
             }
-            if (SearchType == SEARCHTYPE.UTASEARCH)
+            if (SearchType == SEARCHTYPE.goi)
             {
                 CountSearchGoiAll(YomiComp.isEmpty());
             }
-            if (SearchType == SEARCHTYPE.KUSEARCH)
+            if (SearchType == SEARCHTYPE.ku)
             {
                 CountSearchKuAll(YomiComp.isEmpty());
             }
@@ -905,7 +905,7 @@ namespace waka.gui.lib.Models
 
         /// <summary>
         /// Each result adds a parent item followed by its child ids. A result 10 with children
-        /// [11,12] gives 10 (parent), 11, 12. The list is shown in the shared window as UTASEARCH.
+        /// [11,12] gives 10 (parent), 11, 12. The list is shown in the shared window as goi.
         /// </summary>
         private async Task SearchUtadai()
         {
@@ -931,7 +931,7 @@ namespace waka.gui.lib.Models
                 ));
             }
             frm.UtaIDList = utadaiList;
-            frm.SearchType = SEARCHTYPE.UTASEARCH;
+            frm.SearchType = SEARCHTYPE.goi;
             frm.Show();
             await frm.LoadData(true);
         }
@@ -941,7 +941,7 @@ namespace waka.gui.lib.Models
         /// </summary>
         private async void KSSearchCommon_ViewResult(object sender, EventArgs e)
         {
-            if(SearchType == SEARCHTYPE.UTADAI)
+            if(SearchType == SEARCHTYPE.utadai)
             {
                 await SearchUtadai();
                 return;
@@ -967,9 +967,9 @@ namespace waka.gui.lib.Models
             {
                 w.setSearchJokenText(YomiComp.YomiLstLst.ToStringSearchResult());
                 // SearctTexts is reset first so the shared window does not keep texts from an
-                // earlier UTASEARCH.
+                // earlier goi.
                 w.SearctTexts = null;
-                if (SearchType == SEARCHTYPE.UTASEARCH)
+                if (SearchType == SEARCHTYPE.goi)
                 {
                     w.SearctTexts = YomiComp.SearchTextList.ToList();
                 }

@@ -337,16 +337,16 @@ namespace waka.gui.lib.Models
 
         /// <summary>
         /// appTypes must not be empty: with no items the code reaches appTypes[0] and throws. If
-        /// waka_ninaite is present, its list alone is used. Otherwise, with several apps, the
+        /// all is present, its list alone is used. Otherwise, with several apps, the
         /// result is the intersection in the order of the first app's list. For example kokin
         /// [TITLE, ERA, TYPE] with nihon [KAJIN, TITLE, ERA] gives [TITLE, ERA].
         /// </summary>
         public static List<SHIBORITYPE> GetShiboriTypeFromAppTypes(List<WTLogin.AppType> appTypes, SEARCHTYPE searchType = SEARCHTYPE.HAN_KANA)
         {
             List<SHIBORITYPE> rValue;
-            if( appTypes.Any( m=> m == WTLogin.AppType.waka_ninaite))
+            if( appTypes.Any( m=> m == WTLogin.AppType.all))
             {
-                rValue = GetShiboriTypeFromAppType(WTLogin.AppType.waka_ninaite, searchType);
+                rValue = GetShiboriTypeFromAppType(WTLogin.AppType.all, searchType);
             }
             else if( appTypes.Count == 1)
             {
@@ -383,41 +383,41 @@ namespace waka.gui.lib.Models
             List<SHIBORITYPE> rValue = new List<SHIBORITYPE>();
             switch (appType)
             {
-                case WTLogin.AppType.waka_kokin:
-                    rValue.Add(SHIBORITYPE.TITLE);
-                    rValue.Add(SHIBORITYPE.ERA);
-                    rValue.Add(SHIBORITYPE.TYPE);
+                case WTLogin.AppType.kota:
+                    rValue.Add(SHIBORITYPE.kashu);
+                    rValue.Add(SHIBORITYPE.jidai);
+                    rValue.Add(SHIBORITYPE.shubetu);
                     break;
-                case WTLogin.AppType.waka_nihon:
-                    rValue.Add(SHIBORITYPE.KAJIN);
-                    rValue.Add(SHIBORITYPE.TITLE);
-                    rValue.Add(SHIBORITYPE.ERA);
+                case WTLogin.AppType.kosi:
+                    rValue.Add(SHIBORITYPE.kosikajin);
+                    rValue.Add(SHIBORITYPE.kashu);
+                    rValue.Add(SHIBORITYPE.jidai);
                     break;
-                case WTLogin.AppType.kindai_db:
-                    rValue.Add(SHIBORITYPE.TITLE);
-                    rValue.Add(SHIBORITYPE.ERA);
-                    rValue.Add(SHIBORITYPE.TYPE);
+                case WTLogin.AppType.kshu:
+                    rValue.Add(SHIBORITYPE.kashu);
+                    rValue.Add(SHIBORITYPE.jidai);
+                    rValue.Add(SHIBORITYPE.shubetu);
                     break;
-                case WTLogin.AppType.kindai_db2:
-                    rValue.Add(SHIBORITYPE.TITLE);
-                    rValue.Add(SHIBORITYPE.ERA);
-                    rValue.Add(SHIBORITYPE.TYPE);
+                case WTLogin.AppType.renga:
+                    rValue.Add(SHIBORITYPE.kashu);
+                    rValue.Add(SHIBORITYPE.jidai);
+                    rValue.Add(SHIBORITYPE.shubetu);
                     break;
-                case WTLogin.AppType.chusei_uta:
-                    rValue.Add(SHIBORITYPE.TITLE);
-                    rValue.Add(SHIBORITYPE.KIND);
+                case WTLogin.AppType.koku:
+                    rValue.Add(SHIBORITYPE.kashu);
+                    rValue.Add(SHIBORITYPE.kokuBunruiId);
                     // These three categories are offered only for the HAN_KANA search type.
                     if( searchType == SEARCHTYPE.HAN_KANA)
                     {
-                        rValue.Add(SHIBORITYPE.SAKUSHA);  //『金』作者
-                        rValue.Add(SHIBORITYPE.SHUTEN);   //『金』出典
-                        rValue.Add(SHIBORITYPE.KATAGAKI); //『金』肩書
+                        rValue.Add(SHIBORITYPE.kokuSakushaId);  //『金』作者
+                        rValue.Add(SHIBORITYPE.kokuShuttenId);   //『金』出典
+                        rValue.Add(SHIBORITYPE.kokuKatagakiId); //『金』肩書
                     }
-                    rValue.Add(SHIBORITYPE.ERA);
+                    rValue.Add(SHIBORITYPE.jidai);
                     break;
-                case WTLogin.AppType.waka_ninaite:
-                    rValue.Add(SHIBORITYPE.TITLE);
-                    rValue.Add(SHIBORITYPE.ERA);
+                case WTLogin.AppType.all:
+                    rValue.Add(SHIBORITYPE.kashu);
+                    rValue.Add(SHIBORITYPE.jidai);
                     break;
                 default:
                     throw new ArgumentOutOfRangeException("appType", appType, null);
@@ -429,22 +429,22 @@ namespace waka.gui.lib.Models
         public static string GetTitle(SHIBORITYPE item)
         {
             // Types missing from this map make the indexer throw KeyNotFoundException.
-            var lst = new Dictionary<SHIBORITYPE, string>() {{SHIBORITYPE.TITLE, "作品名"},
-                                                             {SHIBORITYPE.ERA, "時代"},
-                                                             {SHIBORITYPE.TYPE, "作品種別"},
-                                                             {SHIBORITYPE.KAJIN, "歌人"},
-                                                             {SHIBORITYPE.KIND, "分類" },
-                                                             {SHIBORITYPE.SAKUSHA, "作者" },
-                                                             {SHIBORITYPE.SHUTEN, "出典" },
-                                                             {SHIBORITYPE.KATAGAKI, "肩書" }};
+            var lst = new Dictionary<SHIBORITYPE, string>() {{SHIBORITYPE.kashu, "作品名"},
+                                                             {SHIBORITYPE.jidai, "時代"},
+                                                             {SHIBORITYPE.shubetu, "作品種別"},
+                                                             {SHIBORITYPE.kosikajin, "歌人"},
+                                                             {SHIBORITYPE.kokuBunruiId, "分類" },
+                                                             {SHIBORITYPE.kokuSakushaId, "作者" },
+                                                             {SHIBORITYPE.kokuShuttenId, "出典" },
+                                                             {SHIBORITYPE.kokuKatagakiId, "肩書" }};
             return lst[item];
 
         }
     }
     public class WakaHonbunPrintMulti
     {
-        ErrorLogger log_;
-        public WakaHonbunPrintMulti(ErrorLogger log)
+        WakaLogger log_;
+        public WakaHonbunPrintMulti(WakaLogger log)
         {
             log_ = log;
         }
@@ -481,7 +481,7 @@ namespace waka.gui.lib.Models
             foreach (var path in pathlst)
             {
                 string fname = Path.GetFileNameWithoutExtension(path);
-                WakaHonbunPrint draw = new WakaHonbunPrint(WTLogin.AppType.waka_kokin, null, fnt, fontSize,
+                WakaHonbunPrint draw = new WakaHonbunPrint(WTLogin.AppType.kota, null, fnt, fontSize,
                                                            bNariyuki, jizume, tateYokoKeta, gaijidir, log_);
                 draw.FileName = fname;
 
@@ -500,7 +500,7 @@ namespace waka.gui.lib.Models
         private WakaWaxLines linesPtr_;
         private WakaStory storyPtr_;
         private WTLogin.AppType appType_;
-        private ErrorLogger log_;
+        private WakaLogger log_;
         private bool bNariyuki_;
         private int jizume_;
         private int tateYokoKeta_;
@@ -533,7 +533,7 @@ namespace waka.gui.lib.Models
         #endregion
         #region コンストラクタ等
         public WakaHonbunPrint(WTLogin.AppType appType, WakaStory storyPtr, 
-                                string fnt,float hbnsz, bool bNariyuki, int jizume, int tateYokoKeta, string gaidir, ErrorLogger log)
+                                string fnt,float hbnsz, bool bNariyuki, int jizume, int tateYokoKeta, string gaidir, WakaLogger log)
         {
             gaidir_ = gaidir;
             appType_ = appType;
@@ -622,7 +622,7 @@ namespace waka.gui.lib.Models
             Rectangle pageSize = prtdlg.Document.DefaultPageSettings.Bounds;
             int jizume = getJizume(pageSize);
             WakaTextComposerBase comp = WakaTextComposerBase.createComposer(
-                                        WTLogin.AppType.waka_kokin, jizume, bNariyuki_, gaijidir);
+                                        WTLogin.AppType.kota, jizume, bNariyuki_, gaijidir);
             comp.PrintMode = true;
             await comp.composeStory(hbnsz_, storyPtr_);
             linesPtr_ = comp.WaxLines;
@@ -755,7 +755,7 @@ namespace waka.gui.lib.Models
 
             int jizume = getJizume(pageSize);
             WakaTextComposerBase comp = WakaTextComposerBase.createComposer(
-                                        WTLogin.AppType.waka_kokin, jizume, bNariyuki_, gaijidir);
+                                        WTLogin.AppType.kota, jizume, bNariyuki_, gaijidir);
             comp.PrintMode = true;
             await comp.composeStory(hbnsz, story);
             linesPtr_ = comp.WaxLines;
@@ -887,8 +887,8 @@ namespace waka.gui.lib.Models
 
     public class W2HaikuUtil
     {
-        ErrorLogger log_;
-        public W2HaikuUtil(ErrorLogger log)
+        WakaLogger log_;
+        public W2HaikuUtil(WakaLogger log)
         {
             log_ = log;
         }

@@ -3,8 +3,9 @@ using System.IO;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using pelvodex.kihon;
+using waka.lib.Models;
 
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
     /// Compass共通処理
     public class CompasUtil
@@ -13,8 +14,8 @@ namespace dorbeno.lib.kjlib
         /// Used by the instance table readers for the CSV reader and for error reporting;
         /// getBushuListFromPath reports by exception and message box instead.
         /// </summary>
-        ErrorLogger log_;
-        public CompasUtil(ErrorLogger log)
+        WakaLogger log_;
+        public CompasUtil(WakaLogger log)
         {
             this.log_ = log;
         }

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
     /// <summary>
     /// コントロール操作支援

@@ -3,7 +3,7 @@ using pelvodex.kihon;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
     /// <summary>
     /// フォント制御

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using pelvodex.kihon;
 
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
     /// <summary>
     /// ファイル選択ダイアログ

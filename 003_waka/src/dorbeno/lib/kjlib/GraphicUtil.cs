@@ -1,4 +1,4 @@
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
 	/// <summary>
 	/// ポイント数→ピクセル数

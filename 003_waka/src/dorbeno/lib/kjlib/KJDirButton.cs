@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using pelvodex.kihon;
 
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
     /// <summary>
     /// リンクボタン

@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using pelvodex.kihon;
 
-namespace dorbeno.lib.kjlib
+namespace waka.lib.kjlib
 {
     /// <summary>
     /// Directoryテキストボックス

@@ -91,7 +91,9 @@ namespace waka.lib.Models
         public enum HonbunType
         {
             kashu,
-            kaidai
+            kaidai,
+            HAIKU,
+            NORMAL
         }
     }
 }

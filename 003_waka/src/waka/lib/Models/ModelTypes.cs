@@ -23,7 +23,8 @@ namespace waka.lib.Models
 	public enum KSDrawMode
 	{
 		Normal = 0,
-		Simple = 1
+		Simple = 1,
+		MULTIL = 2
 	}
 
 	public delegate void OnEventStoryReading(object sender, EventArgs e);
@@ -47,7 +48,19 @@ namespace waka.lib.Models
 		/// <summary>
 		/// invalid is the last value, kept apart from the real search types.
 		/// </summary>
-		invalid = 6
+		invalid = 6,
+		SEARCH_KU = 7,
+		SEARCH_KAMI = 8,
+		SEARCH_SIMO = 9,
+		NONE = 10,
+		SHIBORI = 11,
+		HAN_KANA = 12,
+		HAN_HIRA = 13,
+		PUBLISH = 14,
+		CODE = 15,
+		KOTOBAGAKI = 16,
+		NORMAL = 17,
+		KUSETSUGI = 18
 	}
 
 	public enum SHIBORITYPE

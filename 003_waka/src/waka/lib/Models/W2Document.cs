@@ -11,9 +11,9 @@ namespace waka.lib.Models
 {
     public class W2TreeListReader
     {
-        ErrorLogger log_;
+        WakaLogger log_;
 
-        public W2TreeListReader(ErrorLogger log)
+        public W2TreeListReader(WakaLogger log)
         {
             log_ = log;
         }
@@ -850,22 +850,22 @@ namespace waka.lib.Models
 
                         drawChar(g, chs.ToString(), fontName, hbnsz, ch_brush, sf, false);
 
-                        float charHeight = KSTextUtil.calcCharWidth(chs.ToString(), hbnsz, CalcWidth);
+                        float chHeight = KSTextUtil.calcCharWidth(chs.ToString(), hbnsz, CalcWidth);
                         if (jiokuriY != 1.0f)
                         {
                             WakaKankyoUtil.get();
 
                         }
                         // ここで字送り
-                        charHeight = charHeight * jiokuriY;
+                        chHeight = chHeight * jiokuriY;
 
                         if (bFollow)
                         {
-                            posy += charHeight;
+                            posy += chHeight;
                         }
                         else
                         {
-                            posx += charHeight;
+                            posx += chHeight;
                         }
 
                         // Undone in reverse order (rotate, then shift, then origin), so the next

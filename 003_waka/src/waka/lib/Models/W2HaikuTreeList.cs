@@ -10,8 +10,8 @@ namespace waka.lib.Models
     }
     public class W2HaikuTreeReader
     {
-        private pelvodex.kihon.ErrorLogger log_;
-        public W2HaikuTreeReader(pelvodex.kihon.ErrorLogger log)
+        private waka.lib.Models.WakaLogger log_;
+        public W2HaikuTreeReader(waka.lib.Models.WakaLogger log)
         {
             log_ = log;
         }

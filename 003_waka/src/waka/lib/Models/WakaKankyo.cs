@@ -14,10 +14,6 @@ using System.Runtime.InteropServices;
 namespace waka.lib.Models
 {
     /// <summary>
-    /// Raised by the FontName setter every time it is assigned, including during readReg.
-    /// </summary>
-    public delegate void OnFontChange(WakaKankyo kankyo, EventArgs e);
-    /// <summary>
     /// Per-mode application settings: registry-backed user preferences, ini-derived download and
     /// program paths, service URLs and a per-instance log file.
     /// </summary>
@@ -27,7 +23,7 @@ namespace waka.lib.Models
         /// アプリのモード
         /// </summary>
         private APPMODE appMode_;
-        private ErrorLogger _log;
+        private WakaLogger _log;
 
         private string _logpath;
 
@@ -92,7 +88,7 @@ namespace waka.lib.Models
         }
 
         
-        public ErrorLogger Log { get { return _log; } }
+        public WakaLogger Log { get { return _log; } }
         public string LogPath { get { return _logpath; }}
 
         public string RandomID
@@ -133,7 +129,7 @@ namespace waka.lib.Models
             }
 
 
-            _log = new ErrorLogger(string.Format("webwaka-{0}.txt", Guid.NewGuid()), true);
+            _log = new WakaLogger(string.Format("webwaka-{0}.txt", Guid.NewGuid()), true);
         }
         /// <summary>
         /// Yields four digits with leading zeros, from 0000 to 9998, since Next(9999) excludes
@@ -154,6 +150,9 @@ namespace waka.lib.Models
 
         public WTLogin.LOGINTYPE LoginType { get { return loginType_; } set { loginType_ = value; } }
 
+        /// <summary>
+        /// Raised by the FontName setter every time it is assigned, including during readReg.
+        /// </summary>
         public event OnFontChange EventFontChange;
         /// <summary>
         /// Each non-main mode gets its own registry key, for example KANKYO_waka, so modes keep
@@ -398,7 +397,8 @@ namespace waka.lib.Models
             waka = 1,
             haiku = 2,
             jiten = 3,
-            meigetu = 4
+            meigetu = 4,
+            CLIENT = 5
         }
         public enum KSFONTLEVEL
         {

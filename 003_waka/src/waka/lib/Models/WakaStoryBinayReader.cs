@@ -36,8 +36,8 @@ namespace waka.lib.Models
             }
         }
 
-        ErrorLogger log_;
-        public WakaStoryBinayReader(ErrorLogger log)
+        WakaLogger log_;
+        public WakaStoryBinayReader(WakaLogger log)
         {
             log_ = log;
         }

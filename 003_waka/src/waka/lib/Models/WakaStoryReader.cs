@@ -104,7 +104,7 @@ namespace waka.lib.Models
             this.WakaStory = new WakaStory();
             init();
         }
-        public WakaStoryReader(WakaStory story, bool yomiMode, bool bNariyuki, ErrorLogger log)
+        public WakaStoryReader(WakaStory story, bool yomiMode, bool bNariyuki, WakaLogger log)
         {
             log_ = log;
             yomiMode_ = yomiMode;

@@ -324,7 +324,7 @@ namespace waka.lib.Models
                 string ict = clist[ci];
                 W2AbstarctWaxChar ch = createWaxChar(ict, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
                 float w = ch.getCharWidth(0);
-                // A character that may not start a line but would land at the end of one moves to
+                // A character that may not end a line but would land at the end of one moves to
                 // a new line first; PosY must be reset because the character was built at the old
                 // position.
                 if (posy >= this.Depth - w && pelvodex.kihon.Utils.KinsokuUtil.isStartChar(ict))
@@ -371,7 +371,7 @@ namespace waka.lib.Models
                 }
 
                 // No wrap after the last character of the paragraph, or when the next character
-                // may not end a line. In that case it stays on this line and the line overflows.
+                // may not start a line. In that case it stays on this line and the line overflows.
                 if (posy >= this.Depth &&
                     !b2Last &&
                     !pelvodex.kihon.Utils.KinsokuUtil.isEndChar(nstr))

@@ -23,7 +23,7 @@ namespace waka.lib.Models
         /// <summary>
         /// PAD_INVALID has no file name; getFnameFromPadType throws for it.
         /// </summary>
-        public enum PADTYPE { PAD_HITO, PAD_BOOK, PAD_SHOZ, PAD_INVALID, }
+        public enum PADTYPE { PAD_HITO, PAD_BOOK, PAD_SHOZ, PAD_INVALID, KANJI, KANA, }
 
         /// <summary>
         /// ルビーのデフォルト

@@ -3,7 +3,7 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using wakalib.login.Models.WTLogin;
+using static wakalib.login.Models.WTLogin;
 using waka.lib.Documents;
 
 namespace waka.lib.Repositories

@@ -6,7 +6,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using waka.lib.Models;
-using wakalib.login.Models.WTLogin;
+using static wakalib.login.Models.WTLogin;
 using waka.lib.Documents;
 
 namespace waka.lib.Repositories

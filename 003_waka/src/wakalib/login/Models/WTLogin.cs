@@ -13,8 +13,8 @@ namespace wakalib.login.Models
         /// Values follow declaration order, so inserting a member shifts every later number;
         /// invalid stays -1.
         /// </summary>
-        public enum AppType { kosi, kota, koku, kshu, renga, all, kenkyu, journal, waji, invalid = -1 }
-        //						     0     1     2     3     4     5     6         7        8      -1
+        public enum AppType { kosi, kota, koku, kshu, renga, all, kenkyu, journal, waji, SA_SANSHO, EPLAIN, invalid = -1 }
+        //						     0     1     2     3     4     5     6         7        8     9          10      -1
 
         public enum USERTYPE { KOJIN, TOSHO, ANY }
 
@@ -34,7 +34,8 @@ namespace wakalib.login.Models
 		public enum LOGINTYPE
 		{
 			wakarenga, wakarengahaikai, wakajiten, kanri,
-			meigetsu, heian, kenkyu, journal
+			meigetsu, heian, kenkyu, journal,
+			LOGINTYPE_CHARGE, SEIHIN
 		}
 
 		public const string UpdateDate = "20161029";

@@ -1,0 +1,31 @@
+#!/usr/bin/env bash
+# Builds the solution and runs the tests, the program or the 001 example under Mono (see README.md).
+#   ./run.sh test                  build, start the replacement server, run all tests
+#   ./run.sh start [user] [pass]   build, start the replacement server, start the program
+set -u
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+
+if ! command -v mono >/dev/null || ! command -v Xvfb >/dev/null || [ ! -e /usr/lib/libgdiplus.so ] \
+   || ! fc-list 2>/dev/null | grep -qi ipa; then
+  apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel xvfb libgdiplus fonts-ipafont || exit 1
+fi
+dotnet build waka.sln -nologo -v q || exit 1
+
+pids=()
+trap 'kill "${pids[@]}" 2>/dev/null' EXIT
+if [ -z "${DISPLAY:-}" ]; then
+  Xvfb :77 -screen 0 1280x1024x24 >/dev/null 2>&1 & pids+=($!)
+  export DISPLAY=:77
+fi
+if [ -e stubs/bin/Debug/net48/WakaStubServer.exe ]; then
+  mono stubs/bin/Debug/net48/WakaStubServer.exe >/tmp/waka-stub.log 2>&1 & pids+=($!)
+  for _ in $(seq 50); do curl -s -o /dev/null http://127.0.0.1:7071/ && break; sleep 0.2; done
+fi
+
+case "${1:-test}" in
+  test)
+    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
+      tests/bin/Debug/net48/waka.Tests.dll -noappdomain -parallel none ;;
+  *) echo "usage: $0 test" >&2; exit 2 ;;
+esac
