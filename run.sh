@@ -2,6 +2,7 @@
 # Builds the solution and runs the tests, the program or the 001 example under Mono (see README.md).
 #   ./run.sh test                  build, start the replacement server, run all tests
 #   ./run.sh start [user] [pass]   build, start the replacement server, start the program
+#   ./run.sh example               build, start the replacement server, start the 001 example
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
@@ -27,5 +28,7 @@ case "${1:-test}" in
   test)
     mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
       tests/bin/Debug/net48/waka.Tests.dll -noappdomain -parallel none ;;
-  *) echo "usage: $0 test" >&2; exit 2 ;;
+  start) shift; mono wakastart/bin/Debug/net48/wakastart.exe "$@" ;;
+  example) mono meigetu_example/bin/Debug/net48/MeigetuExample.exe ;;
+  *) echo "usage: $0 test|start [user] [pass]|example" >&2; exit 2 ;;
 esac

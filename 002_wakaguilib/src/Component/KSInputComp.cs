@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using waka.gui.lib.Models;
 using waka.lib.Extensions;
 using waka.lib.Models;
-using waka.lib.Services;
 using waka.gui.lib.Controls;
 
 namespace waka.gui.lib.Component

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using waka.gui.lib.Component;
 using waka.lib;
 using waka.gui.lib.Models;
-using waka.lib.Utilities;
 
 using waka.lib.Models;
 using wakalib.login.Models;

@@ -6,7 +6,6 @@ using waka.gui.lib.Controls;
 using waka.gui.lib.Models;
 using waka.lib.Extensions;
 using waka.lib.Models;
-using waka.lib.Services;
 
 namespace waka.gui.lib.Component
 {

@@ -12,7 +12,6 @@ using waka.lib.Documents;
 using waka.gui.lib.Form;
 using System.Threading.Tasks;
 using waka.lib.Repositories;
-using waka.gui.common;
 using waka.gui.lib.Models;
 namespace waka.gui.lib.Component
 {

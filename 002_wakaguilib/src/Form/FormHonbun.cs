@@ -295,7 +295,7 @@ namespace waka.gui.lib.Form
 			downloadDir.createDirIfNotExist(false);
 
 			WakaRepository repo = new WakaRepository();
-			repo.MainUrl = "https://gaiji-store.example";
+			repo.MainUrl = WakaKankyoUtil.get().GaijiURL;
 			repo.ImageDir = "webtosho-gaiji";
 
 			TagList tagList = TagTextUtil.parseText(System.IO.File.ReadAllText(xmlPath, System.Text.Encoding.UTF8));

@@ -290,7 +290,7 @@ namespace waka.gui.lib.Models
                 MessageBox.Show("履歴はありません。履歴を保存する場合は\n「入力履歴を保存します」にチェックを入れてください");
                 return;
             }
-            FormShiori frm = new FormShiori(SHIORITYPE.Hist, SearchType, YomiComp.YomiLstLst);
+            FormShiori frm = new FormShiori(SHIORITYPE.Hist, SearchType, (YomiComp ?? RenkuComp).YomiLstLst);
             frm.ShowDialog();
         }
 

@@ -74,7 +74,7 @@ namespace waka.lib.Models
                             continue;
                         }
 
-                        lst[lst.Count - 1].addChild(lev, ttl);
+                        lst[lst.Count - 1].addChild(id, ttl);
                     }
                     else
                     {

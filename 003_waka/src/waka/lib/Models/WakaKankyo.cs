@@ -265,7 +265,7 @@ namespace waka.lib.Models
         /// Values in the 共通 group are the fallback, and a non-empty value in the appName group
         /// wins. The fallback keeps the last 共通 group seen, while an app value returns at once.
         /// </summary>
-        private string getIniValue(string appName, string fld)
+        public string getIniValue(string appName, string fld)
         {
             string val = "";
             foreach (IniGroup igrp in inigrps_)
@@ -306,6 +306,11 @@ namespace waka.lib.Models
             get { return hbndir_; }
             set { hbndir_ = value; }
         }
+        public string SubDir
+        {
+            get { return subdir_; }
+            set { subdir_ = value; }
+        }
         public string TargetURL
         {
             get {
@@ -319,6 +324,10 @@ namespace waka.lib.Models
             }
         }
         public string FunctionUrl { get; set; }
+        /// <summary>
+        /// 外字イメージの取得先
+        /// </summary>
+        public string GaijiURL { get; set; } = "https://gaiji-store.example";
         public string FunctionKey { get; set; }
         public string SessID
         {

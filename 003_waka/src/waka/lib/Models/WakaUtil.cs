@@ -49,6 +49,8 @@ namespace waka.lib.Models
             switch (padType)
             {
                 case PADTYPE.PAD_HITO:
+                case PADTYPE.KANJI:     // 入力欄の文字パッドは作者のパッド
+                case PADTYPE.KANA:
                     return "pad_hito_utf8.txt";
 
                 case PADTYPE.PAD_BOOK:
