@@ -18,7 +18,7 @@ namespace waka.start
 
         public static string IniPath
         {
-            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "waka.ini"); }
+            get { return Path.Combine(Path.GetDirectoryName(typeof(Program).Assembly.Location), "waka.ini"); }
         }
 
         [STAThread]

@@ -1,0 +1,76 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using waka.lib.Models;
+
+namespace waka.Tests
+{
+    // テストの共通：起動と同じにログインし（置き換えサーバー localhost:7071）、画面は一つの UI スレッドで動かす
+    static class Gui
+    {
+        public const string User = "wakauser";
+        public const string Pass = "hana-no-iro";
+        private static Form host_;
+        private static bool login_;
+
+        static Gui()
+        {
+            // 型の初期化中に別スレッドから静的フィールドに触れると止まるため、局所変数で受け渡す
+            var ready = new ManualResetEvent(false);
+            Form host = null;
+            var t = new Thread(() =>
+            {
+                host = new Form();
+                IntPtr h = host.Handle;
+                ready.Set();
+                Application.Run();
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+            ready.WaitOne();
+            host_ = host;
+        }
+
+        // 起動と同じ設定でログインした WakaKankyo（一度だけ）
+        public static WakaKankyo Login()
+        {
+            lock (host_)
+            {
+                if (!login_)
+                {
+                    waka.start.Program.login(waka.start.Program.IniPath, User, Pass);
+                    login_ = true;
+                }
+            }
+            return WakaKankyoUtil.get();
+        }
+
+        // UI スレッドで job を動かし、終わるまで待つ
+        public static void Run(Func<Task> job, int seconds = 60)
+        {
+            Task task = null;
+            host_.Invoke(new Action(() => task = job()));
+            if (!task.Wait(TimeSpan.FromSeconds(seconds))) throw new TimeoutException();
+            task.GetAwaiter().GetResult();
+        }
+
+        // cond が真になるまで待つ（UI スレッドの上で）
+        public static async Task Until(Func<bool> cond, int seconds = 30)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!cond())
+            {
+                if (DateTime.Now > end) throw new TimeoutException();
+                await Task.Delay(50);
+            }
+        }
+
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).First();
+        }
+    }
+}
