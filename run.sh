@@ -18,6 +18,7 @@ trap 'kill "${pids[@]}" 2>/dev/null' EXIT
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :77 -screen 0 1280x1024x24 >/dev/null 2>&1 & pids+=($!)
   export DISPLAY=:77
+  for _ in $(seq 50); do [ -e /tmp/.X11-unix/X77 ] && break; sleep 0.1; done
 fi
 if [ -e stubs/bin/Debug/net48/WakaStubServer.exe ]; then
   mono stubs/bin/Debug/net48/WakaStubServer.exe >/tmp/waka-stub.log 2>&1 & pids+=($!)

@@ -57,6 +57,11 @@ namespace waka.Tests
             task.GetAwaiter().GetResult();
         }
 
+        public static void Run(Action job)
+        {
+            Run(() => { job(); return Task.CompletedTask; });
+        }
+
         // cond が真になるまで待つ（UI スレッドの上で）
         public static async Task Until(Func<bool> cond, int seconds = 30)
         {

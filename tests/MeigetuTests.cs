@@ -75,6 +75,11 @@ namespace waka.Tests
         [Fact]
         public void SelectedEntryOpensItsPageImageAndPagesWithinTheVolume()
         {
+            Gui.Run(() => openPageImageAndPage());
+        }
+
+        private static void openPageImageAndPage()
+        {
             MeigKankyo k = loaded();
             string mainurl = WakaKankyoUtil.get().MainURL;
             WakaKankyoUtil.get().MainURL = "http://localhost:7071";
@@ -108,6 +113,11 @@ namespace waka.Tests
         // 4. 選んだ行をコピーし、一覧検索で次の行を探す
         [Fact]
         public void ListIsCopiedAndFoundInTheSearchForm()
+        {
+            Gui.Run(() => copyAndFind());
+        }
+
+        private static void copyAndFind()
         {
             MeigKankyo k = loaded();
             using (Form frm = new Form())
