@@ -3,6 +3,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using waka.gui.lib.Component;
+using waka.gui.lib.Form;
 using waka.lib.Models;
 
 namespace waka.Tests
@@ -71,6 +73,24 @@ namespace waka.Tests
                 if (DateTime.Now > end) throw new TimeoutException();
                 await Task.Delay(50);
             }
+        }
+
+        // 起動と同じに親フォームからメイン画面を開き、作品一覧が読まれるまで待つ
+        public static async Task<FormWakaMain> OpenMain()
+        {
+            Login();
+            Form parent = waka.start.Program.createParent();
+            parent.Show();
+            FormWakaMain main = FormWakaMain.Instance;
+            await Until(() => main.Visible && Find<WakaKashuListComp>(main, "ListCompKashu").GetCurrentListBox()?.Items.Count > 0);
+            return main;
+        }
+
+        // メイン画面を閉じ、親フォームが閉じるまで待つ
+        public static async Task CloseMain(FormWakaMain main)
+        {
+            main.Close();
+            await Until(() => Application.OpenForms.Cast<Form>().All(f => f == host_ || !f.Visible));
         }
 
         public static T Find<T>(Control root, string name) where T : Control

@@ -22,19 +22,14 @@ namespace waka.Tests
 
             Gui.Run(async () =>
             {
-                Form parent = waka.start.Program.createParent();
-                parent.Show();
-                FormWakaMain main = FormWakaMain.Instance;
-                ListBox lst = null;
-                await Gui.Until(() => main.Visible
-                    && (lst = Gui.Find<WakaKashuListComp>(main, "ListCompKashu").GetCurrentListBox()) != null
-                    && lst.Items.Count > 0);
+                FormWakaMain main = await Gui.OpenMain();
+                ListBox lst = Gui.Find<WakaKashuListComp>(main, "ListCompKashu").GetCurrentListBox();
                 Assert.Equal(new[] { "古今和歌集", "新古今和歌集" }, lst.Items.Cast<object>().Select(o => o.ToString()));
                 Assert.Equal(new[] { "作品一覧", "解題一覧", "句検索", "語彙検索", "歌集・歌番号検索" },
                     Gui.Find<TabControl>(main, "tabControl1").TabPages.Cast<TabPage>().Select(p => p.Text.Trim()));
 
-                main.Close();
-                await Gui.Until(() => parent.IsDisposed);
+                await Gui.CloseMain(main);
+                Assert.True(main.IsDisposed);
             });
         }
 
