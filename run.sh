@@ -8,8 +8,14 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 
 if ! command -v mono >/dev/null || ! command -v Xvfb >/dev/null || [ ! -e /usr/lib/libgdiplus.so ] \
-   || ! fc-list 2>/dev/null | grep -qi ipa; then
-  apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel xvfb libgdiplus fonts-ipafont || exit 1
+   || ! fc-list 2>/dev/null | grep -qi ipa || [ ! -e /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd ]; then
+  apt-get update && DEBIAN_FRONTEND=noninteractive apt-get install -y mono-devel xvfb libgdiplus fonts-ipafont \
+    cups-daemon cups-client printer-driver-cups-pdf || exit 1
+fi
+# The printer: a CUPS queue that prints to PDF files in ~/PDF
+if ! lpstat -d 2>/dev/null | grep -q ': PDF'; then
+  pgrep -x cupsd >/dev/null || cupsd
+  lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null && lpadmin -d PDF
 fi
 dotnet build waka.sln -nologo -v q || exit 1
 
@@ -27,7 +33,7 @@ fi
 
 case "${1:-test}" in
   test)
-    mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
+    timeout 1200 mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
       tests/bin/Debug/net48/waka.Tests.dll -noappdomain -parallel none ;;
   start) shift; mono wakastart/bin/Debug/net48/wakastart.exe "$@" ;;
   example) mono meigetu_example/bin/Debug/net48/MeigetuExample.exe ;;

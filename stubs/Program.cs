@@ -201,6 +201,7 @@ namespace WakaStubServer
                 case "getkumi.php": if (HasSession(r)) Xml(r, D.HbnList(r.F("utaid") ?? r.Q("utaid"), true)); return;
                 case "count_renku.php": if (HasSession(r)) Xml(r, D.FindYomi(r, "renku")); return;
                 case "count_yomi_renku.php": if (HasSession(r)) Xml(r, D.CountYomi(r, "renku")); return;
+                case "getutalist.php": if (HasSession(r)) Xml(r, D.HaikuList(r.QF("type"), r.QF("id"))); return;
                 case "login":
                 case "trylogin": Login(r); return;
                 case "logout": Logout(r); return;
@@ -246,7 +247,7 @@ namespace WakaStubServer
         #endregion
 
         #region images
-        /// <summary>A blank placeholder image in the format the extension names; 404 when the name is not in the data.</summary>
+        /// <summary>A placeholder image showing its name (a glyph shows 〓) in the format the extension names; 404 when the name is not in the data.</summary>
         static void Image(Req r, bool known, string name, int w, int h)
         {
             if (!known) { Send(r.Ctx, 404, "text/plain; charset=utf-8", Encoding.UTF8.GetBytes("no image: " + name)); return; }
@@ -259,6 +260,11 @@ namespace WakaStubServer
             {
                 g.Clear(Color.White);
                 g.DrawRectangle(Pens.Gray, 0, 0, w - 1, h - 1);
+                // 何の画像かが見えるように名前を描く（外字は字の大きさに縮むので太い〓）
+                string label = w <= 64 ? "〓" : Path.GetFileNameWithoutExtension(name);
+                using (var font = new Font(FontFamily.GenericSansSerif, w <= 64 ? h * 0.8f : h / 10f, FontStyle.Bold, GraphicsUnit.Pixel))
+                    g.DrawString(label, font, Brushes.Black, new RectangleF(0, 0, w, h),
+                        new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center });
                 bmp.Save(ms, fmt);
                 Send(r.Ctx, 200, ctype, ms.ToArray());
             }

@@ -176,6 +176,25 @@ namespace WakaStubServer
             if (!anyPos && negs.Count == 0 && Shibori.Count == 0) return new List<Rec>();
             return res.Where(r => !negs.Any(t => Match(r, t))).OrderBy(r => r.Id).ToList();
         }
+
+        /// <summary>
+        /// count_renku.php kankaku=N (N &gt; 1): each group may be met by a different verse within N consecutive
+        /// verses of one work; the hits are the verses of such runs that meet a group, then the '-' terms removed.
+        /// </summary>
+        public List<Rec> EvaluateRenku(List<List<Term>> groups, int kankaku)
+        {
+            var pos = groups.Select(g => g.Where(t => !t.Neg).ToList()).Where(g => g.Count > 0).ToList();
+            var negs = groups.SelectMany(g => g.Where(t => t.Neg)).ToList();
+            var hits = new HashSet<Rec>();
+            foreach (var verses in Candidates().GroupBy(r => r.W).Select(g => g.OrderBy(r => r.Gyo).ToList()))
+                for (int i = 0; i < verses.Count && pos.Count > 0; i++)
+                {
+                    var run = verses.Skip(i).Take(kankaku).ToList();
+                    if (pos.All(g => run.Any(r => g.Any(t => Match(r, t)))))
+                        hits.UnionWith(run.Where(r => pos.Any(g => g.Any(t => Match(r, t)))));
+                }
+            return hits.Where(r => !negs.Any(t => Match(r, t))).OrderBy(r => r.Id).ToList();
+        }
     }
 
     class StubData
@@ -478,7 +497,7 @@ namespace WakaStubServer
 
         static string CountXml(int n) { return "<waka count=\"" + n + "\"/>"; }
 
-        /// <summary>FindYomi and count_renku.php: yomi1..yomiN groups; each raw value is a comma list of url-encoded terms.</summary>
+        /// <summary>FindYomi and count_renku.php: yomi1..yomiN groups; each raw value is a comma list of url-encoded terms (count_renku.php: kankaku=N, see EvaluateRenku).</summary>
         public string FindYomi(Req q, string searchType)
         {
             Search s = BuildSearch(q, searchType);
@@ -487,7 +506,8 @@ namespace WakaStubServer
                 .GroupBy(kv => int.Parse(kv.Key.Substring(4))).OrderBy(g => g.Key)
                 .Select(g => g.First().Value.Split(',').Select(t => Term.Parse(Req.Dec(t))).Where(t => t != null).ToList())
                 .ToList();
-            var hits = s.Evaluate(groups);
+            int kankaku;
+            var hits = s.Kind == "renku" && int.TryParse(q.Q("kankaku"), out kankaku) && kankaku > 1 ? s.EvaluateRenku(groups, kankaku) : s.Evaluate(groups);
             int perPage;
             if (int.TryParse(q.Q("perPage"), out perPage) && perPage > 0) hits = hits.Take(perPage).ToList();
             string ids = string.Join(",", hits.Select(r => r.Id));
@@ -519,6 +539,22 @@ namespace WakaStubServer
                 .OrderBy(r => r.W.FileId).ThenBy(r => nums.Count == 0 ? r.Bango ?? 0 : nums.IndexOf(r.Bango.Value)).ToList();
             if (hits.Count == 0) return CountXml(0);
             return "<waka count=\"" + hits.Count + "\"><item id=\"1\" utaid=\"" + string.Join(",", hits.Select(r => r.Id)) + "\"/></waka>";
+        }
+
+        /// <summary>
+        /// getutalist.php: the haiku (俳文学大系 verses) of one author (type=hito, id = the number of the sakusha.json
+        /// id, a13 → 13) or one source (type=book, id = the koku.json 出典 id), in id order; each item's fname is the
+        /// work's FileName and its text is "&lt;short title&gt;　&lt;verse&gt;".
+        /// </summary>
+        public string HaikuList(string type, string id)
+        {
+            int n;
+            if (!int.TryParse(id, out n)) n = -1;
+            var hits = Recs.Where(r => r.Cat == "uta" && r.W.AppType == "koku"
+                && (type == "hito" ? r.Sakusha != null && int.Parse(r.Sakusha.Substring(1)) == n
+                    : type == "book" && r.Shutten == n.ToString())).OrderBy(r => r.Id).ToList();
+            return "<waka count=\"" + hits.Count + "\">\n" + string.Concat(hits.Select(r =>
+                "<item id=\"" + r.Id + "\" fname=\"" + E(r.W.FileName) + "\">" + E(r.W.TitleShort + "　" + r.Honbun) + "</item>\n")) + "</waka>";
         }
 
         static readonly Dictionary<string, string> AppChar = new Dictionary<string, string> { { "kota", "国" }, { "kosi", "私" }, { "kshu", "歌" }, { "renga", "連" }, { "koku", "俳" } };

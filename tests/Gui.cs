@@ -53,8 +53,13 @@ namespace waka.Tests
         // UI スレッドで job を動かし、終わるまで待つ
         public static void Run(Func<Task> job, int seconds = 60)
         {
-            Task task = null;
-            host_.Invoke(new Action(() => task = job()));
+            // 画面がモーダルで止まっても待ち続けないよう、BeginInvoke で渡して時間を区切る
+            var done = new TaskCompletionSource<Task>();
+            host_.BeginInvoke(new Action(() =>
+            {
+                try { done.SetResult(job()); } catch (Exception ex) { done.SetException(ex); }
+            }));
+            Task task = done.Task.Unwrap();
             if (!task.Wait(TimeSpan.FromSeconds(seconds))) throw new TimeoutException();
             task.GetAwaiter().GetResult();
         }

@@ -131,7 +131,7 @@ namespace waka.Tests
                 Assert.Equal("二月十四日 初めて記す" + Environment.NewLine, Clipboard.GetText());
 
                 k.showSearchList(lb);
-                FormSearchList fs = Application.OpenForms.OfType<FormSearchList>().Single();
+                FormSearchList fs = Application.OpenForms.OfType<FormSearchList>().Single(f => f.LinkListBox == lb);
                 Assert.Same(lb, fs.LinkListBox);
                 fs.Controls.OfType<TextBox>().Single().Text = "十二月";
                 fs.Controls.OfType<Button>().Single(b => b.Text == "次を検索").PerformClick();

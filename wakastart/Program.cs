@@ -54,6 +54,8 @@ namespace waka.start
             knk.FunctionKey = knk.getIniValue(app, "functionkey");
             knk.MainURL = knk.getIniValue(app, "mainurl");
             knk.GaijiURL = knk.getIniValue(app, "gaijiurl");
+            knk.MemberURL = knk.getIniValue(app, "memberurl");
+            knk.StorageURL = knk.getIniValue(app, "storageurl");
             knk.SubDir = WTLogin.DBNAME_PHPDIR;
             knk.HbnDir = WTLogin.DBNAME_HBNDIR;
 
@@ -73,6 +75,8 @@ namespace waka.start
             bool started = false;
             parent.Shown += async (s, e) =>
             {
+                // Mono は再表示でも Shown を送るため、最初の一回だけ開く
+                if (started) return;
                 parent.Hide();
                 started = true;
                 await FormWakaMain.Instance.Show(parent, WTLogin.TABID.TAB_KASHU, null);

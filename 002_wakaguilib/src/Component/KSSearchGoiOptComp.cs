@@ -118,7 +118,9 @@ namespace waka.gui.lib.Component
             }
             else
             {
-                this.Height = 95;
+                // labelKoku.Top - 1 is 95 at designer scale and follows the rows when the font
+                // scales the panel, so the 私家集 傍書・注 group stays visible.
+                this.Height = labelKoku.Top - 1;
             }
 
 

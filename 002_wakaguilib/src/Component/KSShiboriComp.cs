@@ -488,8 +488,7 @@ namespace waka.gui.lib.Component
             // KSShiboriComp
             // 
             this.AccessibleRole = System.Windows.Forms.AccessibleRole.TitleBar;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 12F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            // AutoScaleMode は設定しない: 自分で拡大した後に親のタブが大きさを戻すと4行目が隠れる。拡大縮小は親のタブに任せる
             this.Controls.Add(this.groupBox4);
             this.Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
             this.Name = "KSShiboriComp";
@@ -682,6 +681,7 @@ namespace waka.gui.lib.Component
                     pelvodex.kihon.Tokens tokens = new pelvodex.kihon.Tokens(item, ':');
                     datalst_.Add(new pelvodex.kihon.DataItem(tokens[0], tokens[1]));
                 }
+                edtShibori.Text = findValueFromDataList(cmbShibori.SelectedItem?.ToString());
             }
         }
         /// <summary>

@@ -501,7 +501,7 @@ namespace waka.gui.lib.Controls
                 return;
             }
 
-            string yomi = waka.lib.Models.KSTextUtil.getYomiText(this.Text);
+            string yomi = pelvodex.kihon.StringExtensions.removeSujiFromText(waka.lib.Models.KSTextUtil.getYomiText(this.Text));
             yomi = WakaUtil.daku2sei(yomi);
             Console.WriteLine("TextInput showSanshoForm 1 yomi={0}", yomi);
             // If the reading part is empty after conversion, nothing happens and no hint is shown.

@@ -173,6 +173,13 @@ namespace waka.gui.lib.Form
 			fontSize_ = fontSize;
 			wwTextView.EventScrollUpdate += FormHonbun_ScrollUpdate;
 			wwTextView.EventViewImage += FormHonbun_ViewImage;
+			wwTextView.EventViewHonbunFromID += FormHonbun_ViewHonbunFromID;
+		}
+
+		// 参照リンク: ID は参照先の本文のファイル名（"name|n" なら窓番号つき）。この本文の AppType で開く
+		private async void FormHonbun_ViewHonbunFromID(object sender, EventArgs e)
+		{
+			await FormHonbun.openHonbunForm((string)sender, this.AppType, FontSize);
 		}
 
 		private void FormHonbun_ViewImage(object sender, EventArgs e)
@@ -406,7 +413,7 @@ namespace waka.gui.lib.Form
 			WakaKankyo knk = WakaKankyoUtil.get();
 
 			// The window is shown before the fetch so that it appears while the text loads. When
-			// no document comes back, it stays open with its initial title.
+			// no document comes back (the repository has said why), it is closed again.
 			base.Show();
 
 			// A text in UsedList is shown from its stored xml path, with no download.
@@ -421,6 +428,7 @@ namespace waka.gui.lib.Form
 			var honbunDocument = await repo.GetDocumment(AppType, FileName);
 			if (honbunDocument == null)
 			{
+				this.Close();
 				return;
 			}
 			byte[] bytes = Convert.FromBase64String(honbunDocument.Text);

@@ -290,7 +290,9 @@ namespace waka.gui.lib.Models
                 MessageBox.Show("履歴はありません。履歴を保存する場合は\n「入力履歴を保存します」にチェックを入れてください");
                 return;
             }
-            FormShiori frm = new FormShiori(SHIORITYPE.Hist, SearchType, (YomiComp ?? RenkuComp).YomiLstLst);
+            // The poem-number panels have no reading boxes and write no history, so their window
+            // lists nothing.
+            FormShiori frm = new FormShiori(SHIORITYPE.Hist, SearchType, (YomiComp ?? RenkuComp)?.YomiLstLst ?? new YomiListList());
             frm.ShowDialog();
         }
 
@@ -517,9 +519,9 @@ namespace waka.gui.lib.Models
 
             ResultUtaIDList.Clear();
 
-            // An empty result ends here with a count of 0 in every mode, NOT mode included, before
-            // ShiboriIDList is consulted.
-            if (utaIdList.Count == 0)
+            // An empty result ends here with a count of 0, except in NOT mode, where it excludes
+            // nothing and every id of ShiboriIDList is kept below.
+            if (utaIdList.Count == 0 && NotSearch == false)
             {
                 SearchButtonsComp.TotalEdit = 0;
                 if (MessageFinishedSearch != null)
@@ -604,7 +606,7 @@ namespace waka.gui.lib.Models
 
             ResultUtaIDList.Clear();
 
-            if (utaIdList.Count == 0)
+            if (utaIdList.Count == 0 && NotSearch == false)
             {
                 SearchButtonsComp.TotalEdit = 0;
                 if (MessageFinishedSearch != null)
@@ -830,9 +832,9 @@ namespace waka.gui.lib.Models
         }
         
         /// <summary>
-        /// In Pad mode, empty text raises EventYomiEmpty and stops before history is written or the
-        /// search is announced. Otherwise history is saved first, then MessageStartedSearch is
-        /// raised.
+        /// An empty search (empty Pad text, or no reading, author or filter) raises EventYomiEmpty
+        /// and stops before history is written or the search is announced. Otherwise history is
+        /// saved first, then MessageStartedSearch is raised.
         /// </summary>
         private async void KSSearchCommon_SrartSearch(object sender, EventArgs e)
         {
@@ -843,6 +845,11 @@ namespace waka.gui.lib.Models
                     EventYomiEmpty(this, new EventArgs());
                     return;
                 }
+            }
+            else if (YomiComp.isEmpty() && string.IsNullOrEmpty(SearchKotaHito?.SearchText) && string.IsNullOrEmpty(ShiboriComp?.ToStringPHP()))
+            {
+                EventYomiEmpty(this, new EventArgs());
+                return;
             }
             writeHistoryFile();            
             MessageStartedSearch(this, new EventArgs());

@@ -328,6 +328,11 @@ namespace waka.lib.Models
         /// 外字イメージの取得先
         /// </summary>
         public string GaijiURL { get; set; } = "https://gaiji-store.example";
+        /// <summary>
+        /// 会員・認証 API（MemberRepository）と設定ファイル（SettingesRepository）の取得先
+        /// </summary>
+        public string MemberURL { get; set; } = "https://login.example/";
+        public string StorageURL { get; set; } = "https://storage.example";
         public string FunctionKey { get; set; }
         public string SessID
         {

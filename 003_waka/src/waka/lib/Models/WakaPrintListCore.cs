@@ -92,7 +92,8 @@ namespace waka.lib.Models
         }
         private void createPageListFirst()
         {
-            Graphics g = prtdoc_.PrinterSettings.CreateMeasurementGraphics();
+            // Mono は CreateMeasurementGraphics を実装していないため、ビットマップの Graphics で（ポイント単位で）測る
+            Graphics g = Graphics.FromImage(new Bitmap(1, 1));
             g.PageUnit = System.Drawing.GraphicsUnit.Point;
 
             PaperSize paper = prtdlg_.PrinterSettings.DefaultPageSettings.PaperSize;

@@ -15,7 +15,7 @@ namespace waka.lib.Repositories
     /// </summary>
     public class MemberRepository
     {
-        private const string MainUrl = "https://login.example/";
+        private static string MainUrl { get { return WakaKankyoUtil.get().MemberURL; } }
         /// <summary>
         /// ユーザIDまたはメールアドレスより会員情報をLoginItemで返す
         /// </summary>
@@ -26,10 +26,10 @@ namespace waka.lib.Repositories
             // Input that contains an at sign is looked up as a mail address, anything else as a
             // user id. The value is inserted into the path without encoding.
             var url = useridOrMailAddress.IndexOf("@")<0?
-                "https://login.example/api/user/" + useridOrMailAddress +
+                MainUrl + "api/user/" + useridOrMailAddress +
                 "?apikey=YOUR_API_KEY"
                 :
-                "https://login.example/api/mail/" + useridOrMailAddress +
+                MainUrl + "api/mail/" + useridOrMailAddress +
                 "?apikey=YOUR_API_KEY";
 
             using (HttpClient client = new HttpClient())
@@ -55,7 +55,7 @@ namespace waka.lib.Repositories
         /// <param name="dbname">WTLoginDB</param>
         public static async Task<ResultItem> TryLogin(string useridOrMailAddress, string password, string dbname)
         {
-            var url = "https://login.example/api/trylogin";
+            var url = MainUrl + "api/trylogin";
 
             var param = new Dictionary<string, string>
             {
@@ -85,7 +85,7 @@ namespace waka.lib.Repositories
         /// <returns></returns>
         public static ToshoItem FindFromNinshoId(string ninshoId)
         {
-            var url = "https://login.example/api/ninsho/" + ninshoId +
+            var url = MainUrl + "api/ninsho/" + ninshoId +
                       "?apikey=YOUR_API_KEY";
 
             using (HttpClient client = new HttpClient())

@@ -12,7 +12,7 @@ namespace waka.lib.Repositories
     /// </summary>
     public class SettingesRepository
     {
-        private const string MainUrl = "https://storage.example";
+        private static string MainUrl { get { return waka.lib.Models.WakaKankyoUtil.get().StorageURL; } }
         private const string ProgContainer = "prog";
 
 
