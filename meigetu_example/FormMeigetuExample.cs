@@ -59,12 +59,7 @@ namespace pelvodex.meigetu.example
             Controls.Add(lstKiji);
 
             addButton("頁画像", 8, 404, (s, e) => MeigUtil.viewHonbun(lstKiji));
-            addButton("印刷", 82, 404, (s, e) =>
-            {
-                // Mono には PrinterSettings.CreateMeasurementGraphics がない
-                try { MeigUtil.printListBox(lstKiji); }
-                catch (NotImplementedException ex) { MessageBox.Show(ex.Message, Text); }
-            });
+            addButton("印刷", 82, 404, (s, e) => MeigUtil.printListBox(lstKiji));
             addButton("コピー", 156, 404, (s, e) => MeigUtil.copyListBox(lstKiji));
             addButton("一覧検索", 230, 404, (s, e) => k.showSearchList(lstKiji));
         }

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using pelvodex.kihon;
 using pelvodex.meigetu;
@@ -185,6 +186,34 @@ namespace waka.Tests
             Assert.Equal(new[] { "\u3000定家（少将）", "\u3000定家（中将）" }, oya.ChildList.Select(c => c.ToString()));
             Assert.Equal(new[] { "記事二", "記事四" }, oya.findMidasiKo("定家（中将）").KijiList.Select(ki => ki.kiji));
             Assert.Equal(new[] { "記事一", "記事二", "記事三", "記事四", "記事五" }, oya.KijiListAll.Select(ki => ki.kiji));
+        }
+
+        // 4. 一覧の印刷：印刷ダイアログで OK を押すと、一覧の行がプリンター（cups-pdf、~/PDF）に1頁の PDF で出る
+        [Fact]
+        public void ListPrintsToThePrinter()
+        {
+            Gui.Run(async () =>
+            {
+                MeigListBox lb = new MeigListBox();
+                lb.Items.AddRange(loaded().Nenji[0].KijiList.ToArray());
+                string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
+                string[] old = Directory.GetFiles(dir, "*.pdf");
+                Func<Task> answer = async () =>
+                {
+                    Form dlg = null;
+                    await Gui.Until(() => (dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm")) != null);
+                    dlg.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                };
+                Task ok = answer();
+                MeigUtil.printListBox(lb);
+                await ok;
+                string pdf = null;
+                await Gui.Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
+                    && File.ReadAllText(pdf, Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
+                string text = File.ReadAllText(pdf, Encoding.ASCII);
+                File.Delete(pdf);
+                Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b"));
+            });
         }
     }
 }

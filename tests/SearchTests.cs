@@ -582,5 +582,36 @@ namespace waka.Tests
                 }
             });
         }
+
+        // J12 結果の印刷：印刷ダイアログで OK を押すと、当たりの5行がプリンター（cups-pdf、~/PDF）に1頁の PDF で出る
+        [Fact]
+        public void ResultWindowPrintsTheHits()
+        {
+            Gui.Run(async () =>
+            {
+                FormWakaMain main = await Gui.OpenMain();
+                try
+                {
+                    KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
+                    Assert.Equal(5, await Start(ku));
+                    FormResult frm = await View(ku.SearchButtonsComp, FormResult.Instance);
+                    string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
+                    string[] old = Directory.GetFiles(dir, "*.pdf");
+                    Task ok = WhenShown("DialogForm", d => d.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick());
+                    Gui.Find<Button>(frm, "btnPrint").PerformClick();
+                    await ok;
+                    string pdf = null;
+                    await Gui.Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
+                        && File.ReadAllText(pdf, System.Text.Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
+                    string text = File.ReadAllText(pdf, System.Text.Encoding.ASCII);
+                    File.Delete(pdf);
+                    Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b"));
+                }
+                finally
+                {
+                    await Close(main);
+                }
+            });
+        }
     }
 }

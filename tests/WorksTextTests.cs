@@ -348,18 +348,16 @@ namespace waka.Tests
                 Assert.Contains("秋来ぬと目にはさやかに見えねども", File.ReadAllText(path));
                 File.Delete(path);
 
-                // 印刷：組版した頁数（古今は1頁）を印刷ダイアログに出す。プリンターがないので取り消す
+                // 印刷：組版した頁数（古今は1頁）を印刷ダイアログに出し、OK でその頁数の PDF ができる
                 int from = 0, to = 0, max = 0;
-                Task print = closeWhenOpen(o => isMono(o, "CommonDialog+DialogForm") && o.Text == "Print", d =>
+                int pages = await printedPages(() => Gui.Find<Button>(f, "btnPrint").PerformClick(), d =>
                 {
                     PrinterSettings ps = ((PrintDialog)d.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d)).PrinterSettings;
                     from = ps.FromPage;
                     to = ps.ToPage;
                     max = ps.MaximumPage;
                 });
-                Gui.Find<Button>(f, "btnPrint").PerformClick();
-                await print;
-                Assert.Equal(new[] { 1, 1, 1 }, new[] { from, to, max });
+                Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { from, to, max, pages });
             });
         }
 
@@ -503,6 +501,38 @@ namespace waka.Tests
                 Assert.Equal("下", left.SelectedItem.ToString());
                 Assert.Empty(right.Items);
                 Assert.False(right.Enabled);
+            });
+        }
+
+        // 印刷ダイアログを look で見てから OK を押し、プリンター（cups-pdf）が ~/PDF に書いた PDF の頁数を返す（PDF は消す）
+        private static async Task<int> printedPages(Action print, Action<Form> look = null)
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
+            string[] old = Directory.GetFiles(dir, "*.pdf");
+            Task ok = closeWhenOpen(o => isMono(o, "CommonDialog+DialogForm") && o.Text == "Print", d =>
+            {
+                look?.Invoke(d);
+                d.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            });
+            print();
+            await ok;
+            string pdf = null;
+            await Gui.Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
+                && File.ReadAllText(pdf, System.Text.Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
+            string text = File.ReadAllText(pdf, System.Text.Encoding.ASCII);
+            File.Delete(pdf);
+            return System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b").Count;
+        }
+
+        // 9. 一覧の印刷：作品一覧（国歌大観の2作品）が1頁の PDF になる
+        [Fact]
+        public void WorksListPrintsToThePrinter()
+        {
+            withMain(async main =>
+            {
+                var comp = Gui.Find<WakaKashuListComp>(main, "ListCompKashu");
+                Assert.Equal(2, (await selectTab(comp, "国歌大観")).Items.Count);
+                Assert.Equal(1, await printedPages(() => Gui.Find<Button>(comp, "btnPrint").PerformClick()));
             });
         }
     }
