@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using waka.gui.lib.Component;
 using waka.gui.lib.Form;
+using waka.gui.lib.Models;
 using waka.lib.Models;
 
 namespace waka.Tests
@@ -96,6 +97,24 @@ namespace waka.Tests
         {
             main.Close();
             await Until(() => Application.OpenForms.Cast<Form>().All(f => f == host_ || !f.Visible));
+        }
+
+        // 検索開始を押し、合計が出る（MessageFinishedSearch）まで待って合計を返す
+        public static async Task<int> StartSearch(KSSearchCommon common)
+        {
+            bool done = false;
+            OnMessageFinishedSearch h = (s, e) => done = true;
+            common.MessageFinishedSearch += h;
+            try
+            {
+                Find<Button>(common.SearchButtonsComp, "btnSearch").PerformClick();
+                await Until(() => done);
+            }
+            finally
+            {
+                common.MessageFinishedSearch -= h;
+            }
+            return common.SearchButtonsComp.TotalEdit;
         }
 
         public static T Find<T>(Control root, string name) where T : Control

@@ -71,24 +71,6 @@ namespace waka.Tests
             return cmb.Items.Cast<object>().Select(o => o.ToString()).ToList();
         }
 
-        // 検索開始を押し、合計が出るまで待って合計を返す
-        static async Task<int> Start(KSSearchCommon common)
-        {
-            bool done = false;
-            OnMessageFinishedSearch h = (s, e) => done = true;
-            common.MessageFinishedSearch += h;
-            try
-            {
-                Gui.Find<Button>(common.SearchButtonsComp, "btnSearch").PerformClick();
-                await Gui.Until(() => done);
-            }
-            finally
-            {
-                common.MessageFinishedSearch -= h;
-            }
-            return common.SearchButtonsComp.TotalEdit;
-        }
-
         static Form Shown(string type)
         {
             return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == type);
@@ -187,7 +169,7 @@ namespace waka.Tests
                 {
                     KSSearchCommon ku = Ku(main, (1, "はな"));
                     Collection(ku, "btnkota");
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     KSShiboriComboBox cmb = Gui.Find<KSShiboriComboBox>(ku.ShiboriComp, "cmbShibori1");
                     Assert.Equal(new[] { "作品名", "時代", "作品種別" }, Titles(cmb));
                     TextBox row4 = Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori4");
@@ -197,7 +179,7 @@ namespace waka.Tests
                     Gui.Find<Button>(ku.ShiboriComp, "btnSansho1").PerformClick();
                     Assert.Equal(new[] { "古今和歌集", "新古今和歌集" }, (await kashu).items);
                     Assert.Equal("kashu=新古今和歌集", ku.ShiboriComp.ToStringPHP());
-                    Assert.Equal(1, await Start(ku));
+                    Assert.Equal(1, await Gui.StartSearch(ku));
 
                     // 開き直すと欄に戻り、歌集を選び直しても残る
                     await Gui.CloseMain(main);
@@ -207,7 +189,7 @@ namespace waka.Tests
                     string restored = Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori1").Text;
                     Collection(ku, "btnkota");
                     Assert.Equal(("新古今和歌集", "新古今和歌集"), (restored, Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori1").Text));
-                    Assert.Equal(1, await Start(ku));
+                    Assert.Equal(1, await Gui.StartSearch(ku));
                 }
                 finally
                 {
@@ -299,11 +281,11 @@ namespace waka.Tests
                     Menu(box, "無効にする").PerformClick();
                     Assert.False(box.InputEnabled);
                     Assert.Equal("有効にする", Menu(box, "有効にする").Text);
-                    Assert.Equal(8, await Start(ku));
+                    Assert.Equal(8, await Gui.StartSearch(ku));
                     Assert.Equal("", Gui.Find<KSTextInput>(ku.YomiComp, "edtNum1").Text);
                     Menu(box, "有効にする").PerformClick();
                     Assert.True(box.InputEnabled);
-                    Assert.Equal(1, await Start(ku));
+                    Assert.Equal(1, await Gui.StartSearch(ku));
 
                     KSTextInput box3 = Box(ku, 3);
                     int recent = box3.ContextMenu.MenuItems.Cast<MenuItem>().ToList().FindLastIndex(m => m.Text == "-") + 1;
@@ -402,7 +384,7 @@ namespace waka.Tests
                     Assert.True(Gui.Find<KSShiboriComboBox>(ku.ShiboriComp, "cmbShibori2").setValue("時代"));
                     Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori2").Text = "江戸";
                     Assert.Equal("jidai=江戸", ku.ShiboriComp.ToStringPHP());
-                    Assert.Equal(0, await Start(ku));
+                    Assert.Equal(0, await Gui.StartSearch(ku));
                     Assert.Equal("2", Gui.Find<KSTextInput>(ku.YomiComp, "edtNum1").Text);
                     Assert.False(Gui.Find<Button>(ku.SearchButtonsComp, "btnViewList").Enabled);
                 }

@@ -51,24 +51,6 @@ namespace waka.Tests
             return common;
         }
 
-        // 検索開始を押し、合計が出る（MessageFinishedSearch）まで待って合計を返す
-        static async Task<int> Start(KSSearchCommon common)
-        {
-            bool done = false;
-            OnMessageFinishedSearch h = (s, e) => done = true;
-            common.MessageFinishedSearch += h;
-            try
-            {
-                Gui.Find<Button>(common.SearchButtonsComp, "btnSearch").PerformClick();
-                await Gui.Until(() => done);
-            }
-            finally
-            {
-                common.MessageFinishedSearch -= h;
-            }
-            return common.SearchButtonsComp.TotalEdit;
-        }
-
         // 開いた窓（結果、本文、ダイアログ）を閉じてからメイン画面を閉じる。失敗した時にも次のテストに残さない
         static async Task Close(FormWakaMain main)
         {
@@ -126,19 +108,19 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はる"), (6, "*けり$"));
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     Assert.Equal("8", Num(ku, 1));
                     Assert.Equal("7", Num(ku, 6));
                     Assert.True(Gui.Find<Button>(ku.SearchButtonsComp, "btnViewList").Enabled);
                     Assert.Equal("データの取得を完了しました", Status(main));
 
                     Fill(main, TAB_KU, (1, "ほととぎす"));
-                    Assert.Equal(0, await Start(ku));
+                    Assert.Equal(0, await Gui.StartSearch(ku));
                     Assert.Equal("0", Num(ku, 1));
                     Assert.False(Gui.Find<Button>(ku.SearchButtonsComp, "btnViewList").Enabled);
 
                     Fill(main, TAB_KU, (1, "あきのゆふぐれ$"), (2, "-こころなき"), (3, "ふるいけ"));
-                    Assert.Equal(3, await Start(ku));
+                    Assert.Equal(3, await Gui.StartSearch(ku));
                     Assert.Equal("4", Num(ku, 1));
                     Assert.Equal("2", Num(ku, 2));
                     Assert.Equal("1", Num(ku, 3));
@@ -160,7 +142,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
-                    Assert.Equal(5, await Start(ku));
+                    Assert.Equal(5, await Gui.StartSearch(ku));
                     Fill(main, TAB_KU);
                     Gui.Find<Button>(ku.SearchButtonsComp, "btnSearch").PerformClick();
                     ToolStripItem label = Gui.Find<StatusStrip>(main, "statusStrip1").Items["StatusStripLabel"];
@@ -168,7 +150,7 @@ namespace waka.Tests
                     Assert.Equal(System.Drawing.Color.Red, label.ForeColor);
                     Assert.Equal(5, ku.SearchButtonsComp.TotalEdit);
                     Fill(main, TAB_KU, (1, "ほととぎす"));
-                    Assert.Equal(0, await Start(ku));
+                    Assert.Equal(0, await Gui.StartSearch(ku));
                     Assert.Equal("データの取得を完了しました", label.Text);
                     Assert.NotEqual(System.Drawing.Color.Red, label.ForeColor);
                 }
@@ -189,14 +171,14 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "*けり$"));
-                    Assert.Equal(7, await Start(ku));
+                    Assert.Equal(7, await Gui.StartSearch(ku));
                     Choose(ku.SearchButtonsComp, "btnkosi");
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     Choose(ku.SearchButtonsComp, "btnall");
                     Choose(ku.SearchButtonsComp, "rdoKashuOnly");
-                    Assert.Equal(7, await Start(ku));
+                    Assert.Equal(7, await Gui.StartSearch(ku));
                     Choose(ku.SearchButtonsComp, "rdoKaidaiOnly");
-                    Assert.Equal(0, await Start(ku));
+                    Assert.Equal(0, await Gui.StartSearch(ku));
                     Choose(ku.SearchButtonsComp, "rdoKashuAll");
 
                     // 作者欄は国歌大観だけを選んだ時に使える
@@ -205,12 +187,12 @@ namespace waka.Tests
                     Choose(ku.SearchButtonsComp, "btnkota");
                     Assert.True(ku.SearchKotaHito.Enabled);
                     Fill(main, TAB_KU, (1, "はな"));
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     hito.Text = "小野小町";
-                    Assert.Equal(1, await Start(ku));
+                    Assert.Equal(1, await Gui.StartSearch(ku));
                     Fill(main, TAB_KU);
                     hito.Text = "小野小町";
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     Choose(ku.SearchButtonsComp, "btnall");
                 }
                 finally
@@ -231,23 +213,23 @@ namespace waka.Tests
                 Control opt = goi.SearchGoiOptComp;
                 try
                 {
-                    Assert.Equal(12, await Start(goi));
+                    Assert.Equal(12, await Gui.StartSearch(goi));
                     Assert.Equal("12", Num(goi, 1));
                     Assert.True(Gui.Find<Button>(goi.SearchButtonsComp, "btnViewList").Enabled);
                     Fill(main, TAB_GOI, (1, "ほととぎす"));
-                    Assert.Equal(0, await Start(goi));
+                    Assert.Equal(0, await Gui.StartSearch(goi));
                     Fill(main, TAB_GOI, (1, "!*春"), (2, "-!*花"));
-                    Assert.Equal(11, await Start(goi));
+                    Assert.Equal(11, await Gui.StartSearch(goi));
 
                     Choose(goi.SearchButtonsComp, "btnkota");
                     Assert.True(Gui.Find<CheckBox>(opt, "chkRangeKotaJo").Enabled);
                     Assert.False(Gui.Find<CheckBox>(opt, "chkRangeKosiJo").Enabled);
                     Fill(main, TAB_GOI, (1, "!*春"));
-                    Assert.Equal(7, await Start(goi));
+                    Assert.Equal(7, await Gui.StartSearch(goi));
                     // 一つ外すと全共通も外れ、残りの欄だけが waka= で送られる
                     Gui.Find<CheckBox>(opt, "chkRangeKotaJo").Checked = false;
                     Assert.False(Gui.Find<CheckBox>(opt, "chkRangeAll").Checked);
-                    Assert.Equal(4, await Start(goi));
+                    Assert.Equal(4, await Gui.StartSearch(goi));
                     Gui.Find<CheckBox>(opt, "chkRangeKotaJo").Checked = true;
                     Assert.True(Gui.Find<CheckBox>(opt, "chkRangeAll").Checked);
 
@@ -256,9 +238,9 @@ namespace waka.Tests
                     Assert.False(Gui.Find<CheckBox>(opt, "chkRangeKotaJo").Enabled);
                     Assert.True(Gui.Find<GroupBox>(opt, "grpKosiBousho").Bottom <= opt.Height);
                     Fill(main, TAB_GOI, (1, "!*紅"));
-                    Assert.Equal(2, await Start(goi));
+                    Assert.Equal(2, await Gui.StartSearch(goi));
                     Choose(opt, "rdoKosiBoushoOther");
-                    Assert.Equal(1, await Start(goi));
+                    Assert.Equal(1, await Gui.StartSearch(goi));
                 }
                 finally
                 {
@@ -324,7 +306,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
-                    Assert.Equal(5, await Start(ku));
+                    Assert.Equal(5, await Gui.StartSearch(ku));
                     FormResult frm = await View(ku.SearchButtonsComp, FormResult.Instance);
                     KSListBox lst = Gui.Find<KSListBox>(frm, "lstView");
                     Assert.Equal("検索結果 検索条件=はな", frm.Text);
@@ -372,7 +354,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon goi = Fill(main, TAB_GOI, (1, "!*苫屋"));
-                    Assert.Equal(2, await Start(goi));
+                    Assert.Equal(2, await Gui.StartSearch(goi));
                     FormResult frm = await View(goi.SearchButtonsComp, FormResult.Instance);
                     Assert.Equal(new List<string> { "苫屋" }, frm.SearctTexts);
                     KSListBox lst = Gui.Find<KSListBox>(frm, "lstView");
@@ -411,7 +393,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
-                    Assert.Equal(5, await Start(ku));
+                    Assert.Equal(5, await Gui.StartSearch(ku));
                     FormResult frm = await View(ku.SearchButtonsComp, FormResult.Instance);
                     Assert.False(ku.SearchButtonsComp.ChkNotSearch.Enabled);
                     Gui.Find<Button>(frm, "btnSearchShibori").PerformClick();
@@ -421,9 +403,9 @@ namespace waka.Tests
 
                     KSSearchCommon inner = Fill(sub, TAB_KU, (1, "*けり$"));
                     Assert.True(inner.SearchButtonsComp.ChkNotSearch.Enabled);
-                    Assert.Equal(2, await Start(inner));
+                    Assert.Equal(2, await Gui.StartSearch(inner));
                     inner.SearchButtonsComp.ChkNotSearch.Checked = true;
-                    Assert.Equal(3, await Start(inner));
+                    Assert.Equal(3, await Gui.StartSearch(inner));
                     res = await View(inner.SearchButtonsComp, null);
                     Assert.NotSame(FormResult.Instance, res);
                     Assert.Equal(new[] { "1011", "2102", "3004" }, Gui.Find<KSListBox>(res, "lstView").Items.Cast<WTContent>().Select(c => c["utaid"]));
@@ -449,7 +431,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "みわたせば"));
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     FormResult frm = await View(ku.SearchButtonsComp, FormResult.Instance);
                     Gui.Find<Button>(frm, "btnSearchShibori").PerformClick();
                     await Gui.Until(() => (sub = Application.OpenForms.OfType<FormWakaMain>().FirstOrDefault(f => f != main && f.Visible)) != null);
@@ -457,9 +439,9 @@ namespace waka.Tests
 
                     KSSearchCommon inner = Fill(sub, TAB_KU, (1, "ほととぎす"));
                     inner.SearchButtonsComp.ChkNotSearch.Checked = true;
-                    Assert.Equal(2, await Start(inner));
+                    Assert.Equal(2, await Gui.StartSearch(inner));
                     Fill(sub, TAB_KU, (1, "*ゆふぐれ$"));
-                    Assert.Equal(0, await Start(inner));
+                    Assert.Equal(0, await Gui.StartSearch(inner));
                 }
                 finally
                 {
@@ -486,7 +468,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, yomi));
-                    Assert.Equal(hits, await Start(ku));
+                    Assert.Equal(hits, await Gui.StartSearch(ku));
                     Assert.Equal(hits.ToString(), Num(ku, 1));
                 }
                 finally
@@ -510,11 +492,11 @@ namespace waka.Tests
                     knk.SaveHistory = true;
                     if (File.Exists(histPath_)) File.Delete(histPath_);
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "ほととぎす"));
-                    await Start(ku);
+                    await Gui.StartSearch(ku);
                     Fill(main, TAB_KU, (1, "はな"), (6, "*けり$"));
-                    await Start(ku);
+                    await Gui.StartSearch(ku);
                     KSSearchCommon goi = Fill(main, TAB_GOI, (1, "!*春"));
-                    await Start(goi);
+                    await Gui.StartSearch(goi);
 
                     Fill(main, TAB_KU);
                     List<string> items = null;
@@ -562,7 +544,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"), (7, "*けり$"));
-                    Assert.Equal(2, await Start(ku));
+                    Assert.Equal(2, await Gui.StartSearch(ku));
                     Button clear = Gui.Find<Button>(ku.SearchButtonsComp, "btnClear");
 
                     Task no = WhenShown("MessageBoxForm", f => f.DialogResult = DialogResult.Cancel);
@@ -593,7 +575,7 @@ namespace waka.Tests
                 try
                 {
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
-                    Assert.Equal(5, await Start(ku));
+                    Assert.Equal(5, await Gui.StartSearch(ku));
                     FormResult frm = await View(ku.SearchButtonsComp, FormResult.Instance);
                     string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
                     string[] old = Directory.GetFiles(dir, "*.pdf");
