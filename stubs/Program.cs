@@ -11,8 +11,8 @@
 //   WakaKankyo.MainURL     = http://localhost:7071        (TargetURL = MainURL/<subdir>/ for the PHP pages
 //                            and image/<app>/<name>.bmp, LogoutURL = MainURL/api/Logout, meigetu/image/..)
 //   ini "loginurl"         = http://localhost:7071/api/Login
-//   the hard-coded hosts answer under the same paths here: https://login.example/api/{user,mail,ninsho}/<x>
-//   and /api/trylogin, https://storage.example/prog/settings.ini, https://gaiji-store.example/webtosho-gaiji/<name>.
+//   the hosts of WakaKankyo.MemberURL, StorageURL and GaijiURL (ini memberurl, storageurl, gaijiurl) answer
+//   under the same paths here: api/{user,mail,ninsho}/<x>, api/trylogin, prog/settings.ini, webtosho-gaiji/<name>.
 // Routing is on the last path segment (so /api/api/X, //x.php and /webwaka3v4/x.php all work); the key
 // may come as code= or x-functions-key and any key is accepted.
 using System;
