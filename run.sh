@@ -15,6 +15,7 @@ fi
 # The printer: a CUPS queue that prints to PDF files in ~/PDF
 if ! lpstat -d 2>/dev/null | grep -q ': PDF'; then
   pgrep -x cupsd >/dev/null || cupsd
+  for _ in $(seq 50); do lpstat -r >/dev/null 2>&1 && break; sleep 0.1; done
   lpadmin -p PDF -E -v cups-pdf:/ -P /usr/share/ppd/cups-pdf/CUPS-PDF_opt.ppd 2>/dev/null && lpadmin -d PDF
 fi
 dotnet build waka.sln -nologo -v q || exit 1
