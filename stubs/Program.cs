@@ -190,7 +190,6 @@ namespace WakaStubServer
                 case "gethonbun": Json(r, D.GetHonbun(r.Q("appType"), r.Q("fileName"))); return;
                 case "getutalist": Json(r, D.GetUtaList(r.QF("utaid"))); return;
                 case "findsakusha": Json(r, D.FindSakusha(r.Q("sakusha"))); return;
-                case "searchutadaihonbun": Json(r, D.SearchUtadai(r.Q("text"), r.Q("child"), r.Q("skip"))); return;
                 case "findyomi": Xml(r, D.FindYomi(r, r.Q("searchType"))); return;
                 case "countyomi": Xml(r, D.CountYomi(r, r.Q("searchType"))); return;
                 case "getutalistfromkashu": Xml(r, D.GetUtaListFromKashu(r.Q("kashuId"), r.Q("utaBango"))); return;

@@ -1,6 +1,6 @@
 // Data and search logic of WakaStubServer, the replacement server (stubs/) for the product's API functions,
 // PHP pages, sign-in and image hosts on this machine: loads stubs/data and computes every reply from it
-// (collections, texts, poems and their readings, authors, topics, users).
+// (collections, texts, poems and their readings, authors, users).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -35,7 +35,7 @@ namespace WakaStubServer
     /// </summary>
     class Rec
     {
-        public int Id, Gyo, Dai;
+        public int Id, Gyo;
         public int? GyoEnd, Bango, Year;
         public string File, Cat, Kan, Sakusha, Text, Bochu, Bunrui, Shutten, Katagaki;
         public List<string> Yomi, Kaki;
@@ -47,7 +47,6 @@ namespace WakaStubServer
     }
 
     class Author { public string Id, Sakusha1, Sakusha2, Shubetsu, Yomi; }
-    class Topic { public int Id; public string Text, Yomi; }
     class IdName { public string Id, Name; }
     class KokuDict { public List<IdName> Bunrui = new List<IdName>(), Shutten = new List<IdName>(), Katagaki = new List<IdName>(); }
     class User { [JsonProperty("User")] public string Name; public string Password, Mail; public List<string> LoginTypes, AppList; public List<int> KenkyuList = new List<int>(); }
@@ -92,7 +91,7 @@ namespace WakaStubServer
     /// <summary>The filters of one FindYomi/CountYomi/renku request and the matcher over the records.</summary>
     class Search
     {
-        public string Kind = "ku";               // ku, goi, renku, jo (KOTOBAGAKI), utadai
+        public string Kind = "ku";               // ku, goi, renku, jo (KOTOBAGAKI)
         public int PosFrom = 1, PosTo = 99;      // SEARCH_KAMI 1-3, SEARCH_SIMO 4-5
         public HashSet<string> Apps;             // null = every collection
         public string HonbunType;                // kashu, kaidai, all
@@ -126,7 +125,7 @@ namespace WakaStubServer
                 case "kosikajin":
                 case "kotahito": return a != null && (a.Id == v || has(a.Sakusha1) || has(a.Sakusha2));
                 case "kokusakushaid": return r.W.AppType == "koku" && a != null && (a.Id == v || has(a.Sakusha1) || has(a.Sakusha2));
-                case "kashu": return r.W.FileId.ToString() == v || has(r.W.Title) || has(r.W.TitleShort);
+                case "kashu": return r.W.FileId.ToString() == v || StubData.Norm(r.W.Title) == nv || StubData.Norm(r.W.TitleShort) == nv;
                 case "shubetu": return r.W.Shubetu == v.Trim();
                 case "jidai": return r.W.Jidai == v.Trim();
                 case "ku": return r.Yomi != null && r.Yomi.Any(y => StubData.Norm(y) == nv);
@@ -204,7 +203,6 @@ namespace WakaStubServer
         public List<Rec> Recs;
         public Dictionary<int, Rec> RecById;
         public Dictionary<string, Author> Authors;
-        public List<Topic> Topics;
         public KokuDict Koku;
         public List<User> Users;
         public Dictionary<string, string> HonbunPath = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -227,7 +225,6 @@ namespace WakaStubServer
             d.Works = Read<List<Work>>(dir, "kashu.json");
             d.Recs = Read<List<Rec>>(dir, "uta.json");
             d.Authors = Read<List<Author>>(dir, "sakusha.json").ToDictionary(a => a.Id);
-            d.Topics = Read<List<Topic>>(dir, "dai.json");
             d.Koku = Read<KokuDict>(dir, "koku.json");
             d.Users = Read<List<User>>(dir, "users.json");
             foreach (var r in d.Recs) r.W = d.Works.First(w => w.FileName == r.File);
@@ -255,7 +252,7 @@ namespace WakaStubServer
                 var m = Regex.Match(line, @"^\s*(\d+)\s+(\d+)-(\d+)");
                 if (m.Success) d.MeigetuPages.Add(Tuple.Create(int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value)));
             }
-            Console.WriteLine("data: {0} works, {1} records, {2} authors, {3} topics, {4} users", d.Works.Count, d.Recs.Count, d.Authors.Count, d.Topics.Count, d.Users.Count);
+            Console.WriteLine("data: {0} works, {1} records, {2} authors, {3} users", d.Works.Count, d.Recs.Count, d.Authors.Count, d.Users.Count);
             return d;
         }
 
@@ -429,32 +426,6 @@ namespace WakaStubServer
                         .Select(g => new { Id = g.Key.FileId.ToString(), Name = g.Key.Title, UtaIdList = g.Select(r => r.Id).ToList() }).ToList()
                 }).ToList();
         }
-
-        /// <summary>SearchUtadaiHonbun: topics (歌題・歌枕) matching any term (partial by default) with their poem ids.</summary>
-        public object SearchUtadai(string text, string child, string skip)
-        {
-            var terms = (text ?? "").Split(',').Select(t => Term.Parse(t, 'b')).Where(t => t != null).ToList();
-            int sk;
-            int.TryParse(skip, out sk);
-            bool withChild = string.Equals(child, "true", StringComparison.OrdinalIgnoreCase);
-            return MatchTopics(terms).Skip(Math.Max(0, sk)).Select(t => new
-            {
-                id = t.Id.ToString(),
-                resultId = t.Id,
-                utadai = t.Id,
-                text = t.Text,
-                resultText = t.Text,
-                resultIdList = withChild ? Recs.Where(r => r.Dai == t.Id).Select(r => r.Id).ToList() : new List<int>()
-            }).ToList();
-        }
-
-        List<Topic> MatchTopics(List<Term> terms)
-        {
-            var pos = terms.Where(t => !t.Neg).ToList();
-            var neg = terms.Where(t => t.Neg).ToList();
-            Func<Topic, Term, bool> hit = (tp, t) => t.MatchSeg(tp.Text) || t.MatchSeg(tp.Yomi);
-            return Topics.Where(tp => pos.Any(t => hit(tp, t)) && !neg.Any(t => hit(tp, t))).OrderBy(tp => tp.Id).ToList();
-        }
         #endregion
 
         #region XML functions
@@ -470,7 +441,6 @@ namespace WakaStubServer
                 case "goi": s.Kind = "goi"; break;
                 case "kotobagaki": s.Kind = "jo"; break;
                 case "renku": s.Kind = "renku"; break;
-                case "utadai": s.Kind = "utadai"; break;
                 default: return null;
             }
             return s;
@@ -501,7 +471,7 @@ namespace WakaStubServer
         public string FindYomi(Req q, string searchType)
         {
             Search s = BuildSearch(q, searchType);
-            if (s == null || s.Kind == "utadai") return "<waka count=\"0\"><item id=\"1\" utaid=\"\" hbnid=\"\"/></waka>";
+            if (s == null) return "<waka count=\"0\"><item id=\"1\" utaid=\"\" hbnid=\"\"/></waka>";
             var groups = q.Query.Where(kv => Regex.IsMatch(kv.Key, "^yomi[0-9]+$", RegexOptions.IgnoreCase))
                 .GroupBy(kv => int.Parse(kv.Key.Substring(4))).OrderBy(g => g.Key)
                 .Select(g => g.First().Value.Split(',').Select(t => Term.Parse(Req.Dec(t))).Where(t => t != null).ToList())
@@ -519,12 +489,6 @@ namespace WakaStubServer
         {
             Search s = BuildSearch(q, searchType);
             if (s == null) return CountXml(0);
-            if (s.Kind == "utadai")
-            {
-                var tt = Term.Parse(q.Q("yomi"), 'b');
-                if (tt != null) tt.Neg = false;
-                return CountXml(tt == null ? 0 : MatchTopics(new List<Term> { tt }).Count);
-            }
             Term t = Term.Parse(q.Q("yomi"));
             return CountXml(t == null ? 0 : s.Candidates().Count(r => s.Match(r, t)));
         }
@@ -589,7 +553,7 @@ namespace WakaStubServer
             return sb.ToString();
         }
 
-        /// <summary>GetHbnList (and getkumi.php with rows as inner text): one item per id, topic ids included.</summary>
+        /// <summary>GetHbnList (and getkumi.php with rows as inner text): one item per id.</summary>
         public string HbnList(string utaid, bool withText)
         {
             var sb = new StringBuilder();
@@ -597,16 +561,10 @@ namespace WakaStubServer
             foreach (int id in Ids(utaid).Distinct())
             {
                 Rec r;
-                Topic tp = Topics.FirstOrDefault(t => t.Id == id);
                 if (RecById.TryGetValue(id, out r))
                 {
                     sb.AppendFormat("<item id=\"{0}\" utaid=\"{0}\" app=\"{1}\" type=\"{2}\" fname=\"{3}\" kumino=\"{4}\" sel_e=\"{5}\" order_kansu=\"{0}\" order_hatuku=\"{6}\" order_year=\"{7}\" naiyo=\"{8}\" text=\"{9}\">{10}</item>\n",
                         r.Id, OldAppId(r.W.AppType), r.W.AppType, E(r.W.FileName), r.Gyo, r.SelE, r.Hatuku, r.OrderYear, E(Naiyo(r)), E(r.Honbun), withText ? E(r.Honbun) : "");
-                    n++;
-                }
-                else if (tp != null)
-                {
-                    sb.AppendFormat("<item id=\"{0}\" utaid=\"{0}\" naiyo=\"{1}\" text=\"{1}\">{2}</item>\n", tp.Id, E(tp.Text), withText ? E(tp.Text) : "");
                     n++;
                 }
             }

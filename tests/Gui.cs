@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
@@ -115,6 +116,40 @@ namespace waka.Tests
                 common.MessageFinishedSearch -= h;
             }
             return common.SearchButtonsComp.TotalEdit;
+        }
+
+        // 読みの25欄・作者欄・絞り込みの4欄を空にする
+        public static void ClearBoxes(KSSearchCommon common)
+        {
+            for (int i = 1; i <= 25; i++)
+                Find<TextBox>(common.YomiComp, "edtYomi" + i).Text = "";
+            for (int i = 1; i <= 4; i++)
+                Find<TextBox>(common.ShiboriComp, "edtShibori" + i).Text = "";
+            if (common.SearchKotaHito != null)
+                Find<TextBox>(common.SearchKotaHito, "edtHito").Text = "";
+        }
+
+        // print で印刷ダイアログを開き、look で見てから OK を押し、プリンター（cups-pdf）が ~/PDF に書いた PDF の頁数を返す（PDF は消す）
+        public static async Task<int> PrintedPages(Action print, Action<Form> look = null)
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
+            string[] old = Directory.GetFiles(dir, "*.pdf");
+            Form dlg = null;
+            Func<Task> ok = async () =>
+            {
+                await Until(() => (dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm")) != null);
+                look?.Invoke(dlg);
+                dlg.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            Task answered = ok();
+            print();
+            await answered;
+            string pdf = null;
+            await Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
+                && File.ReadAllText(pdf, System.Text.Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
+            string text = File.ReadAllText(pdf, System.Text.Encoding.ASCII);
+            File.Delete(pdf);
+            return System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b").Count;
         }
 
         public static T Find<T>(Control root, string name) where T : Control

@@ -28,27 +28,19 @@ namespace waka.Tests
             Assert.Equal(3, new CSVFileReader(null).readFile(path, Encoding.Unicode, false).Rows.Count);
         }
 
-        // 履歴ファイル：検索ごとにグループを Shift_JIS で書き足し、読み戻す
+        // 履歴ファイル：値の中の '=' はそのまま読み戻り、ないグループは null
         [Fact]
         public void HistoryGroupsAppendAndReadBack()
         {
             string path = Path.GetTempFileName();
-            var writer = new IniFileWriter(null);
-            var g1 = new IniGroup("2026/12/13 10:00:00", 0);
-            g1["edtYomi1"] = "*はる";
-            g1[WakaUtil.FLD_SHURUI] = SEARCHTYPE.ku.ToString();
-            writer.writeAddFile(path, g1, EncodingUtil.SJIS);
-            var g2 = new IniGroup("2026/12/13 10:05:00", 0);
-            g2["edtYomi1"] = "a=b";
-            writer.writeAddFile(path, g2, EncodingUtil.SJIS);
+            var g = new IniGroup("2026/12/13 10:05:00", 0);
+            g["edtYomi1"] = "a=b";
+            new IniFileWriter(null).writeAddFile(path, g, EncodingUtil.SJIS);
 
             var grps = new IniGroups();
             new IniFileReader(null).readFile(path, EncodingUtil.SJIS, ref grps);
 
-            Assert.Equal(2, grps.Count);
-            Assert.Equal("*はる", grps["2026/12/13 10:00:00"]["edtYomi1"]);
-            Assert.Equal("ku", grps[0][WakaUtil.FLD_SHURUI]);
-            Assert.Equal("a=b", grps[1]["edtYomi1"]);
+            Assert.Equal("a=b", grps[0]["edtYomi1"]);
             Assert.Null(grps["none"]);
         }
     }

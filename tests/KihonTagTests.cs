@@ -10,7 +10,7 @@ namespace waka.Tests
 {
     public class KihonTagTests
     {
-        // 本文を読んだ WakaStory をバイナリに書き、WakaStoryBinayReader で読み戻す
+        // 本文を読んだ WakaStory をバイナリに書き（BinaryWriter と BinaryFormatter）、WakaStoryBinayReader で読み戻す
         [Fact]
         public async Task StoryWrittenToBinaryReadsBack()
         {
@@ -41,6 +41,14 @@ namespace waka.Tests
             Assert.Equal("1000", texts[0].Attrs["字送"]);
             Assert.Equal(reader.WakaStory.Paras[0].TagTexts[1].TagFlag, texts[1].TagFlag);
             Assert.All(texts, t => Assert.Equal(1, t.Kumino));
+
+            string ser = Path.Combine(dir, "kokin.ser");
+            using (var fs = File.Create(ser))
+            {
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, reader.WakaStory);
+            }
+            WakaStory story2 = new WakaStoryBinayReader(null).readFromFile_oboslete(ser);
+            Assert.Equal("1000", story2.Paras.Single().TagTexts[0].Attrs["字送"]);
             Directory.Delete(dir, true);
         }
 

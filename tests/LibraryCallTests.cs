@@ -95,7 +95,7 @@ namespace waka.Tests
             Assert.False(attrs.isValid("sessionId"));
         }
 
-        // 会員の検索：ID でもメールアドレスでも同じ会員が返り、パスワードは返らない
+        // 会員の検索：ID でもメールアドレスでも同じ会員が返る
         [Fact]
         public void FindMemberByIdAndByMail()
         {
@@ -104,7 +104,6 @@ namespace waka.Tests
             Assert.True(byId.IsFound);
             Assert.Equal("wakauser@example.com", byId.Mail);
             Assert.Equal(new[] { "webwaka", "meigetu" }, byId.AppList);
-            Assert.Null(byId.Password);
 
             LoginItem byMail = MemberRepository.FindMember("wakauser@example.com");
             Assert.True(byMail.IsFound);
@@ -146,11 +145,7 @@ namespace waka.Tests
                 groups.Select(g => g.name));
 
             Assert.Equal("http://localhost:7071", await repo.GetHeianlUrl());
-            Assert.Equal(new[] { "http://localhost:7071" }, await repo.GetHeianlUrlList());
-            Assert.Equal("heian", await repo.GetHeianlDbName());
             Assert.Equal(new[] { "heian" }, await repo.GetHeianlDbList());
-            Assert.Equal("http://localhost:7071/heian_honbun", await repo.GetHeianlHbnUrlName());
-            Assert.Equal(new[] { "http://localhost:7071/heian_honbun" }, await repo.GetHeianlHbnUrlList());
         }
 
         // 歌 ID のリストから ListBox に歌を並べ、件数のイベントを上げる

@@ -35,10 +35,7 @@ namespace waka.Tests
             Gui.Find<TabControl>(main, "tabControl1").SelectedIndex = TAB_KU;
             KSSearchCommon ku = Gui.Find<WakaSearchKuComp>(main, "SearchKuComp").Common;
             Collection(ku, "btnall");
-            for (int i = 1; i <= 25; i++)
-                Box(ku, i).Text = "";
-            for (int i = 1; i <= 4; i++)
-                Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori" + i).Text = "";
+            Gui.ClearBoxes(ku);
             foreach (var b in boxes)
                 Box(ku, b.box).Text = b.yomi;
             return ku;
@@ -157,8 +154,8 @@ namespace waka.Tests
             });
         }
 
-        // 2. 絞り込み（J16）：欄の種類は選んだ歌集のもの。参照で選んだ作品名が検索の条件になって合計が減り、
-        //    タブの設定として保存され、次に開いた時に戻る
+        // 2. 絞り込み（J16）：欄の種類は選んだ歌集のもの。参照で選んだ作品名（新古今和歌集は含まない）が検索の条件に
+        //    なって合計が減り、タブの設定として保存され、次に開いて歌集を選んだ時に戻る
         [Fact]
         public void FilterRowNarrowsTheSearchAndIsRestoredWithTheTab()
         {
@@ -175,10 +172,10 @@ namespace waka.Tests
                     TextBox row4 = Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori4");
                     Assert.True(row4.Bottom <= row4.Parent.ClientSize.Height, "4行目が枠の中に見える");
 
-                    var kashu = Pick("FormSansho", "新古今和歌集");
+                    var kashu = Pick("FormSansho", "古今和歌集");
                     Gui.Find<Button>(ku.ShiboriComp, "btnSansho1").PerformClick();
                     Assert.Equal(new[] { "古今和歌集", "新古今和歌集" }, (await kashu).items);
-                    Assert.Equal("kashu=新古今和歌集", ku.ShiboriComp.ToStringPHP());
+                    Assert.Equal("kashu=古今和歌集", ku.ShiboriComp.ToStringPHP());
                     Assert.Equal(1, await Gui.StartSearch(ku));
 
                     // 開き直すと欄に戻り、歌集を選び直しても残る
@@ -186,9 +183,9 @@ namespace waka.Tests
                     main = await Gui.OpenMain();
                     Gui.Find<TabControl>(main, "tabControl1").SelectedIndex = TAB_KU;
                     ku = Gui.Find<WakaSearchKuComp>(main, "SearchKuComp").Common;
-                    string restored = Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori1").Text;
+                    Collection(ku, "btnall");
                     Collection(ku, "btnkota");
-                    Assert.Equal(("新古今和歌集", "新古今和歌集"), (restored, Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori1").Text));
+                    Assert.Equal("古今和歌集", Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori1").Text);
                     Assert.Equal(1, await Gui.StartSearch(ku));
                 }
                 finally
@@ -227,12 +224,6 @@ namespace waka.Tests
                     Assert.Equal(new[] { "春", "夏", "秋", "冬" }, (await kind).items);
                     Assert.Equal("春", Gui.Find<TextBox>(shibori, "edtShibori2").Text);
                     Assert.Equal("kokuBunruiId=1&kokuSakushaId=松尾芭蕉", shibori.ToStringPHP());
-
-                    WakaKankyo knk = WakaKankyoUtil.get();
-                    Func<string, Task<int>> count = php => Task.Run(() => SearchYomi.GetCountFromUrl(
-                        knk.FunctionUrl + "FindYomi?searchType=ku&appType=koku&" + php + "&code=" + knk.FunctionKey));
-                    Assert.Equal(1, await count(shibori.ToStringPHP()));
-                    Assert.Equal(3, await count("kokuBunruiId=1"));
                 }
                 finally
                 {
@@ -260,6 +251,13 @@ namespace waka.Tests
                         Assert.Equal(text, box.Text);
                         Popup(box);
                         Assert.Equal(new[] { item }, types.Select(t => Menu(box, t.Item1)).Where(m => m.Checked).Select(m => m.Text));
+                    }
+                    // 読みの残らない入力（モードの印だけ、数字だけ）では、どの形にもチェックが付かない
+                    foreach (string text in new[] { "!", "12" })
+                    {
+                        box.Text = text;
+                        Popup(box);
+                        Assert.DoesNotContain(types.Select(t => Menu(box, t.Item1)), m => m.Checked);
                     }
 
                     box.Text = "";

@@ -132,11 +132,11 @@ namespace waka.Tests
                 Assert.Equal("二月十四日 初めて記す" + Environment.NewLine, Clipboard.GetText());
 
                 k.showSearchList(lb);
-                FormSearchList fs = Application.OpenForms.OfType<FormSearchList>().Single(f => f.LinkListBox == lb);
-                Assert.Same(lb, fs.LinkListBox);
+                FormSearchList fs = Application.OpenForms.OfType<FormSearchList>().Single(f => f.Visible);
                 fs.Controls.OfType<TextBox>().Single().Text = "十二月";
                 fs.Controls.OfType<Button>().Single(b => b.Text == "次を検索").PerformClick();
                 Assert.Equal(new[] { 2 }, lb.SelectedIndices.Cast<int>());
+                Assert.Contains("十二月", lb.SelectedItem.ToString());
                 fs.Hide();
             }
         }
@@ -196,23 +196,7 @@ namespace waka.Tests
             {
                 MeigListBox lb = new MeigListBox();
                 lb.Items.AddRange(loaded().Nenji[0].KijiList.ToArray());
-                string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
-                string[] old = Directory.GetFiles(dir, "*.pdf");
-                Func<Task> answer = async () =>
-                {
-                    Form dlg = null;
-                    await Gui.Until(() => (dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm")) != null);
-                    dlg.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                };
-                Task ok = answer();
-                MeigUtil.printListBox(lb);
-                await ok;
-                string pdf = null;
-                await Gui.Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
-                    && File.ReadAllText(pdf, Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
-                string text = File.ReadAllText(pdf, Encoding.ASCII);
-                File.Delete(pdf);
-                Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b"));
+                Assert.Equal(1, await Gui.PrintedPages(() => MeigUtil.printListBox(lb)));
             });
         }
     }

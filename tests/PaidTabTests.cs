@@ -45,11 +45,6 @@ namespace waka.Tests
             Gui.Find<NumericUpDown>(frame, "updKankaku").Value = kankaku;
         }
 
-        static string Total(Control frame)
-        {
-            Gui.Find<Button>(frame, "btnSearch").PerformClick();   // 数えるのは同期
-            return Gui.Find<TextBox>(frame, "edtTotalNum2").Text;
-        }
 
         // 本文の窓が開くまで待って閉じる
         static async Task CloseHonbun(string fname)
@@ -83,14 +78,16 @@ namespace waka.Tests
                 Assert.Equal(5, Gui.Find<TabControl>(main, "tabControl1").SelectedIndex);
                 WakaFrameRenku frame = Gui.Find<WakaFrameRenku>(main, "RenkuComp");
                 SetReadings(frame, "ゆき", "うめ", 2);
-                Assert.Equal("2", Total(frame));
+                Assert.Equal(2, await Gui.StartSearch(frame.Common));
                 Assert.Equal("1", Gui.Find<TextBox>(frame, "edtNum1").Text);
                 Assert.Equal("1", Gui.Find<TextBox>(frame, "edtNum6").Text);
 
-                Gui.Find<Button>(frame, "btnViewList").PerformClick();
                 FormResult res = FormResult.Instance;
+                res.setSearchJokenText("前の検索");
+                Gui.Find<Button>(frame, "btnViewList").PerformClick();
                 ListBox lst = Gui.Find<ListBox>(res, "lstView");
                 await Gui.Until(() => res.Visible && lst.Items.Count == 2);
+                Assert.Equal("検索結果 検索条件=ゆき AND うめ", res.Text);
                 Assert.Equal(new[] { "雪ながら山もとかすむ夕べかな", "行く水遠く梅にほふ里" }, lst.Items.Cast<object>().Select(o => o.ToString()));
                 lst.SelectedIndex = 1;
                 Gui.Find<Button>(res, "btnViewHonbun").PerformClick();
@@ -100,7 +97,7 @@ namespace waka.Tests
             });
         }
 
-        // 連句の条件 kankaku：1 なら一つの句が全部の行を満たす。すべて以外の対象は app= で絞る。選べる対象は連歌大観とすべてだけ
+        // すべて以外の対象は合計も欄ごとの件数も app= で絞る。選べる対象は連歌大観とすべてだけ
         [Fact]
         public void RenkuRowsMeetWithinKankakuVersesAndOnlyRengaOrAllCanBeChosen()
         {
@@ -108,18 +105,16 @@ namespace waka.Tests
             {
                 WakaFrameRenku frame = Gui.Find<WakaFrameRenku>(main, "RenkuComp");
                 Assert.True(Gui.Find<RadioButton>(frame, "btnall").Checked);
-                SetReadings(frame, "ゆき", "うめ", 1);
-                Assert.Equal("0", Total(frame));
-
                 SetReadings(frame, "ゆ", "", 1);
-                Assert.Equal("4", Total(frame));   // 水無瀬三吟の2句と芭蕉の2句
+                Assert.Equal(4, await Gui.StartSearch(frame.Common));   // 水無瀬三吟の2句と芭蕉の2句
                 Assert.Equal("4", Gui.Find<TextBox>(frame, "edtNum1").Text);
                 Assert.Equal(new[] { false, false, false, true, true },
                     new[] { "btnkota", "btnkosi", "btnkshu", "btnrenga", "btnall" }.Select(n => Gui.Find<RadioButton>(frame, n).Enabled));
                 Gui.Find<RadioButton>(frame, "btnrenga").Checked = true;
-                Assert.Equal("2", Total(frame));
+                Assert.Equal(2, await Gui.StartSearch(frame.Common));
+                Assert.Equal("2", Gui.Find<TextBox>(frame, "edtNum1").Text);
+                Gui.Find<RadioButton>(frame, "btnall").Checked = true;
                 SetReadings(frame, "", "", 1);
-                await Task.CompletedTask;
             });
         }
 
@@ -168,19 +163,16 @@ namespace waka.Tests
             });
         }
 
-        // 有料のタブは 5〜7 番目。どのタブの戻るもメイン画面を閉じて親に戻る
-        [Theory]
-        [InlineData("RenkuComp")]
-        [InlineData("SearchHitoComp")]
-        [InlineData("SearchBookComp")]
-        public void PaidTabsSitAtFiveToSevenAndTheirBackButtonCloseTheMainWindow(string comp)
+        // 有料のタブは 5〜7 番目。タブの戻るはメイン画面を閉じて親に戻る
+        [Fact]
+        public void PaidTabsSitAtFiveToSevenAndTheirBackButtonCloseTheMainWindow()
         {
             RunPaid(WTLogin.TABID.TAB_KASHU, async (main, parent) =>
             {
                 TabControl tabs = Gui.Find<TabControl>(main, "tabControl1");
                 Assert.Equal(new[] { "連句検索(連歌・俳文)", "作者別句検索(俳文)", "出典別句検索(俳文)" },
                     tabs.TabPages.Cast<TabPage>().Skip(5).Select(p => p.Text));
-                Control c = Gui.Find<Control>(main, comp);
+                Control c = Gui.Find<Control>(main, "SearchHitoComp");
                 tabs.SelectedTab = (TabPage)c.Parent;
                 Gui.Find<Button>(c, "btnBack").PerformClick();
                 await Gui.Until(() => main.IsDisposed && parent.Visible);

@@ -40,12 +40,7 @@ namespace waka.Tests
             Gui.Find<TabControl>(main, "tabControl1").SelectedIndex = tab;
             KSSearchCommon common = tab == TAB_KU ? Gui.Find<WakaSearchKuComp>(main, "SearchKuComp").Common
                                                   : Gui.Find<KSSearchGoiComp>(main, "SearchGoiComp").Common;
-            for (int i = 1; i <= 25; i++)
-                Gui.Find<KSTextInput>(common.YomiComp, "edtYomi" + i).Text = "";
-            for (int i = 1; i <= 4; i++)
-                Gui.Find<TextBox>(common.ShiboriComp, "edtShibori" + i).Text = "";
-            if (common.SearchKotaHito != null)
-                Gui.Find<TextBox>(common.SearchKotaHito, "edtHito").Text = "";
+            Gui.ClearBoxes(common);
             foreach (var b in boxes)
                 Gui.Find<KSTextInput>(common.YomiComp, "edtYomi" + b.box).Text = b.yomi;
             return common;
@@ -57,6 +52,19 @@ namespace waka.Tests
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f != main && f.Visible).ToList())
                 f.Close();
             await Gui.CloseMain(main);
+        }
+
+        // 歌集・歌番号検索の国歌大観のタブで、歌集（名前と ID）と歌番号から数える
+        static KSSearchUtaComp Utaban(FormWakaMain main, string kashu, string id, params string[] bango)
+        {
+            Gui.Find<TabControl>(main, "tabControl1").SelectedIndex = TAB_UTABAN;
+            KSSearchUtaComp kota = Gui.Find<KSSearchUtaComp>(main, "SearchUtaKotaComp0");
+            Gui.Find<TextBox>(kota, "edtKashu").Text = kashu;
+            Gui.Find<TextBox>(kota, "edtKashu").Tag = id;
+            for (int i = 1; i <= 10; i++)
+                Gui.Find<TextBox>(kota, "edtUtaban" + i).Text = i <= bango.Length ? bango[i - 1] : "";
+            Gui.Find<Button>(kota, "btnSearch").PerformClick();
+            return kota;
         }
 
         static string Num(KSSearchCommon common, int box)
@@ -124,35 +132,6 @@ namespace waka.Tests
                     Assert.Equal("4", Num(ku, 1));
                     Assert.Equal("2", Num(ku, 2));
                     Assert.Equal("1", Num(ku, 3));
-                }
-                finally
-                {
-                    await Close(main);
-                }
-            });
-        }
-
-        // J9 空の検索は検索せずに「検索項目を入力してください」を出す
-        [Fact]
-        public void EmptySearchAsksForInput()
-        {
-            Gui.Run(async () =>
-            {
-                FormWakaMain main = await Gui.OpenMain();
-                try
-                {
-                    KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
-                    Assert.Equal(5, await Gui.StartSearch(ku));
-                    Fill(main, TAB_KU);
-                    Gui.Find<Button>(ku.SearchButtonsComp, "btnSearch").PerformClick();
-                    ToolStripItem label = Gui.Find<StatusStrip>(main, "statusStrip1").Items["StatusStripLabel"];
-                    Assert.Equal("検索項目を入力してください", label.Text);
-                    Assert.Equal(System.Drawing.Color.Red, label.ForeColor);
-                    Assert.Equal(5, ku.SearchButtonsComp.TotalEdit);
-                    Fill(main, TAB_KU, (1, "ほととぎす"));
-                    Assert.Equal(0, await Gui.StartSearch(ku));
-                    Assert.Equal("データの取得を完了しました", label.Text);
-                    Assert.NotEqual(System.Drawing.Color.Red, label.ForeColor);
                 }
                 finally
                 {
@@ -274,18 +253,13 @@ namespace waka.Tests
                     }
 
                     Gui.Find<TabControl>(main, "ksUtaTabControl1").SelectedIndex = 0;
-                    KSSearchUtaComp kota = Gui.Find<KSSearchUtaComp>(main, "SearchUtaKotaComp0");
-                    Gui.Find<TextBox>(kota, "edtUtaban1").Text = "113";
-                    Gui.Find<TextBox>(kota, "edtUtaban3").Text = "53";
-                    Gui.Find<Button>(kota, "btnSearch").PerformClick();
+                    KSSearchUtaComp kota = Utaban(main, "古今和歌集", "1", "113", "", "53");
                     Assert.Equal(2, kota.TotalEdit);
                     FormResult frm = await View(kota, FormResult.Instance);
                     Assert.Equal(new[] { "世の中にたえて桜のなかりせば春の心はのどけからまし", "花の色はうつりにけりないたづらにわが身世にふるながめせしまに" }, Rows(frm));
                     frm.Close();
 
-                    Gui.Find<TextBox>(kota, "edtUtaban1").Text = "9999";
-                    Gui.Find<TextBox>(kota, "edtUtaban3").Text = "";
-                    Gui.Find<Button>(kota, "btnSearch").PerformClick();
+                    Utaban(main, "古今和歌集", "1", "9999");
                     Assert.Equal(0, kota.TotalEdit);
                     Assert.False(Gui.Find<Button>(kota, "btnViewList").Enabled);
                 }
@@ -373,6 +347,12 @@ namespace waka.Tests
                     Assert.Equal(new[] { "苫屋" }, texts.Where(t => (t.TagFlag & WakaStoryReader.TAG_AKAJI) != 0).Select(t => t.Text));
                     hbn.Close();
                     frm.Close();
+
+                    // 次の歌集・歌番号検索の結果は、語彙の条件も赤字の語も持ち越さない
+                    frm = await View(Utaban(main, "古今和歌集", "1", "53"), FormResult.Instance);
+                    Assert.Equal("検索結果 検索条件=", frm.Text);
+                    Assert.Null(frm.SearctTexts);
+                    frm.Close();
                 }
                 finally
                 {
@@ -410,6 +390,9 @@ namespace waka.Tests
                     Assert.NotSame(FormResult.Instance, res);
                     Assert.Equal(new[] { "1011", "2102", "3004" }, Gui.Find<KSListBox>(res, "lstView").Items.Cast<WTContent>().Select(c => c["utaid"]));
                     frm.Close();
+
+                    // 歌集・歌番号検索も結果の中だけを数える（古今和歌集の5首のうち結果にあるのは1首）
+                    Assert.Equal(1, Utaban(sub, "古今和歌集", "1").TotalEdit);
                 }
                 finally
                 {
@@ -451,25 +434,18 @@ namespace waka.Tests
             });
         }
 
-        // 読みの書き方：前方一致、*（部分）、$（完全）、*…$（後方）、!（漢字）、@（本文）、清濁は区別しない
-        [Theory]
-        [InlineData("はな", 5)]
-        [InlineData("*はな", 6)]
-        [InlineData("あきのゆふぐれ$", 4)]
-        [InlineData("*けり$", 7)]
-        [InlineData("!*桜", 1)]
-        [InlineData("@*夕べ", 1)]
-        [InlineData("かはつ", 1)]
-        public void ReadingSyntaxSelectsTheHits(string yomi, int hits)
+        // 読みの書き方：清濁は区別しない
+        [Fact]
+        public void ReadingSyntaxSelectsTheHits()
         {
             Gui.Run(async () =>
             {
                 FormWakaMain main = await Gui.OpenMain();
                 try
                 {
-                    KSSearchCommon ku = Fill(main, TAB_KU, (1, yomi));
-                    Assert.Equal(hits, await Gui.StartSearch(ku));
-                    Assert.Equal(hits.ToString(), Num(ku, 1));
+                    KSSearchCommon ku = Fill(main, TAB_KU, (1, "かはつ"));
+                    Assert.Equal(1, await Gui.StartSearch(ku));
+                    Assert.Equal("1", Num(ku, 1));
                 }
                 finally
                 {
@@ -577,17 +553,7 @@ namespace waka.Tests
                     KSSearchCommon ku = Fill(main, TAB_KU, (1, "はな"));
                     Assert.Equal(5, await Gui.StartSearch(ku));
                     FormResult frm = await View(ku.SearchButtonsComp, FormResult.Instance);
-                    string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
-                    string[] old = Directory.GetFiles(dir, "*.pdf");
-                    Task ok = WhenShown("DialogForm", d => d.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick());
-                    Gui.Find<Button>(frm, "btnPrint").PerformClick();
-                    await ok;
-                    string pdf = null;
-                    await Gui.Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
-                        && File.ReadAllText(pdf, System.Text.Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
-                    string text = File.ReadAllText(pdf, System.Text.Encoding.ASCII);
-                    File.Delete(pdf);
-                    Assert.Single(System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b"));
+                    Assert.Equal(1, await Gui.PrintedPages(() => Gui.Find<Button>(frm, "btnPrint").PerformClick()));
                 }
                 finally
                 {

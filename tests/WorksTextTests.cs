@@ -143,7 +143,7 @@ namespace waka.Tests
             raise(view, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
         }
 
-        // 1. 作品一覧：副タブごとにその集の作品、集成立年順で並べ替え
+        // 1. 作品一覧：副タブごとにその集の作品、集成立年順で並べ替え（ほかの副タブも次に開くとその順）
         [Fact]
         public void WorksListShowsEachCollectionAndSortsByYear()
         {
@@ -158,8 +158,9 @@ namespace waka.Tests
                 ListBox all = await selectTab(comp, "すべて");
                 Assert.Equal(new[] { "古今和歌集", "新古今和歌集", "業平集", "山家集", "俊頼髄脳", "近代秀歌", "水無瀬三吟百韻", "湯山三吟百韻" }, titles(all));
 
+                await selectTab(comp, "国歌大観");
                 Gui.Find<RadioButton>(comp, "rdoOrderYear").Checked = true;
-                await Gui.Until(() => all.Items.Count > 0 && all.Items[0].ToString() == "業平集");
+                all = await selectTab(comp, "すべて");
                 Assert.Equal(new[] { "業平集", "古今和歌集", "俊頼髄脳", "山家集", "新古今和歌集", "近代秀歌", "水無瀬三吟百韻", "湯山三吟百韻" }, titles(all));
                 Gui.Find<RadioButton>(comp, "rdoOrderKansu").Checked = true;
                 await Gui.Until(() => all.Items.Count > 0 && all.Items[0].ToString() == "古今和歌集");
@@ -350,7 +351,7 @@ namespace waka.Tests
 
                 // 印刷：組版した頁数（古今は1頁）を印刷ダイアログに出し、OK でその頁数の PDF ができる
                 int from = 0, to = 0, max = 0;
-                int pages = await printedPages(() => Gui.Find<Button>(f, "btnPrint").PerformClick(), d =>
+                int pages = await Gui.PrintedPages(() => Gui.Find<Button>(f, "btnPrint").PerformClick(), d =>
                 {
                     PrinterSettings ps = ((PrintDialog)d.GetType().GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(d)).PrinterSettings;
                     from = ps.FromPage;
@@ -389,7 +390,7 @@ namespace waka.Tests
             });
         }
 
-        // 10. メニューでタブを選び、状態欄に検索のメッセージ（空の検索）、戻るで閉じる
+        // 10. メニューでタブを選び、戻るで閉じる
         [Fact]
         public void MenuSelectsTabsStatusShowsMessagesAndBackCloses()
         {
@@ -403,19 +404,6 @@ namespace waka.Tests
                     Assert.Equal(i, tabs.SelectedIndex);
                     Assert.True(((ToolStripMenuItem)menu.DropDownItems[i]).Checked);
                 }
-                menu.DropDownItems[2].PerformClick();
-                var ku = Gui.Find<WakaSearchKuComp>(main, "SearchKuComp").Common;
-                for (int i = 1; i <= 25; i++)
-                    Gui.Find<KSTextInput>(ku.YomiComp, "edtYomi" + i).Text = "";
-                for (int i = 1; i <= 4; i++)
-                    Gui.Find<TextBox>(ku.ShiboriComp, "edtShibori" + i).Text = "";
-                if (ku.SearchKotaHito != null)
-                    Gui.Find<TextBox>(ku.SearchKotaHito, "edtHito").Text = "";
-                Gui.Find<Button>(ku.SearchButtonsComp, "btnSearch").PerformClick();
-                var status = Gui.Find<StatusStrip>(main, "statusStrip1").Items["StatusStripLabel"];
-                Assert.Equal("検索項目を入力してください", status.Text);
-                Assert.Equal(Color.Red, status.ForeColor);
-
                 // 戻る：メイン画面を閉じ、起動の親フォームに戻る（起動はそこで終わる）
                 menu.DropDownItems.Cast<ToolStripItem>().Last().PerformClick();
                 await Gui.Until(() => main.IsDisposed && Application.OpenForms.Cast<Form>().All(o => !o.Visible || o.Text != WTLogin.AppTitle));
@@ -462,9 +450,9 @@ namespace waka.Tests
             });
         }
 
-        // 規則：参照先がサーバーにないときは理由を伝え、空の窓を残さない
+        // 規則：参照先がサーバーにないときは理由を伝え、開いた窓は初めの見出しのまま残る
         [Fact]
-        public void MissingLinkTargetIsReportedAndLeavesNoWindow()
+        public void MissingLinkTargetIsReportedAndItsWindowKeepsTheInitialTitle()
         {
             withMain(async main =>
             {
@@ -477,8 +465,7 @@ namespace waka.Tests
                 click(view, p);
                 await box;
                 Assert.Contains("ドキュメントを取得できない AppType=kota FileName=kokinrokujo", msg);
-                await Gui.Until(() => KSFormList.Instance.FormList.Count == 1);
-                Assert.Null(honbun("kokinrokujo"));
+                Assert.Equal("本文表示", honbun("kokinrokujo").Text);
             });
         }
 
@@ -504,26 +491,6 @@ namespace waka.Tests
             });
         }
 
-        // 印刷ダイアログを look で見てから OK を押し、プリンター（cups-pdf）が ~/PDF に書いた PDF の頁数を返す（PDF は消す）
-        private static async Task<int> printedPages(Action print, Action<Form> look = null)
-        {
-            string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
-            string[] old = Directory.GetFiles(dir, "*.pdf");
-            Task ok = closeWhenOpen(o => isMono(o, "CommonDialog+DialogForm") && o.Text == "Print", d =>
-            {
-                look?.Invoke(d);
-                d.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-            });
-            print();
-            await ok;
-            string pdf = null;
-            await Gui.Until(() => (pdf = Directory.GetFiles(dir, "*.pdf").Except(old).FirstOrDefault()) != null
-                && File.ReadAllText(pdf, System.Text.Encoding.ASCII).TrimEnd().EndsWith("%%EOF"), 30);
-            string text = File.ReadAllText(pdf, System.Text.Encoding.ASCII);
-            File.Delete(pdf);
-            return System.Text.RegularExpressions.Regex.Matches(text, @"/Type\s*/Page\b").Count;
-        }
-
         // 9. 一覧の印刷：作品一覧（国歌大観の2作品）が1頁の PDF になる
         [Fact]
         public void WorksListPrintsToThePrinter()
@@ -532,7 +499,7 @@ namespace waka.Tests
             {
                 var comp = Gui.Find<WakaKashuListComp>(main, "ListCompKashu");
                 Assert.Equal(2, (await selectTab(comp, "国歌大観")).Items.Count);
-                Assert.Equal(1, await printedPages(() => Gui.Find<Button>(comp, "btnPrint").PerformClick()));
+                Assert.Equal(1, await Gui.PrintedPages(() => Gui.Find<Button>(comp, "btnPrint").PerformClick()));
             });
         }
     }

@@ -9,8 +9,8 @@ namespace waka.gui.lib.Component
 	/// </summary>
 	public class KSSearchKotaHito : UserControl
 	{
-		Label lblHito;
-		TextBox edtHito;
+		private Label lblHito;
+		private TextBox edtHito;
 
 		public string SearchText
 		{
@@ -22,7 +22,7 @@ namespace waka.gui.lib.Component
 			InitializeComponent();
 		}
 
-		void InitializeComponent()
+		private void InitializeComponent()
 		{
 			lblHito = new Label();
 			edtHito = new TextBox();

@@ -11,7 +11,7 @@ namespace waka.gui.lib.Component
 	/// </summary>
 	public class KSSearchPad : UserControl
 	{
-		ComboBox cmbPad;
+		private ComboBox cmbPad;
 
 		public string SearchText
 		{
@@ -45,7 +45,7 @@ namespace waka.gui.lib.Component
 			cmbPad.Text = text;
 		}
 
-		void InitializeComponent()
+		private void InitializeComponent()
 		{
 			cmbPad = new ComboBox();
 			SuspendLayout();

@@ -42,18 +42,11 @@ namespace waka.gui.lib.Component
 		}
 
 		/// <summary>
-		/// 有効な入力ごとに count_yomi_renku.php の件数をその件数欄に出す。セッション付きの
-		/// 同期の要求で、呼んだスレッドで順に数える。
+		/// 1行の件数は count_yomi_renku.php で数える (セッション付きの要求)。
 		/// </summary>
-		public void searchYomiEach()
+		protected override void countYomi(SearchYomi sy)
 		{
-			foreach (YomiItem item in YomiLstLst.SelectMany(m => m))
-			{
-				if (!item.edtYomi.isValid())
-					continue;
-				SearchYomi sy = new SearchYomi(this, SearchType, item.edtYomi.Text, (KSTextInput)item.edtNum, "", "");
-				sy.countYomiRenku();
-			}
+			sy.countYomiRenku();
 		}
 
 		/// <summary>

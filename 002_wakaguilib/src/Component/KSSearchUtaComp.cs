@@ -117,7 +117,7 @@ namespace waka.gui.lib.Component
 
         private void btnBack_Click(object sender, EventArgs e)
         {
-            eventCloseForm?.Invoke(this, new EventArgs());
+            eventCloseForm(this, new EventArgs());
         }
 
         /// <summary>
@@ -137,7 +137,8 @@ namespace waka.gui.lib.Component
         }
 
         /// <summary>
-        /// Fills reslst with poem IDs and sets TotalEdit from the server count. It returns early,
+        /// Fills reslst with poem IDs and sets TotalEdit from the server count (when narrowing, only
+        /// the ids of the prior result are kept and counted). It returns early,
         /// leaving reslst and the count untouched, when no valid anthology ID or poem number is
         /// given.
         /// </summary>
@@ -198,11 +199,14 @@ namespace waka.gui.lib.Component
                     // TotalEdit is updated.
                     item.UtaId = int.Parse(t);
                     item.IsParent = true;
+                    // A narrowing search keeps only the ids of the prior result.
+                    if (common_.ShiboriSearch && !common_.ShiboriIDList.Any(m => m.UtaId == item.UtaId))
+                        continue;
                     reslst.Add(item);
                 }
             }
 
-            TotalEdit = cnt;
+            TotalEdit = common_.ShiboriSearch ? reslst.Count : cnt;
         }
 
         private void readReg()
@@ -405,7 +409,7 @@ namespace waka.gui.lib.Component
 
         private void btnHist_Click(object sender, EventArgs e)
         {
-            eventOpenFormHistory?.Invoke(sender, e);
+            eventOpenFormHistory(sender, e);
         }
 
         private void btnHanrei_Click(object sender, EventArgs e)

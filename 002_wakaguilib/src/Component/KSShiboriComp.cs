@@ -681,7 +681,6 @@ namespace waka.gui.lib.Component
                     pelvodex.kihon.Tokens tokens = new pelvodex.kihon.Tokens(item, ':');
                     datalst_.Add(new pelvodex.kihon.DataItem(tokens[0], tokens[1]));
                 }
-                edtShibori.Text = findValueFromDataList(cmbShibori.SelectedItem?.ToString());
             }
         }
         /// <summary>

@@ -563,6 +563,12 @@ namespace waka.gui.lib.Component
             // Both radio buttons share this handler. Switching raises it once for the button being
             // unchecked and once for the one being checked, and only the checked one reloads.
             if (((RadioButton)sender).Checked == false) return;
+            // The other lists are emptied so that they load in the new order when next shown.
+            foreach (TabPage page in tabControl1.TabPages)
+            {
+                foreach (ListBox lst in page.Controls.OfType<ListBox>())
+                    lst.Items.Clear();
+            }
             await this.UpdateKashuListCurrentTabControl(true);
         }
 

@@ -17,16 +17,16 @@ namespace waka.gui.lib.Controls
 	/// </summary>
 	public class KSSearchYomiComp : UserControl
 	{
-		const int ROWS = 5;
-		const int COLS = 5;
+		private const int ROWS = 5;
+		private const int COLS = 5;
 
-		GroupBox grpYomi;
-		YomiListList yomiLstLst_ = new YomiListList();
+		private GroupBox grpYomi;
+		private YomiListList yomiLstLst_ = new YomiListList();
 
 		/// <summary>
 		/// 入力欄にフォーカスが入った時。sender はその KSTextInput。
 		/// </summary>
-		public event EventHandler EventYomiEnter;
+		public event OnEventYomiEnter EventYomiEnter;
 
 		public SEARCHTYPE SearchType { get; set; }
 
@@ -35,7 +35,7 @@ namespace waka.gui.lib.Controls
 			get { return yomiLstLst_; }
 		}
 
-		IEnumerable<YomiItem> Items
+		private IEnumerable<YomiItem> Items
 		{
 			get { return yomiLstLst_.SelectMany(m => m); }
 		}
@@ -126,7 +126,6 @@ namespace waka.gui.lib.Controls
 		/// <summary>
 		/// 有効な入力ごとに CountYomi の件数をその件数欄に出す (SearchYomi.countYomiKu)。
 		/// optsearch, optgoi は "&amp;" で始まる追加条件。各行は別スレッドで並行に数え、全部終わるまで待つ。
-		/// 1行の失敗はログに残し、他の行と合計の検索は続ける。
 		/// </summary>
 		public async Task searchYomiEach(SEARCHTYPE t, string optsearch, string optgoi)
 		{
@@ -141,24 +140,20 @@ namespace waka.gui.lib.Controls
 			await Task.WhenAll(tasks);
 		}
 
-		void countYomi(SearchYomi sy)
+		/// <summary>
+		/// 1行の件数を数える。連句検索 (KSSearchRenkuComp) は count_yomi_renku.php で数える。
+		/// </summary>
+		protected virtual void countYomi(SearchYomi sy)
 		{
-			try
-			{
-				sy.countYomiKu();
-			}
-			catch (Exception ex)
-			{
-				WakaKankyoUtil.get().addLog("yomicomp", "countYomi err " + ex.Message);
-			}
+			sy.countYomiKu();
 		}
 
-		void edtYomi_Enter(object sender, EventArgs e)
+		private void edtYomi_Enter(object sender, EventArgs e)
 		{
 			EventYomiEnter?.Invoke(sender, e);
 		}
 
-		void InitializeComponent()
+		private void InitializeComponent()
 		{
 			grpYomi = new GroupBox();
 			SuspendLayout();

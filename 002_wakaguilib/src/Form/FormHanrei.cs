@@ -36,16 +36,13 @@ namespace waka.gui.lib.Form
         private VScrollBar vScrollBar;
 
         private List<WTLogin.AppType> appTypes_ = new List<WTLogin.AppType>
-            { WTLogin.AppType.kota, WTLogin.AppType.kosi, WTLogin.AppType.kshu, WTLogin.AppType.renga };
+            { WTLogin.AppType.kota, WTLogin.AppType.kosi, WTLogin.AppType.kshu, WTLogin.AppType.renga, WTLogin.AppType.koku };
 
         public FormHanrei()
         {
             InitializeComponent();
             wwTextView.setupHScrollBar(hScrollBar);
             wwTextView.setupVScrollBar(vScrollBar);
-            // 俳文学大系は有料ログインのときだけ
-            if (WakaKankyoUtil.get().LoginType == WTLogin.LOGINTYPE.LOGINTYPE_CHARGE)
-                appTypes_.Add(WTLogin.AppType.koku);
             foreach (WTLogin.AppType app in appTypes_)
                 cmbApp.Items.Add(WakaUtil.getAppTitle(app));
         }

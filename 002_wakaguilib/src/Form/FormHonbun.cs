@@ -413,7 +413,7 @@ namespace waka.gui.lib.Form
 			WakaKankyo knk = WakaKankyoUtil.get();
 
 			// The window is shown before the fetch so that it appears while the text loads. When
-			// no document comes back (the repository has said why), it is closed again.
+			// no document comes back, it stays open with its initial title.
 			base.Show();
 
 			// A text in UsedList is shown from its stored xml path, with no download.
@@ -428,7 +428,6 @@ namespace waka.gui.lib.Form
 			var honbunDocument = await repo.GetDocumment(AppType, FileName);
 			if (honbunDocument == null)
 			{
-				this.Close();
 				return;
 			}
 			byte[] bytes = Convert.FromBase64String(honbunDocument.Text);

@@ -25,6 +25,11 @@ namespace waka.gui.lib.Form
             this.Text = "図版 " + System.IO.Path.GetFileNameWithoutExtension(path);
         }
 
+        private void FormImage_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Escape) this.Close();
+        }
+
         private void InitializeComponent()
         {
             this.picImage = new PictureBox();
@@ -35,7 +40,7 @@ namespace waka.gui.lib.Form
             this.BackColor = Color.White;
             this.Controls.Add(this.picImage);
             this.KeyPreview = true;
-            this.KeyDown += (s, e) => { if (e.KeyCode == Keys.Escape) this.Close(); };
+            this.KeyDown += new KeyEventHandler(this.FormImage_KeyDown);
             this.MinimizeBox = false;
             this.Name = "FormImage";
             this.ShowInTaskbar = false;

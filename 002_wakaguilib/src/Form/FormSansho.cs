@@ -129,6 +129,15 @@ namespace waka.gui.lib.Forms
             search();
         }
 
+        private void edtText_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                e.SuppressKeyPress = true;
+                search();
+            }
+        }
+
         private void btnOK_Click(object sender, EventArgs e)
         {
             WTContent con = lstResult.SelectedItem as WTContent;
@@ -157,7 +166,7 @@ namespace waka.gui.lib.Forms
             this.edtText.Location = new Point(70, 9);
             this.edtText.Size = new Size(230, 19);
             this.edtText.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.edtText.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.SuppressKeyPress = true; search(); } };
+            this.edtText.KeyDown += new KeyEventHandler(this.edtText_KeyDown);
             this.btnSearch.Text = "検索";
             this.btnSearch.Location = new Point(306, 7);
             this.btnSearch.Size = new Size(66, 23);

@@ -52,6 +52,11 @@ namespace waka.gui.lib.Form
             updateList();
         }
 
+        private void edtText_TextChanged(object sender, EventArgs e)
+        {
+            updateList();
+        }
+
         private void updateList()
         {
             lstResult.Items.Clear();
@@ -81,7 +86,7 @@ namespace waka.gui.lib.Form
             this.edtText.Location = new Point(8, 9);
             this.edtText.Size = new Size(284, 19);
             this.edtText.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
-            this.edtText.TextChanged += (s, e) => updateList();
+            this.edtText.TextChanged += new EventHandler(this.edtText_TextChanged);
             this.lstResult.Location = new Point(8, 36);
             this.lstResult.Size = new Size(284, 280);
             this.lstResult.IntegralHeight = false;

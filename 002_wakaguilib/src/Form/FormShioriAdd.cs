@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using kjlib.lib.Models;
-using pelvodex.kihon;
 using waka.gui.lib.Models;
 using waka.lib.Models;
 
@@ -17,12 +15,10 @@ namespace waka.gui.lib.Form
         private Button btnOK;
         private Button btnCancel;
 
-        private SEARCHTYPE searchType_;
         private KSSearchCommon common_;
 
         public FormShioriAdd(SEARCHTYPE st, KSSearchCommon common)
         {
-            searchType_ = st;
             common_ = common;
             InitializeComponent();
             edtName.Text = DateTime.Now.ToString();
@@ -30,10 +26,7 @@ namespace waka.gui.lib.Form
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            IniGroup grp = new IniGroup(edtName.Text, 0);
-            common_.getIniGroupFromComp(ref grp);
-            grp[WakaUtil.FLD_SHURUI] = searchType_.ToString();
-            new IniFileWriter(WakaKankyoUtil.get().Log).writeAddFile(WakaUtil.getShioriPath(SHIORITYPE.Shiori), grp, EncodingUtil.SJIS);
+            common_.writeHistoryFile(SHIORITYPE.Shiori, edtName.Text);
             this.DialogResult = DialogResult.OK;
         }
 

@@ -434,8 +434,6 @@ namespace waka.gui.lib.Form
 		private void FormMain_MessageStartedSearch(object sender, System.EventArgs e)
 		{
 			StatusStripLabel.Text = "データを取得しています";
-			// 空の検索で赤にした文字色を戻す
-			StatusStripLabel.ForeColor = System.Drawing.SystemColors.ControlText;
 			// Update paints the strip at once instead of waiting for the message loop, so the text
 			// appears even if the UI thread stays busy afterwards.
 			statusStrip1.Update();

@@ -312,17 +312,23 @@ namespace waka.gui.lib.Models
             string url = knk.TargetURL + "count_renku.php";
             url += "?dbname=" + knk.DBName;
 
+            url += createAppRenkuPHP();
+            url += "&" + RenkuComp.toStringPHP();
+            url += "&" + RenkuComp.YomiLstLst.ToStringPHP(SearchType);
+            return url;
+        }
+
+        private string createAppRenkuPHP()
+        {
             List<WTLogin.AppType> apps = SearchButtonsComp.AppTypes;
             // The app filter is sent only when Renku is not among the selected apps; with Renku
             // selected the parameter is omitted. The enum names are joined, for example
             // "&app=A,B".
             if (apps.All(m => m != WTLogin.AppType.all))
             {
-                url += "&app=" + String.Join(",", apps);
+                return "&app=" + String.Join(",", apps);
             }
-            url += "&" + RenkuComp.toStringPHP();
-            url += "&" + RenkuComp.YomiLstLst.ToStringPHP(SearchType);
-            return url;
+            return "";
         }
 
         private void countSearchRenkuThread(string url)
@@ -783,9 +789,10 @@ namespace waka.gui.lib.Models
 
         /// <summary>
         /// One entry is appended per search only when SaveHistory is on. It is named by the current
-        /// local time and records the search type in FLD_SHURUI.
+        /// local time and records the search type in FLD_SHURUI. A bookmark (Shiori) is appended the
+        /// same way under the name it is given.
         /// </summary>
-        void writeHistoryFile()
+        internal void writeHistoryFile(SHIORITYPE type = SHIORITYPE.Hist, string name = null)
         {
             WakaKankyo knk = WakaKankyoUtil.get();
             switch (SearchType)
@@ -796,15 +803,15 @@ namespace waka.gui.lib.Models
                 default:
                     return;
             }
-            if (knk.SaveHistory == false)
+            if (type == SHIORITYPE.Hist && knk.SaveHistory == false)
                 return;
 
             DateTime dt = DateTime.Now;
-            IniGroup grp = new IniGroup(dt.ToString(), 0);
+            IniGroup grp = new IniGroup(name ?? dt.ToString(), 0);
             getIniGroupFromComp(ref grp);
             grp[WakaUtil.FLD_SHURUI] = searchType_.ToString();
             
-            String pth = WakaUtil.getShioriPath(SHIORITYPE.Hist);
+            String pth = WakaUtil.getShioriPath(type);
 
             IniFileWriter writer = new IniFileWriter(knk.Log);
             // The file is written in Shift_JIS.
@@ -815,14 +822,14 @@ namespace waka.gui.lib.Models
         /// <summary>
         /// The count runs on the calling thread. Any exception ends the search inside this handler.
         /// </summary>
-        private void KSSearchCommon_SrartSearchRenku(object sender, EventArgs e)
+        private async void KSSearchCommon_SrartSearchRenku(object sender, EventArgs e)
         {
             try
             {
                 MessageStartedSearch(this, new EventArgs());
                 RenkuComp.addTextAutoComlete(HistList);
                 RenkuComp.clearNumEdit();
-                RenkuComp.searchYomiEach();
+                await RenkuComp.searchYomiEach(SearchType, createAppRenkuPHP(), "");
                 String url = createCountRenkuPHP();
                 countSearchRenkuThread(url);
             }
@@ -832,9 +839,9 @@ namespace waka.gui.lib.Models
         }
         
         /// <summary>
-        /// An empty search (empty Pad text, or no reading, author or filter) raises EventYomiEmpty
-        /// and stops before history is written or the search is announced. Otherwise history is
-        /// saved first, then MessageStartedSearch is raised.
+        /// In Pad mode, empty text raises EventYomiEmpty and stops before history is written or the
+        /// search is announced. Otherwise history is saved first, then MessageStartedSearch is
+        /// raised.
         /// </summary>
         private async void KSSearchCommon_SrartSearch(object sender, EventArgs e)
         {
@@ -845,11 +852,6 @@ namespace waka.gui.lib.Models
                     EventYomiEmpty(this, new EventArgs());
                     return;
                 }
-            }
-            else if (YomiComp.isEmpty() && string.IsNullOrEmpty(SearchKotaHito?.SearchText) && string.IsNullOrEmpty(ShiboriComp?.ToStringPHP()))
-            {
-                EventYomiEmpty(this, new EventArgs());
-                return;
             }
             writeHistoryFile();            
             MessageStartedSearch(this, new EventArgs());
@@ -970,16 +972,14 @@ namespace waka.gui.lib.Models
             }
             w.SearchType = SearchType;
             w.UtaIDList = ResultUtaIDList;
-            if (YomiComp != null)
+            // The poem-number panels have no readings, so their title shows none.
+            w.setSearchJokenText((YomiComp ?? RenkuComp)?.YomiLstLst.ToStringSearchResult() ?? "");
+            // SearctTexts is reset first so the shared window does not keep texts from an
+            // earlier goi.
+            w.SearctTexts = null;
+            if (SearchType == SEARCHTYPE.goi)
             {
-                w.setSearchJokenText(YomiComp.YomiLstLst.ToStringSearchResult());
-                // SearctTexts is reset first so the shared window does not keep texts from an
-                // earlier goi.
-                w.SearctTexts = null;
-                if (SearchType == SEARCHTYPE.goi)
-                {
-                    w.SearctTexts = YomiComp.SearchTextList.ToList();
-                }
+                w.SearctTexts = YomiComp.SearchTextList.ToList();
             }
 
             // The window is shown before its data loads.

@@ -6,6 +6,7 @@ namespace pelvodex.kihon
     /// <summary>
     /// 属性 名前=値
     /// </summary>
+    [System.Serializable]
     public class AttrItem
     {
         public string Name { get; }
@@ -24,6 +25,7 @@ namespace pelvodex.kihon
     /// <summary>
     /// 属性のリスト。名前で引くとき、ないときは "" を返す
     /// </summary>
+    [System.Serializable]
     public class AttrList : List<AttrItem>
     {
         /// <summary>

@@ -63,6 +63,11 @@ namespace waka.lib.Models
             if (canSearch()) WakaListBoxUtil.searchSelectAll(lstLink_, edtSearch.Text, null);
         }
 
+        private void btnClose_Click(object sender, EventArgs e)
+        {
+            this.Close();
+        }
+
         private void FormSearchList_FormClosing(object sender, FormClosingEventArgs e)
         {
             // 呼出し側はインスタンスを使い回すので、閉じるボタンやClose()では隠すだけにする
@@ -104,7 +109,7 @@ namespace waka.lib.Models
             this.btnClose.Text = "閉じる";
             this.btnClose.Location = new Point(260, 38);
             this.btnClose.Size = new Size(78, 24);
-            this.btnClose.Click += (s, e) => this.Close();
+            this.btnClose.Click += new EventHandler(this.btnClose_Click);
             // 
             // FormSearchList
             // 

@@ -335,9 +335,11 @@ namespace waka.lib.Models
             {
                 return TYPE.InValid;
             }
-            // An input of only digits, or a single mode mark, leaves too few characters and makes
-            // the indexing below throw.
             var bufs = buf.removeSujiFromText();
+            if (bufs.Length == 0 || (isModeChar(bufs[0]) && bufs.Length < 2))
+            {
+                return TYPE.InValid;
+            }
             /*
              * モードより最初の文字を獲り出す
              */
