@@ -129,19 +129,24 @@ namespace waka.Tests
                 Find<TextBox>(common.SearchKotaHito, "edtHito").Text = "";
         }
 
+        // 型名 type のモーダルの窓が開いたら act を実行する（ShowDialog の中のメッセージループで動く）
+        public static async Task WhenShown(string type, Action<Form> act)
+        {
+            Func<Form> dlg = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == type);
+            await Until(() => dlg() != null);
+            act(dlg());
+        }
+
         // print で印刷ダイアログを開き、look で見てから OK を押し、プリンター（cups-pdf）が ~/PDF に書いた PDF の頁数を返す（PDF は消す）
         public static async Task<int> PrintedPages(Action print, Action<Form> look = null)
         {
             string dir = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF")).FullName;
             string[] old = Directory.GetFiles(dir, "*.pdf");
-            Form dlg = null;
-            Func<Task> ok = async () =>
+            Task answered = WhenShown("DialogForm", dlg =>
             {
-                await Until(() => (dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm")) != null);
                 look?.Invoke(dlg);
                 dlg.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
-            };
-            Task answered = ok();
+            });
             print();
             await answered;
             string pdf = null;

@@ -98,14 +98,6 @@ namespace waka.Tests
             return Gui.Find<KSListBox>(frm, "lstView").Items.Cast<WTContent>().Select(c => c.Text).ToList();
         }
 
-        // 型名 type のモーダルの窓が開いたら act を実行する（ShowDialog の中のメッセージループで動く）
-        static async Task WhenShown(string type, Action<Form> act)
-        {
-            Func<Form> dlg = () => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == type);
-            await Gui.Until(() => dlg() != null);
-            act(dlg());
-        }
-
         // J9 句検索：欄ごとの件数と合計。行の中は OR、行と行は AND、'-' は除く
         [Fact]
         public void KuSearchCountsEachBoxAndTheTotal()
@@ -476,7 +468,7 @@ namespace waka.Tests
 
                     Fill(main, TAB_KU);
                     List<string> items = null;
-                    Task pick = WhenShown("FormShiori", f =>
+                    Task pick = Gui.WhenShown("FormShiori", f =>
                     {
                         ListBox lst = f.Controls.OfType<ListBox>().Single();
                         items = lst.Items.Cast<object>().Select(o => o.ToString()).ToList();
@@ -493,7 +485,7 @@ namespace waka.Tests
                     // 歌集・歌番号の履歴ボタンは（履歴を書かないので）空の一覧を開く
                     Gui.Find<TabControl>(main, "tabControl1").SelectedIndex = TAB_UTABAN;
                     int count = -1;
-                    Task empty = WhenShown("FormShiori", f =>
+                    Task empty = Gui.WhenShown("FormShiori", f =>
                     {
                         count = f.Controls.OfType<ListBox>().Single().Items.Count;
                         f.Close();
@@ -523,12 +515,12 @@ namespace waka.Tests
                     Assert.Equal(2, await Gui.StartSearch(ku));
                     Button clear = Gui.Find<Button>(ku.SearchButtonsComp, "btnClear");
 
-                    Task no = WhenShown("MessageBoxForm", f => f.DialogResult = DialogResult.Cancel);
+                    Task no = Gui.WhenShown("MessageBoxForm", f => f.DialogResult = DialogResult.Cancel);
                     clear.PerformClick();
                     await no;
                     Assert.Equal("はな", Gui.Find<KSTextInput>(ku.YomiComp, "edtYomi1").Text);
 
-                    Task yes = WhenShown("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
+                    Task yes = Gui.WhenShown("MessageBoxForm", f => f.DialogResult = DialogResult.OK);
                     clear.PerformClick();
                     await yes;
                     Assert.True(ku.YomiComp.isEmpty());
