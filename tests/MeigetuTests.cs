@@ -35,7 +35,7 @@ namespace waka.Tests
             return false;
         }
 
-        // 1. 全部の一覧を読み、反転は赤、〓NN はゲタNN.jpg の画像で描く
+        // 1. 全部の一覧を読み、反転は赤、ほかは渡した筆、〓NN はゲタNN.jpg の画像で描く
         [Fact]
         public void InitDataLoadsEveryListAndDrawsReversedTextRedAndGaijiFromImages()
         {
@@ -56,6 +56,11 @@ namespace waka.Tests
                 g.Clear(Color.White);
                 MeigListBox.drawTextLine(g, SystemFonts.DefaultFont, new Rectangle(0, 0, 80, 16), Brushes.Black, "〓01");
                 Assert.True(anyPixel(bmp, 0, 10, c => c.R < 128));
+
+                // 選択行は渡した筆（選択の前景色）で描く
+                g.Clear(Color.Black);
+                MeigListBox.drawTextLine(g, SystemFonts.DefaultFont, new Rectangle(0, 0, 80, 16), Brushes.White, "治承");
+                Assert.True(anyPixel(bmp, 0, 40, c => c.R > 200 && c.G > 200 && c.B > 200));
             }
         }
 

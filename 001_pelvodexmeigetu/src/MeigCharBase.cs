@@ -94,10 +94,12 @@ namespace pelvodex.meigetu
             string gaijipath = System.IO.Path.Combine(gaijidir, "ゲタ" + gaiidx + ".jpg");
             if (System.IO.File.Exists(gaijipath))
             {
-                Bitmap bmp = new Bitmap(gaijipath);
-                bmp.MakeTransparent();
-                // The image is scaled into a square one font height on each side.
-                g.DrawImage(bmp, new RectangleF(x, y, fnt.Height, fnt.Height));
+                using (Bitmap bmp = new Bitmap(gaijipath))
+                {
+                    bmp.MakeTransparent();
+                    // The image is scaled into a square one font height on each side.
+                    g.DrawImage(bmp, new RectangleF(x, y, fnt.Height, fnt.Height));
+                }
             }
 
             return fnt.Height;

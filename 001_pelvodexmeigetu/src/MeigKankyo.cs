@@ -147,8 +147,10 @@ namespace pelvodex.meigetu
                 // file exists.
                 try
                 {
-                    System.Net.WebClient wc = new System.Net.WebClient();
-                    wc.DownloadFile(fupdate, destpath);
+                    using (System.Net.WebClient wc = new System.Net.WebClient())
+                    {
+                        wc.DownloadFile(fupdate, destpath);
+                    }
                 } catch (Exception e)
                 {
                     Log.err("dloadimg", e.Message + " URI=" + fupdate);

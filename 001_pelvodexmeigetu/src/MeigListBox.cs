@@ -44,13 +44,14 @@ namespace pelvodex.meigetu
 
                 string text = ((ListBox)sender).Items[e.Index].ToString();
                 drawTextLine(e.Graphics, e.Font, e.Bounds, col, text);
+                col.Dispose();
             }
             e.DrawFocusRectangle();
         }
 
         /// <summary>
         /// Draws tag contents left to right from bounds.Left. A tag named 反転 switches later text to
-        /// red while open and back to black when closed. Only the font name is taken from fnt, and
+        /// red while open and back to brs when closed. Only the font name is taken from fnt, and
         /// every character is drawn at 10 points.
         /// </summary>
         public static void drawTextLine(Graphics g, Font fnt, Rectangle bounds , Brush brs , string alltxt)
@@ -74,10 +75,10 @@ namespace pelvodex.meigetu
                     MeigCharList charlst = new MeigCharList();
                     createCharList(tg.ToString(), ref charlst);
 
-                    SolidBrush brsReverse;
+                    Brush brsReverse;
                     if (!bReverse)
                     {
-                        brsReverse = new SolidBrush(Color.Black);
+                        brsReverse = brs;
                     }
                     else
                     {
@@ -98,7 +99,10 @@ namespace pelvodex.meigetu
                         fontnew.Dispose();
                     }
 
-                    brsReverse.Dispose();
+                    if (bReverse)
+                    {
+                        brsReverse.Dispose();
+                    }
                 }
             }
         }

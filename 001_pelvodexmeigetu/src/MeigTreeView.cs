@@ -45,6 +45,10 @@ namespace pelvodex.meigetu
             }
             else
             {
+                // Selected text is white, so the selection background goes under it, from the label
+                // to the right edge, as drawTextLine's characters run wider than the label bounds.
+                e.Graphics.FillRectangle(SystemBrushes.Highlight, e.Bounds.Left, e.Bounds.Top,
+                    ((TreeView)sender).ClientSize.Width - e.Bounds.Left, e.Bounds.Height);
                 col = new SolidBrush(Color.White);
                 Console.WriteLine("treeview drawitem selected [" + e.Node.Text + "] fore="
                     + e.Node.ForeColor.ToString() + " back=" + e.Node.BackColor.ToString());
