@@ -426,8 +426,8 @@ namespace waka.lib.Models
 
         private List<string> tempFiles_ = new List<string>();
         /// <summary>
-        /// The finalizer removes the registered temp files. It runs at an unknown time, and
-        /// File.Delete throws if a listed directory is missing.
+        /// The finalizer removes the registered temp files. It runs at an unknown time, so a file
+        /// that is locked or whose directory is already gone is left behind.
         /// </summary>
         ~WakaKankyo()
         {
@@ -531,7 +531,13 @@ namespace waka.lib.Models
         {
             foreach (var tempPath in tempFiles_)
             {
-                File.Delete(tempPath);
+                try
+                {
+                    File.Delete(tempPath);
+                }
+                catch (IOException)
+                {
+                }
             }
         }
 
