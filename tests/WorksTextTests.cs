@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -12,6 +13,7 @@ using waka.gui.lib.Controls;
 using waka.gui.lib.Form;
 using waka.gui.lib.Models;
 using waka.lib.Models;
+using waka.lib.Repositories;
 using wakalib.login.Models;
 using Xunit;
 
@@ -295,6 +297,12 @@ namespace waka.Tests
                 if (File.Exists(glyph)) File.Delete(glyph);
                 Assert.Equal("http://localhost:7071", WakaKankyoUtil.get().GaijiURL);
                 await openFromList(Gui.Find<WakaKashuListComp>(main, "ListCompKashu"), "国歌大観", "古今和歌集", "kokin");
+                using (Image img = Image.FromFile(glyph))
+                    Assert.Equal(new Size(64, 64), img.Size);
+
+                // サーバーにない外字は例外になり、取ってある外字のファイルはそのまま
+                var repo = new WakaRepository { MainUrl = WakaKankyoUtil.get().GaijiURL, ImageDir = "webtosho-gaiji" };
+                await Assert.ThrowsAsync<HttpRequestException>(() => repo.DownloadImageFile("none.png", glyph));
                 using (Image img = Image.FromFile(glyph))
                     Assert.Equal(new Size(64, 64), img.Size);
             });

@@ -20,9 +20,10 @@ namespace waka.lib.Repositories
 
             using (HttpClient httpClient = new HttpClient())
             {
-                // The status code is not checked, so an error response body is still written to
-                // outpath.
+                // An error status throws before outpath is created, so no error body is saved as the
+                // image.
                 HttpResponseMessage response = await httpClient.GetAsync(new Uri(url), HttpCompletionOption.ResponseHeadersRead);
+                response.EnsureSuccessStatusCode();
 
                 // File.Create overwrites any existing file at outpath.
                 using (var fileStream = File.Create(outpath))
