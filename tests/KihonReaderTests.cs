@@ -2,6 +2,7 @@ using System.IO;
 using System.Text;
 using kjlib.lib.Models;
 using pelvodex.kihon;
+using waka.lib.kjlib;
 using waka.lib.Models;
 using Xunit;
 
@@ -42,6 +43,20 @@ namespace waka.Tests
 
             Assert.Equal("a=b", grps[0]["edtYomi1"]);
             Assert.Null(grps["none"]);
+        }
+
+        // 地名の部首表：v1 群は二つ以上の部首が同じ番号のときに重複で、v3 群の番号は見ない
+        [Fact]
+        public void ChimeiRadicalTableReportsV1GroupDuplicates()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "##KAKUSU=1\r\n一,1,漢,5,10\r\n丨,2,漢,5,11\r\n丶,3,漢,6,12\r\n", EncodingUtil.SJIS);
+            var lst = new BushuList();
+            Assert.Equal(ErrCode.hSuccess, new CompasUtil(new WakaLogger(path + ".log")).getChimeiBushuListFromPath(path, ref lst));
+
+            Assert.True(lst.checkDaburuiChimeiV1(5));
+            Assert.False(lst.checkDaburuiChimeiV1(6));
+            Assert.False(lst.checkDaburuiChimeiV1(10));
         }
     }
 }

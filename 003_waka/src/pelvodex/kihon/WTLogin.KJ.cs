@@ -113,12 +113,12 @@ namespace waka.lib.kjlib
             int canc = 0;
             foreach (var item in this)
             {
-                if (kakusu > 0 && item.bushu_chimeigrp == kakusu)
+                if (kakusu > 0 && item.bushu_chimeiv1 == kakusu)
                 {
                     canc++;
                 }
             }
-            if (canc >= 1)
+            if (canc >= 2)
                 return true;
             return false;
         }
