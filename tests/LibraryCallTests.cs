@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using pelvodex.kihon;
@@ -170,6 +171,35 @@ namespace waka.Tests
                     Assert.Equal("kokin", items[0]["fname"]);
                     Assert.StartsWith("袖ひちて", items[0]["text"]);
                 }
+            });
+        }
+
+        // 一覧の印刷：空行も1行に数え（2行の間に空行60で2頁）、プレビューは渡した一覧の頁をみな出す
+        [Fact]
+        public void PrintListKeepsBlankLinesAndPreviewsTheGivenList()
+        {
+            var lines = new List<string> { "はな" };
+            lines.AddRange(Enumerable.Repeat("", 60));
+            lines.Add("いろ");
+            Gui.Run(async () =>
+            {
+                Assert.Equal(2, await Gui.PrintedPages(() => new WakaPrintListCore("日本文学Web図書館", "").startProcess(lines)));
+
+                int previewed = 0;
+                Func<Task> look = async () =>
+                {
+                    Form dlg = null;
+                    await Gui.WhenShown("PrintPreviewDialog", f => dlg = f);
+                    PrintPreviewControl ctl = ((PrintPreviewDialog)dlg).PrintPreviewControl;
+                    FieldInfo pages = typeof(PrintPreviewControl).GetField("page_infos", BindingFlags.NonPublic | BindingFlags.Instance);
+                    await Gui.Until(() => pages.GetValue(ctl) != null);
+                    previewed = ((Array)pages.GetValue(ctl)).Length;
+                    dlg.Close();
+                };
+                Task seen = look();
+                new WakaPrintListCore("日本文学Web図書館", "").viewPreview(lines);
+                await seen;
+                Assert.Equal(2, previewed);
             });
         }
     }

@@ -131,6 +131,12 @@ namespace waka.lib.Models
         }
         public void viewPreview(List<string> lst)
         {
+            this.strlst_ = lst;
+            prtdlg_ = new PrintDialog();
+            prtdlg_.PrinterSettings = new System.Drawing.Printing.PrinterSettings();
+            createPageListFirst();
+            sttPage_ = 1;
+            endPage_ = this.pglst_.Count;
             var pdv = new PrintPreviewDialog();
             pdv.Document = prtdoc_;
             pdv.ShowDialog();
@@ -207,7 +213,7 @@ namespace waka.lib.Models
                     }
 
                 }
-                if (txt.Length > 0)
+                if (txt.Length > 0 || strtmp.Length == 0)
                 {
                     System.Console.WriteLine("printlist createpagelist 3 addline おつり txt={0}", txt);
                     addLine(txt);
