@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using pelvodex.kihon;
 using waka.gui.lib.Models;
+using waka.lib.kjlib;
 using waka.lib.Models;
 using waka.lib.Repositories;
 using wakalib.login.Models;
@@ -200,6 +203,30 @@ namespace waka.Tests
                 new WakaPrintListCore("日本文学Web図書館", "").viewPreview(lines);
                 await seen;
                 Assert.Equal(2, previewed);
+            });
+        }
+
+        // ファイル名欄：「.」で始まるパスは今のフォルダーから解き、Fname の欄の F6 は Dir の中のそのファイルを開く
+        [Fact]
+        public void DirTextBoxResolvesRelativePathAndOpensTheFnameInItsDir()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "kjdir-" + Guid.NewGuid().ToString("N"))).FullName;
+            string script = Path.Combine(dir, "edit.sh"), opened = Path.Combine(dir, "opened");
+            File.WriteAllText(script, "#!/bin/sh\ntouch '" + opened + "'\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            Gui.Run(async () =>
+            {
+                using (var box = new KJDirTextBox())
+                {
+                    box.Text = "./data/a.txt";
+                    Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "data", "a.txt"), box.Path);
+
+                    box.DirType = KJDirTextBox.DIRTYPE.Fname;
+                    box.Dir = dir;
+                    box.Text = "edit.sh";
+                    box.onOpenDirectory(box, new KeyEventArgs(Keys.F6));
+                    await Gui.Until(() => File.Exists(opened));
+                }
             });
         }
     }

@@ -55,7 +55,8 @@ namespace waka.lib.kjlib
 				}
 				if (this.Text.Length > 0 && this.Text.Substring(0,1) == ".")
 				{
-					string path = this.Text;
+					// A relative Text is resolved against the current directory.
+					string path = Directory.GetCurrentDirectory();
 					if (path.Substring(path.Length - 1, 1) != @"\")
 					{
 						path += @"\";
@@ -188,7 +189,8 @@ namespace waka.lib.kjlib
 		/// </summary>
 		public void openEditor() 
 		{
-			ProcessUtil.openRelativeApp(getText());
+			// For Fname, Text holds only the name, so the full Path is opened.
+			ProcessUtil.openRelativeApp(this.DirType == DIRTYPE.Fname ? this.Path : getText());
 		}
 
         /// <summary>
