@@ -198,7 +198,7 @@ namespace waka.lib.kjlib
         /// </summary>
 		public void openDirOrFile() 
 		{
-			if (this.DirType == DIRTYPE.Open || this.DirType == DIRTYPE.OpenOpt || this.DirType == DIRTYPE.Fname)
+			if (this.DirType == DIRTYPE.Open || this.DirType == DIRTYPE.OpenOpt || this.DirType == DIRTYPE.Fname || this.DirType == DIRTYPE.FnameSave)
 			{
 				bool bOpen = true;
 				if (this.DirType == DIRTYPE.FnameSave) 
