@@ -106,16 +106,16 @@ namespace waka.lib.kjlib
                 throw new Exception("部首テーブルの項目がありません PATH=" + path);
             }
             int kirj = 0;
-            // "*" rows are comments. A "##KAKUSU=n" row sets the stroke count for every following
-            // row until the next one; for example, after "##KAKUSU=3" each item gets kakusu 3.
-            // Rows after "##EOF" are ignored.
+            // "*" rows are comments, and rows with an empty first cell are skipped. A "##KAKUSU=n"
+            // row sets the stroke count for every following row until the next one; for example,
+            // after "##KAKUSU=3" each item gets kakusu 3. Rows after "##EOF" are ignored.
             foreach (CSVRow row in csv.Rows)
             {
                 if (row.Count == 0)
                 {
                     continue;
                 }
-                if (row[0].Substring(0, 1) == "*")
+                if (row[0].Length == 0 || row[0].Substring(0, 1) == "*")
                 {
                     continue;
                 }
@@ -191,7 +191,7 @@ namespace waka.lib.kjlib
                 if (row.Count == 0) {
                     continue;
                 }
-                if (row[0].Substring(0, 1) == "*") {
+                if (row[0].Length == 0 || row[0].Substring(0, 1) == "*") {
                     continue;
                 }
                 if (row[0].Length >= "##KAKUSU".Length && row[0].Substring(0, "##KAKUSU".Length) == "##KAKUSU") {
