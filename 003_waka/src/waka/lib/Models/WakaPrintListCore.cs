@@ -52,7 +52,10 @@ namespace waka.lib.Models
         {
             float curY = 5;
 
-            g.DrawString(string.Format("{0} PAGE:{1}", appTitle_, curPage_), getFont(), Brushes.Black, 5, curY);
+            using (Font pageFont = getFont())
+            {
+                g.DrawString(string.Format("{0} PAGE:{1}", appTitle_, curPage_), pageFont, Brushes.Black, 5, curY);
+            }
             float tb_lm = 0;
             curY += FontSize;
             g.DrawLine(new Pen(Brushes.Black, 0.25f), new PointF(tb_lm, curY), new PointF(tb_lm + pageWidth, curY));
@@ -79,12 +82,14 @@ namespace waka.lib.Models
 
             float curY = MG_TOP;
 
+            Font fnt = getFont();
             foreach (string gyo in pg.GyoList)
             {
                 float curX = MG_LEFT;
-                g.DrawString(gyo, getFont(), Brushes.Black, curX, curY);
+                g.DrawString(gyo, fnt, Brushes.Black, curX, curY);
                 curY += Gyokan;
             }
+            fnt.Dispose();
         }
         private void pd_PrintBegin(object sender, PrintEventArgs e)
         {
@@ -225,6 +230,7 @@ namespace waka.lib.Models
                     }
                 }
             }
+            fnt.Dispose();
             System.Console.WriteLine("printlist createpagelist pages.count={0}", pglst_.Count);
         }
         public void startProcess(List<string> strlst)
