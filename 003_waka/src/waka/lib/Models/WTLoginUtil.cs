@@ -43,8 +43,10 @@ namespace waka.lib.Models
             if (File.Exists(outpath))
                 File.Delete(outpath);
 
-            WebClient wc = new WebClient();
-            wc.DownloadFile(imgurl, outpath);
+            using (WebClient wc = new WebClient())
+            {
+                wc.DownloadFile(imgurl, outpath);
+            }
             return true;
         }
         public static string GetKokuTreeUri(string fileName)
@@ -795,13 +797,15 @@ namespace waka.lib.Models
 
                 LogHelper.AddLog($"[{DateTime.Now:HH:mm:ss}] LOGOUT START url={postUrl.Replace(code, "***")}");
 
-                System.Net.WebClient wc = new System.Net.WebClient();
-                wc.Headers.Add("User-Agent", "Other");
+                using (System.Net.WebClient wc = new System.Net.WebClient())
+                {
+                    wc.Headers.Add("User-Agent", "Other");
 
-                // ボディは空でUploadString
-                string res = wc.UploadString(postUrl, "");
+                    // ボディは空でUploadString
+                    string res = wc.UploadString(postUrl, "");
                 
-                LogHelper.AddLog($"[{DateTime.Now:HH:mm:ss}] LOGOUT RESPONSE: {res}");
+                    LogHelper.AddLog($"[{DateTime.Now:HH:mm:ss}] LOGOUT RESPONSE: {res}");
+                }
             }
             catch (Exception ex)
             {
@@ -812,15 +816,17 @@ namespace waka.lib.Models
         public static void writeTextToPath(string resXML, string xmlpath)
         {
             Encoding enc = WTLoginUtil.getEnc();
-            StreamWriter sw = new StreamWriter(xmlpath, false, enc);
-            sw.Write(resXML);
-            sw.Close();
+            using (StreamWriter sw = new StreamWriter(xmlpath, false, enc))
+            {
+                sw.Write(resXML);
+            }
         }
         public static string getTempPath()
         {
-            // GetTempFileName creates an empty file in the system temp folder. Only its name is
-            // reused, under the "kj" folder.
+            // GetTempFileName creates an empty file in the system temp folder, which is deleted at
+            // once. Only its name is reused, under the "kj" folder.
             string path = Path.GetTempFileName();
+            File.Delete(path);
 
 
             // "kj" is appended without a separator, so getTempDir must return a path that ends

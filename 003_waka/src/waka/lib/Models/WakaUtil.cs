@@ -77,10 +77,12 @@ namespace waka.lib.Models
             {
                 System.IO.File.Delete(outpath);
             }
-            WebClient wc = new WebClient();
-            wc.Encoding = Encoding.UTF8;
-            string cont = wc.DownloadString(katasiki);
-            writeTextToPath(cont, outpath);
+            using (WebClient wc = new WebClient())
+            {
+                wc.Encoding = Encoding.UTF8;
+                string cont = wc.DownloadString(katasiki);
+                writeTextToPath(cont, outpath);
+            }
         }
 
         public static string toHankaku(string buf)
@@ -219,9 +221,10 @@ namespace waka.lib.Models
             System.Text.Encoding enc = WakaUtil.getEnc();
 
             // The file is overwritten, not appended to, and written as UTF-8.
-            System.IO.StreamWriter sr = new System.IO.StreamWriter(xmlpath, false, enc);
-            sr.Write(resXML);
-            sr.Close();
+            using (System.IO.StreamWriter sr = new System.IO.StreamWriter(xmlpath, false, enc))
+            {
+                sr.Write(resXML);
+            }
         }
 
         private static string getLogPath()

@@ -26,12 +26,13 @@ namespace waka.lib.Repositories
         }
         private static HttpClient Client
         {
-            // Each read creates a new client, which is never disposed.
+            // Each read creates a new client, which the reader disposes.
             get { return new HttpClient(); }
         }
         public async Task<IniGroups> ReadSettingFile()
         {
-            using (var stream = await Client.GetStreamAsync(SettingUrl))
+            using (var client = Client)
+            using (var stream = await client.GetStreamAsync(SettingUrl))
             {
                 IniGroups result;
                 IniFileReader.ReadFromStream(stream, System.Text.Encoding.UTF8, out result);
