@@ -36,11 +36,11 @@ namespace waka.lib.Repositories
         /// <returns>検索結果</returns>
         public async Task<SearchGoiResponse> SearchUtadaiHonbun(string[] txtlst, bool isChild, int skipValue)
         {
-            // The search texts are joined with commas unencoded, so a term containing a comma or
-            // ampersand changes the query. The boolean is formatted as True or False.
+            // The search texts are joined with commas and then encoded, so a comma inside a term
+            // still reads as a separator. The boolean is formatted as True or False.
             var url = string.Format("{0}?text={1}&child={2}&skip={3}",
                 GetApiUrl("SearchUtadaiHonbun"),
-                string.Join(",", txtlst),
+                Uri.EscapeDataString(string.Join(",", txtlst)),
                 isChild,
                 skipValue);
 
