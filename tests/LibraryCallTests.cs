@@ -1,10 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using pelvodex.kihon;
 using waka.gui.lib.Models;
+using waka.lib.kjlib;
 using waka.lib.Models;
 using waka.lib.Repositories;
 using wakalib.login.Models;
@@ -169,6 +173,59 @@ namespace waka.Tests
                     Assert.Equal(new[] { "1005", "1002" }, items.Select(c => c["utaid"]));
                     Assert.Equal("kokin", items[0]["fname"]);
                     Assert.StartsWith("袖ひちて", items[0]["text"]);
+                }
+            });
+        }
+
+        // 一覧の印刷：空行も1行に数え（2行の間に空行60で2頁）、プレビューは渡した一覧の頁をみな出す
+        [Fact]
+        public void PrintListKeepsBlankLinesAndPreviewsTheGivenList()
+        {
+            var lines = new List<string> { "はな" };
+            lines.AddRange(Enumerable.Repeat("", 60));
+            lines.Add("いろ");
+            Gui.Run(async () =>
+            {
+                Assert.Equal(2, await Gui.PrintedPages(() => new WakaPrintListCore("日本文学Web図書館", "").startProcess(lines)));
+
+                int previewed = 0;
+                Func<Task> look = async () =>
+                {
+                    Form dlg = null;
+                    await Gui.WhenShown("PrintPreviewDialog", f => dlg = f);
+                    PrintPreviewControl ctl = ((PrintPreviewDialog)dlg).PrintPreviewControl;
+                    FieldInfo pages = typeof(PrintPreviewControl).GetField("page_infos", BindingFlags.NonPublic | BindingFlags.Instance);
+                    await Gui.Until(() => pages.GetValue(ctl) != null);
+                    previewed = ((Array)pages.GetValue(ctl)).Length;
+                    dlg.Close();
+                };
+                Task seen = look();
+                new WakaPrintListCore("日本文学Web図書館", "").viewPreview(lines);
+                await seen;
+                Assert.Equal(2, previewed);
+            });
+        }
+
+        // ファイル名欄：「.」で始まるパスは今のフォルダーから解き、Fname の欄の F6 は Dir の中のそのファイルを開く
+        [Fact]
+        public void DirTextBoxResolvesRelativePathAndOpensTheFnameInItsDir()
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "kjdir-" + Guid.NewGuid().ToString("N"))).FullName;
+            string script = Path.Combine(dir, "edit.sh"), opened = Path.Combine(dir, "opened");
+            File.WriteAllText(script, "#!/bin/sh\ntouch '" + opened + "'\n");
+            Process.Start("chmod", "+x " + script).WaitForExit();
+            Gui.Run(async () =>
+            {
+                using (var box = new KJDirTextBox())
+                {
+                    box.Text = "./data/a.txt";
+                    Assert.Equal(Path.Combine(Directory.GetCurrentDirectory(), "data", "a.txt"), box.Path);
+
+                    box.DirType = KJDirTextBox.DIRTYPE.Fname;
+                    box.Dir = dir;
+                    box.Text = "edit.sh";
+                    box.onOpenDirectory(box, new KeyEventArgs(Keys.F6));
+                    await Gui.Until(() => File.Exists(opened));
                 }
             });
         }
