@@ -224,6 +224,28 @@ namespace waka.Tests
                     Assert.Equal(new[] { "春", "夏", "秋", "冬" }, (await kind).items);
                     Assert.Equal("春", Gui.Find<TextBox>(shibori, "edtShibori2").Text);
                     Assert.Equal("kokuBunruiId=1&kokuSakushaId=松尾芭蕉", shibori.ToStringPHP());
+                    // クリアした欄は参照の ID も送らない
+                    Gui.Find<Button>(shibori, "btnClear2").PerformClick();
+                    Assert.Equal("kokuSakushaId=松尾芭蕉", shibori.ToStringPHP());
+
+                    // 欄の種類を替えて戻すと、その種類の値が戻る
+                    KSShiboriComboBox cmb1 = Gui.Find<KSShiboriComboBox>(shibori, "cmbShibori1");
+                    TextBox edt1 = Gui.Find<TextBox>(shibori, "edtShibori1");
+                    cmb1.setValue("時代");
+                    edt1.Text = "江戸";
+                    cmb1.setValue("作者");
+                    Assert.Equal("松尾芭蕉", edt1.Text);
+                    cmb1.setValue("時代");
+                    Assert.Equal("江戸", edt1.Text);
+
+                    // 保存した条件（履歴・しおり）から欄の種類と値が戻る
+                    var grp = new kjlib.lib.Models.IniGroup("h", 0);
+                    shibori.getIniGroupFromComp(ref grp);
+                    edt1.Text = "室町";
+                    cmb1.setValue("作者");
+                    shibori.setValueFromIniGroup(grp);
+                    Assert.Equal("時代", cmb1.Text);
+                    Assert.Equal("江戸", edt1.Text);
                 }
                 finally
                 {

@@ -139,8 +139,8 @@ namespace waka.gui.lib.Component
             return String.Join("&", list);
         }
         /// <summary>
-        /// For each row with text, stores the text box text and the combo text, each as both key
-        /// and value.
+        /// For each row with text, stores the text box text and the combo text, each under its
+        /// control's Name.
         /// </summary>
         public void getIniGroupFromComp(ref kjlib.lib.Models.IniGroup grp)
         {
@@ -148,8 +148,8 @@ namespace waka.gui.lib.Component
             {
                 if (item.edtShibori.Text.Length > 0)
                 {
-                    grp[item.edtShibori.Text] = item.edtShibori.Text;
-                    grp[item.cmbShibori.Text] = item.cmbShibori.Text;
+                    grp[item.edtShibori.Name] = item.edtShibori.Text;
+                    grp[item.cmbShibori.Name] = item.cmbShibori.Text;
                 }
             }
         }
@@ -173,7 +173,7 @@ namespace waka.gui.lib.Component
         /// <summary>
         /// Clears every row first, so rows with no match in grp end up empty. An entry changes a
         /// row only when its name equals a combo's control Name and its value matches an item
-        /// there.
+        /// there; the row's text box then takes the entry named after that box.
         /// </summary>
         public void setValueFromIniGroup(kjlib.lib.Models.IniGroup grp)
         {
@@ -185,8 +185,8 @@ namespace waka.gui.lib.Component
                 {
                     if (cmb.setValue(item.value))
                     {
-                        TextBox edt = this.getTextBox(item.name);
-                        if (edt != null) edt.Text = item.value;
+                        TextBox edt = ShiboriList.getEditFromComboBox(cmb);
+                        edt.Text = grp[edt.Name];
                     }
                 }
             }
@@ -613,11 +613,13 @@ namespace waka.gui.lib.Component
         }
 
         /// <summary>
-        /// Stores the text under the selected item's name, creating the entry on first change. This
-        /// is what writeReg persists.
+        /// Drops the looked-up ID and stores the text under the selected item's name, creating the
+        /// entry on first change. This is what writeReg persists.
         /// </summary>
         private void edtShibori_TextChanged(object sender, EventArgs e)
         {
+            // A looked-up ID belongs to the text it came with.
+            edtShibori.Tag = null;
             if (cmbShibori.SelectedItem == null) return;
             string name = cmbShibori.SelectedItem.ToString();
             pelvodex.kihon.DataItem dat = datalst_.findFromName(name);
@@ -632,14 +634,13 @@ namespace waka.gui.lib.Component
 
         private void cmbShibori_SelectedIndexChanged(object sender, EventArgs e)
         {
-            edtShibori.Text = "";
-
             edtShibori.Enabled = true;
             btnSansho.Enabled = true;
-            // A null selection, as while the items are being cleared, disables input and lookup
-            // for the row.
+            // A null selection, as while the items are being cleared, empties and disables input
+            // and lookup for the row. Otherwise the box shows the value kept for the new type.
             if (cmbShibori.SelectedItem == null)
             {
+                edtShibori.Text = "";
                 edtShibori.Enabled = false;
                 btnSansho.Enabled = false;
             }
