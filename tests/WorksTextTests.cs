@@ -167,6 +167,37 @@ namespace waka.Tests
             });
         }
 
+        // 1. 俳文学大系の木の副タブ（SEIHIN の種別はテストが設定して戻す）では並び順を選べず、すべて では選べる
+        [Fact]
+        public void HaikuTreeTabDisablesTheSortOrder()
+        {
+            WakaKankyo knk = Gui.Login();
+            Gui.Run(async () =>
+            {
+                knk.LoginType = WTLogin.LOGINTYPE.SEIHIN;
+                Form host = new Form();
+                try
+                {
+                    var comp = new WakaKashuListComp { ListType = Constant.HonbunType.HAIKU };
+                    host.Controls.Add(comp);
+                    host.Show();
+                    await comp.init();
+                    TabControl tc = Gui.Find<TabControl>(comp, "tabControl1");
+                    GroupBox junjo = Gui.Find<GroupBox>(comp, "grpJunjo");
+                    tc.SelectedTab = tc.TabPages["TabPageHaiku"];
+                    Assert.False(junjo.Enabled);
+                    tc.SelectedTab = tc.TabPages["TabPageAll"];
+                    Assert.True(junjo.Enabled);
+                    await Gui.Until(() => comp.GetCurrentListBox().Items.Count > 0);
+                }
+                finally
+                {
+                    knk.LoginType = waka.start.Program.LoginType;
+                    host.Close();
+                }
+            });
+        }
+
         // 2. 解題一覧：同じ副タブに解題の項目
         [Fact]
         public void CommentaryListShowsTheCommentaries()

@@ -595,9 +595,9 @@ namespace waka.gui.lib.Component
             WakaKankyo knk = WakaKankyoUtil.get();
             if (knk.LoginType == LOGINTYPE.SEIHIN)
             {
-                // For SEIHIN logins this returns the last tab's index. Otherwise it returns -1, so
-                // no tab matches and the sort group stays enabled.
-                return (tabControl1.TabPages.Count - 1);
+                // For SEIHIN logins this returns the haiku tab's index, -1 when no haiku tab was
+                // made. Otherwise it returns -1, so no tab matches and the sort group stays enabled.
+                return tabControl1.TabPages.IndexOfKey("TabPageHaiku");
             }
             else return -1;
 
