@@ -537,8 +537,9 @@ namespace waka.gui.lib.Component
         {
             ListBox lstbox = GetCurrentListBox();
             if (lstbox == null) return;
-            // Opens one form per selected item, one after another.
-            foreach ( var sel in lstbox.SelectedItems)
+            // Opens one form per selected item, one after another. The selection is copied first,
+            // so changing it while a form loads does not stop the loop.
+            foreach ( var sel in new System.Collections.ArrayList(lstbox.SelectedItems))
             {
                 WakaKashuDocument item = (WakaKashuDocument)sel;
                 await FormHonbun.openHonbunForm(item.FileName, WTLogin.GetAppType(item.AppType), WakaKankyoUtil.get().FontSize);

@@ -26,8 +26,9 @@ namespace waka.gui.lib.Controls {
 			this.drawMode_ = mode;
 		}
 		public async Task viewHonbunSelectedItem(List<string> searctTexts) {
-			// Forms open one after another, each awaiting showHonbun before the next is made.
-			foreach (var sel in SelectedItems) {
+			// Forms open one after another, each awaiting showHonbun before the next is made. The
+			// selection is copied first, so changing it meanwhile does not stop the loop.
+			foreach (var sel in new System.Collections.ArrayList(SelectedItems)) {
 				WTContent item = (WTContent)sel;
 				FormHonbun frm = new FormHonbun(WakaKankyoUtil.get().FontSize);
 				KSFormList.Instance.addForm(frm);
