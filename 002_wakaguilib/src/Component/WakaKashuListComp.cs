@@ -671,6 +671,7 @@ namespace waka.gui.lib.Component
             if (disposing && (components != null))
             {
                 components.Dispose();
+                WakaKankyoUtil.get().EventFontChange -= new OnFontChange(EventFontChange);
             }
             base.Dispose(disposing);
         }

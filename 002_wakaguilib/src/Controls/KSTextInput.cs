@@ -698,6 +698,7 @@ namespace waka.gui.lib.Controls
             if (disposing && components != null)
             {
                 components.Dispose();
+                WakaKankyoUtil.get().EventFontChange -= new OnFontChange(EventFontChange);
             }
             base.Dispose(disposing);
         }
