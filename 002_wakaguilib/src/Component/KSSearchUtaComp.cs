@@ -272,6 +272,7 @@ namespace waka.gui.lib.Component
                 edtKashu.Tag = frm.ResultID;
                 edtKashu.TextChanged += edtKashu_TextChanged;
             }
+            frm.Dispose();
 
             // This runs even when the dialog is cancelled. It reads the Tag, so the count shows 0
             // unless an anthology ID is set.

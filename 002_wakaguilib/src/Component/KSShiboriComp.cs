@@ -581,6 +581,7 @@ namespace waka.gui.lib.Component
                     {
                         edtShibori.Text = dialog.ResultText;
                     }
+                    dialog.Dispose();
                     break;
                 // Only these types store the dialog's ResultID in Tag, and CreateKeyValue sends
                 // that ID in place of the text.
@@ -595,6 +596,7 @@ namespace waka.gui.lib.Component
                         edtShibori.Text = dialogStudy.ResultText;
                         edtShibori.Tag = dialogStudy.ResultID;
                     }
+                    dialogStudy.Dispose();
 
                     break;
                 // Uses a different dialog, seeded with the current text even when empty, and sets
@@ -606,6 +608,7 @@ namespace waka.gui.lib.Component
                     {
                         edtShibori.Text = dialogHaiku.ResultText;
                     }
+                    dialogHaiku.Dispose();
                     break;
                 default:
                     break;

@@ -529,6 +529,7 @@ namespace waka.gui.lib.Controls
 
                         this.Text = retval3;
                     }
+                    form.Dispose();
                 }
             }
 
