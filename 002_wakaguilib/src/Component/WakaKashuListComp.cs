@@ -537,8 +537,9 @@ namespace waka.gui.lib.Component
         {
             ListBox lstbox = GetCurrentListBox();
             if (lstbox == null) return;
-            // Opens one form per selected item, one after another.
-            foreach ( var sel in lstbox.SelectedItems)
+            // Opens one form per selected item, one after another. The selection is copied first,
+            // so changing it while a form loads does not stop the loop.
+            foreach ( var sel in new System.Collections.ArrayList(lstbox.SelectedItems))
             {
                 WakaKashuDocument item = (WakaKashuDocument)sel;
                 await FormHonbun.openHonbunForm(item.FileName, WTLogin.GetAppType(item.AppType), WakaKankyoUtil.get().FontSize);
@@ -595,9 +596,9 @@ namespace waka.gui.lib.Component
             WakaKankyo knk = WakaKankyoUtil.get();
             if (knk.LoginType == LOGINTYPE.SEIHIN)
             {
-                // For SEIHIN logins this returns the last tab's index. Otherwise it returns -1, so
-                // no tab matches and the sort group stays enabled.
-                return (tabControl1.TabPages.Count - 1);
+                // For SEIHIN logins this returns the haiku tab's index, -1 when no haiku tab was
+                // made. Otherwise it returns -1, so no tab matches and the sort group stays enabled.
+                return tabControl1.TabPages.IndexOfKey("TabPageHaiku");
             }
             else return -1;
 
@@ -670,6 +671,7 @@ namespace waka.gui.lib.Component
             if (disposing && (components != null))
             {
                 components.Dispose();
+                WakaKankyoUtil.get().EventFontChange -= new OnFontChange(EventFontChange);
             }
             base.Dispose(disposing);
         }

@@ -529,6 +529,7 @@ namespace waka.gui.lib.Controls
 
                         this.Text = retval3;
                     }
+                    form.Dispose();
                 }
             }
 
@@ -698,6 +699,7 @@ namespace waka.gui.lib.Controls
             if (disposing && components != null)
             {
                 components.Dispose();
+                WakaKankyoUtil.get().EventFontChange -= new OnFontChange(EventFontChange);
             }
             base.Dispose(disposing);
         }
