@@ -38,7 +38,7 @@ namespace waka.gui.lib.Component
         }
         public void initList(List<wakalib.login.Models.WTLogin.AppType> appTypes, waka.lib.Models.SEARCHTYPE searchType)
         {
-            // 先に選択を外す。Mono の Clear は SelectedIndexChanged を出さないので、選んだままだと次の選択で欄を空にした時にその種類の値が消える
+            // 先に選択を外し、作り直す間は欄を空にして使えなくする。Mono の Clear は SelectedIndexChanged を出さない
             this.SelectedIndex = -1;
             if (this.Items.Count > 0) this.Items.Clear();
             List<SHIBORITYPE> types = waka.gui.lib.Models.ShiboriItem.GetShiboriTypeFromAppTypes(appTypes, searchType);

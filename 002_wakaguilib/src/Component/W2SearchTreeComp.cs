@@ -91,11 +91,11 @@ namespace waka.gui.lib.Component
 		}
 
 		/// <summary>
-		/// 選択した句ごとに本文を開く。fname は "名前|窓番号" でもよい。
+		/// 選択した句ごとに本文を開く。fname は "名前|窓番号" でもよい。選択は写してから回すので、開く間に変わっても止まらない。
 		/// </summary>
 		private async Task viewHonbunSelectedItem()
 		{
-			foreach (var sel in lstHaiku.SelectedItems)
+			foreach (var sel in new System.Collections.ArrayList(lstHaiku.SelectedItems))
 			{
 				WTContent item = (WTContent)sel;
 				await FormHonbun.openHonbunForm(item["fname"], WTLogin.AppType.koku, WakaKankyoUtil.get().FontSize);
