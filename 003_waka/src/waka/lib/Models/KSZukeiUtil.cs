@@ -14,7 +14,7 @@ namespace waka.lib.Models
         private static extern int drawZukei(IntPtr hdc, double x, double y, int typeIndex, int bai, double ptsz);
 
         /// <summary>
-        /// In print mode the offset is added and the method returns without drawing anything.
+        /// Print mode adds a fixed offset and then still draws through the native DLL.
         /// </summary>
         public static void drawTextCore(Graphics g, double x, double y, string buf, double ptsz, int color, bool bPrint)
         {
@@ -29,13 +29,16 @@ namespace waka.lib.Models
                     Console.WriteLine("webzukei drawtext 2 printmode");
                     x += 373.7;
                     y += 25;
-                    return;
                 }
-                // The HDC must be released before the Graphics object is used again; an exception
-                // from the native call skips the release.
                 var hdc = g.GetHdc();
-                int ret = drawText(hdc, x, y, buf, ptsz, color);
-                g.ReleaseHdc(hdc);
+                try
+                {
+                    int ret = drawText(hdc, x, y, buf, ptsz, color);
+                }
+                finally
+                {
+                    g.ReleaseHdc(hdc);
+                }
             }
             catch (Exception e)
             {
@@ -58,8 +61,14 @@ namespace waka.lib.Models
                     y += 25;
                 }
                 var hdc = g.GetHdc();
-                int ret = drawZukei(hdc, x, y, typeIndex, bai, ptsz);
-                g.ReleaseHdc(hdc);
+                try
+                {
+                    int ret = drawZukei(hdc, x, y, typeIndex, bai, ptsz);
+                }
+                finally
+                {
+                    g.ReleaseHdc(hdc);
+                }
             }
             catch (Exception e)
             {
