@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text;
 using kjlib.lib.Models;
 using pelvodex.kihon;
@@ -26,6 +27,18 @@ namespace waka.Tests
             Assert.Equal(3, csv.Rows[1].GyoNo);
             Assert.Equal(",記事二,1,4", csv.Rows[1].toString(","));
             Assert.Equal(3, new CSVFileReader(null).readFile(path, Encoding.Unicode, false).Rows.Count);
+        }
+
+        // 作者別・出典別の索引 CSV：空行は飛ばし、そのあとの行も読む
+        [Fact]
+        public void TreeCsvReadsPastABlankRow()
+        {
+            string path = Path.GetTempFileName();
+            File.WriteAllText(path, "0,0,松尾芭蕉\n\n1,13,芭蕉\n0,0,与謝蕪村\n", Encoding.UTF8);
+            var lst = new W2TreeList();
+            new W2TreeListReader(new WakaLogger(path + ".log")).readFile(path, ref lst);
+            Assert.Equal(new[] { "松尾芭蕉", "与謝蕪村" }, lst.Select(i => i.name));
+            Assert.Equal("芭蕉", lst[0].getChildList().Single().name);
         }
 
         // 履歴ファイル：値の中の '=' はそのまま読み戻り、ないグループは null

@@ -42,9 +42,8 @@ namespace waka.lib.Models
                 {
                     lineno++;
 
-                    // Comment rows start with '#'. An empty first cell would make Substring throw,
-                    // and the catch below would then end the read at that row.
-                    if (row[0].Substring(0, 1) == "#")
+                    // Comment rows start with '#'; a blank row falls to the short-row check below.
+                    if (row[0].StartsWith("#"))
                     {
                         continue;
                     }
