@@ -49,6 +49,11 @@ namespace waka.Tests
             }
             WakaStory story2 = new WakaStoryBinayReader(null).readFromFile_oboslete(ser);
             Assert.Equal("1000", story2.Paras.Single().TagTexts[0].Attrs["字送"]);
+
+            // ないファイルは読まずに空の本文のまま
+            var none = new WakaStoryReader(false, false, new WakaLogger(Path.Combine(dir, "log.txt"), true));
+            await none.startProcess(Path.Combine(dir, "none.xml"), 2);
+            Assert.Empty(none.WakaStory.Paras);
             Directory.Delete(dir, true);
         }
 

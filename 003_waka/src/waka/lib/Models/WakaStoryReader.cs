@@ -603,10 +603,8 @@ namespace waka.lib.Models
                     v = delKakkoUtaban(tagattrs_["歌番"]);
                     long flag;
                     flag = tagflag_ | TAG_BOLD | TAG_UTABAN;
-                    // A poem number whose cleaned text starts with ':' is not emitted. An empty
-                    // result would make Substring throw; that is caught by the read loop, which
-                    // then stops.
-                    if (v.Substring(0, 1) != ":")
+                    // A poem number whose cleaned text starts with ':' is not emitted.
+                    if (!v.StartsWith(":"))
                     {
                         story_.Paras.addTag(new WakaTagText(v, flag, kumino_, null));
                     }
@@ -882,9 +880,8 @@ namespace waka.lib.Models
                         bFoundLRuby_ = true;
                     }
                 }
-                // The name is lower-cased before the lookup, so only tags registered in lower case
-                // or with no case, such as the kanji names, lose their flag here. Upper-case
-                // entries such as RUBY or RT are not matched.
+                // The name is lower-cased before the lookup; the lookup ignores case, so RUBY or RT
+                // lose their flag here as well.
                 WakaTagItem tagItem = tagList_.find(((string)tr_.Name).ToLower());
                 if (tagItem != null)
                 {
@@ -913,6 +910,7 @@ namespace waka.lib.Models
                 log_.err(path, 0, "readstor", "Storyがnullです");
                 return;
             }
+            story_ = story;
 
             if (!File.Exists(path))
             {
@@ -920,7 +918,6 @@ namespace waka.lib.Models
                 return;
             }
             curpath_ = path;
-            story_ = story;
             try
             {
                 tr_ = new XmlTextReader(path);
@@ -1025,8 +1022,8 @@ namespace waka.lib.Models
             await Task.Delay(0);
             tateYokoKeta_ = tateYokoKeta;
             readPath(path);
-            // The title is trimmed only after the read. story_ is null if readPath returned before
-            // assigning it, and this line would then throw.
+            // The title is trimmed only after the read. story_ is null only if WakaStory is null,
+            // and this line would then throw.
             if (string.IsNullOrEmpty(story_.Title) == false)
             {
                 story_.Title = story_.Title.Trim();
