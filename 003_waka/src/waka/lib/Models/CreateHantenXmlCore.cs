@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Security;
 using System.Text;
 using System.Xml;
 using pelvodex.kihon;
@@ -91,20 +92,20 @@ namespace waka.lib.Models
                     {
                         isHonbun = true;
                     }
-                    if (tagName == "割注")
+                    if (tagName == "割注" && !xmlReader.IsEmptyElement)
                     {
                         isMushihanrei = true;
                     }
 
-                    // Attribute values are written back from the reader's unescaped Value, so
-                    // quotes or ampersands in them reach the output unescaped.
+                    // The reader's Value is unescaped, so attribute values and text are escaped
+                    // again when they are written.
                     sw.Write("<" + xmlReader.Name);
                     if (xmlReader.HasAttributes)
                     {
                         for (int i = 0; i < xmlReader.AttributeCount; i++)
                         {
                             xmlReader.MoveToAttribute(i);
-                            sw.Write(string.Format(" {0}=\"{1}\"", xmlReader.Name, xmlReader.Value));
+                            sw.Write(string.Format(" {0}=\"{1}\"", xmlReader.Name, SecurityElement.Escape(xmlReader.Value)));
                             const string gyobanstr = "行番";
                             if (isHonbun)
                             {
@@ -134,7 +135,13 @@ namespace waka.lib.Models
                     sw.Write(">");
                     if (hanten == 1)
                     {
-                        if (current == tagName)
+                        if (current == tagName && xmlReader.IsEmptyElement)
+                        {
+                            // An empty element has no content to wrap.
+                            hanten = 0;
+                            current = "";
+                        }
+                        else if (current == tagName)
                         {
                             sw.Write("<反転>");
                             hanten++;
@@ -146,17 +153,17 @@ namespace waka.lib.Models
                     // Titles and window labels are never marked as hits.
                     if (new string[] { "集名", "窓左", "窓右", "窓" }.Any((m) => { return m == tagName; }))
                     {
-                        sw.Write(xmlReader.Value);
+                        sw.Write(SecurityElement.Escape(xmlReader.Value));
                     }
                     else
                     {
-                        string reptext = replaceAkajiText(xmlReader.Value,isMushihanrei);
+                        string reptext = replaceAkajiText(SecurityElement.Escape(xmlReader.Value),isMushihanrei);
                         sw.Write(reptext);
                     }
                 }
                 if (xmlReader.NodeType == XmlNodeType.EndElement)
                 {
-                    if (tagName == "割注")
+                    if (xmlReader.Name == "割注")
                     {
                         isMushihanrei = false;
                     }
