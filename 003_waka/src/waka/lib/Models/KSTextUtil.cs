@@ -122,9 +122,8 @@ namespace waka.lib.Models
                 }
                 else if (tag.getName() == "項段")
                 {
-                    // 項段 starts a new line, so the result is the wider of the previous segment and
-                    // the segment after it. Only the segment just before the last 項段 is kept.
-                    resetMaxWidth = sumWidth;
+                    // 項段 starts a new line, so the result is the widest of the segments.
+                    resetMaxWidth = Math.Max(resetMaxWidth, sumWidth);
                     sumWidth = 0;
                 }
                 else if (tag.isText())
@@ -480,7 +479,7 @@ namespace waka.lib.Models
         public static bool searchText(string buf, string searchBuf)
         {
             var type = KSTextUtil.getTypeFromText(searchBuf);
-            var yomibuf = KSTextUtil.getYomiText(searchBuf);
+            var yomibuf = Regex.Escape(KSTextUtil.getYomiText(searchBuf).removeSujiFromText());
             bool handan = false;
             switch (type)
             {
