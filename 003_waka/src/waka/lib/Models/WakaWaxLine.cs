@@ -113,9 +113,8 @@ namespace waka.lib.Models
                             for (int i = 0; i < idcols.Count; i++) {
                                 string id = idcols[i];
                                 string title = "";
-                                // A non-empty title list is indexed with i, so it is expected to
-                                // hold at least as many entries as the id list.
-                                if (subcols != null && subcols.Count > 0) {
+                                // An id with no title at its position gets an empty title.
+                                if (subcols != null && i < subcols.Count) {
                                     title = subcols[i];
                                 }
                                 rc.Add(new LinkItem(id, title));
@@ -187,8 +186,10 @@ namespace waka.lib.Models
                 var linkname = pelvodex.kihon.StringExtensions.combine(dllpath, "link.png");
                 pelvodex.kihon.StringExtensions.existFile(linkname, true, "");
                 // linkname already comes from combine(dllpath, ...), so it is passed through
-                // combine again before loading.
-                linkIcon_ = Image.FromFile(pelvodex.kihon.StringExtensions.combine(dllpath, linkname));
+                // combine again before loading. The icon is loaded once and kept for later draws.
+                if (linkIcon_ == null) {
+                    linkIcon_ = Image.FromFile(pelvodex.kihon.StringExtensions.combine(dllpath, linkname));
+                }
                 g.DrawImage(linkIcon_, new Point((int)(sx - Gyokan / 0.2f), 20));
                 return;
             }
@@ -244,7 +245,9 @@ namespace waka.lib.Models
             float len = fontsize * Gyokan;
             PointF tp = new PointF(sx + len * 1.0f, ypos);
             PointF bp = new PointF(sx - len * 1.0f, ypos);
-            g.DrawLine(new Pen(Brushes.Black, 0.25f), tp, bp);
+            using (Pen pen = new Pen(Brushes.Black, 0.25f)) {
+                g.DrawLine(pen, tp, bp);
+            }
         }
         public float Width
         {
