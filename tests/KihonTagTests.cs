@@ -71,6 +71,43 @@ namespace waka.Tests
             Assert.All(para.TagTexts, t => Assert.Equal(WakaStoryReader.TAG_UTA, t.TagFlag & WakaStoryReader.TAG_UTA));
         }
 
+        // 当たりの本文：選んだ行を 反転、割注の外の検索語を 赤字 で囲み、本文の & や < はそのまま読み戻る
+        [Fact]
+        public void HantenXmlMarksTheLineAndWordsAndKeepsEscapedText()
+        {
+            string src = Path.GetTempFileName(), dst = Path.GetTempFileName();
+            File.WriteAllText(src, "<WEB和歌><本文><歌 行番=\"1\">はる&amp;<割注>注<K/>記</割注>はる</歌>" +
+                "<歌 行番=\"2\">a&lt;b</歌></本文></WEB和歌>", System.Text.Encoding.UTF8);
+            var core = new CreateHantenXmlCore();
+            core.setupSearchText(new List<string> { "はる" });
+            core.createKuminoXmlFromPath(1, 1, src, dst);
+
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(dst);
+            Assert.Equal("はる&注記はる", doc.SelectSingleNode("//反転").InnerText);
+            Assert.Equal(2, doc.SelectNodes("//赤字").Count);
+            Assert.Equal("a<b", doc.SelectNodes("//歌")[1].InnerText);
+        }
+
+        // 検索語の形：末尾の一致数は照合の文字に入らない
+        [Fact]
+        public void SearchTextLeavesOutTheMatchCount()
+        {
+            Assert.True(KSTextUtil.searchText("はるのうた", "*はる2"));
+        }
+
+        // 参照リンク：ID が title より多くても、ID ごとにリンクを返す
+        [Fact]
+        public void SanshoLinkGivesEveryIdEvenWithFewerTitles()
+        {
+            var ch = new W2WaxChar("古今", WakaStoryReader.TAG_SANSHO, 100, 20, false);
+            ch.Attrs["ID"] = "kokin,shinkokin";
+            ch.Attrs["title"] = "古今和歌集";
+            var line = new WakaWaxLine();
+            line.Chars.Add(ch);
+            Assert.Equal(new[] { "kokin", "shinkokin" }, line.isSanshoLink(120).Select(l => l.id));
+        }
+
         // 本文のタグ：閉じない外字タグ（値は引用符なし）、空タグ、開始・終了タグ、XML ファイル全体
         [Fact]
         public void ParsesWorkTextMarkup()
