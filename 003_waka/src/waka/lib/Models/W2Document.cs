@@ -212,6 +212,7 @@ namespace waka.lib.Models
         private const long FLAG_UTABAN = 268435456L;
         private const long FLAG_BOLD = 536870912L; // 太字
         private const long FLAG_YOSE_COLOR = 1099511627776L; // 寄席文字
+        private static readonly System.Drawing.Brush yoseBrush_ = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(10, 10, 255));
 
         private string text_;
 
@@ -739,7 +740,7 @@ namespace waka.lib.Models
             // which overrides the ruby color.
             if (hasFlag(FLAG_YOSE_COLOR))
             { // 寄席文字の色
-                ch_brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(10, 10, 255));
+                ch_brush = yoseBrush_;
             }
             if (hasFlag(FLAG_JOURO))
             { // 上欄　色
@@ -799,7 +800,10 @@ namespace waka.lib.Models
                         float charheight = KSTextUtil.calcCharWidth(text, hbnsz, CalcWidth);
 
                         PointF pt_ten1 = new PointF(tenx, posy + hbnsz * 0.1f + charheight * 0.95f);
-                        g.DrawLine(new Pen(Brushes.Black, 0.25f), pt_ten0, pt_ten1);
+                        using (Pen pen = new Pen(Brushes.Black, 0.25f))
+                        {
+                            g.DrawLine(pen, pt_ten0, pt_ten1);
+                        }
                     }
                 }
 
