@@ -8,7 +8,8 @@ namespace waka.lib.Models
     {
         /// <summary>
         /// Returns the characters from Shift_JIS byte offset pos up to pos+len bytes. Characters
-        /// that encode as '?' (63), meaning unmappable, are counted as two bytes.
+        /// other than '?' itself that encode as '?' (63), meaning unmappable, are counted as two
+        /// bytes.
         /// </summary>
         static string GetByteChar(string buf, int pos, int len)
         {
@@ -21,7 +22,7 @@ namespace waka.lib.Models
                     str += ch.ToString();
                 }
                 byte[] bEnc = EncodingUtil.SJIS.GetBytes(ch.ToString());
-                if (bEnc[0] == 63)
+                if (bEnc[0] == 63 && ch != '?')
                 {
                     curpos += 2;
                 }
