@@ -161,8 +161,11 @@ namespace waka.lib.Models
                 bld.Append("<太字>");
             }
             bld.Append(this.Text);
-            // Closing tags come out in the order naka, uetuki, futoji, which is not the reverse of
-            // the opening order.
+            // Closing tags come out in the reverse of the opening order.
+            if ((this.TagFlag & TAG_FUTOJI) != 0)
+            {
+                bld.Append("</太字>");
+            }
             if ((this.TagFlag & TAG_NAKA) != 0)
             {
                 bld.Append("</中付>");
@@ -170,10 +173,6 @@ namespace waka.lib.Models
             if ((this.TagFlag & TAG_UETUKI) != 0)
             {
                 bld.Append("</上付>");
-            }
-            if ((this.TagFlag & TAG_FUTOJI) != 0)
-            {
-                bld.Append("</太字>");
             }
             if (this.Ruby.Length > 0)
             {
