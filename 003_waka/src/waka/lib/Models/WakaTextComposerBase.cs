@@ -357,15 +357,14 @@ namespace waka.lib.Models
 
 
                 string nstr = "";
-                // The next character is taken from the raw text by index, while ci counts split
-                // characters, so the two agree only when each character is one string element.
-                if (ci <= tag.Text.Length - 2)
+                // The next character is taken from the split list, like the current one.
+                if (ci <= clist.Count - 2)
                 {
-                    nstr = tag.Text.Substring(ci + 1, 1);
+                    nstr = clist[ci + 1];
                 }
 
                 bool b2Last = false;
-                if (bLast && ci == tag.Text.Length - 1)
+                if (bLast && ci == clist.Count - 1)
                 {
                     b2Last = true;
                 }
