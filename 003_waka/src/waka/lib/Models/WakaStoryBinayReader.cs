@@ -61,14 +61,16 @@ namespace waka.lib.Models
             WakaStory story = null;
             try
             {
-                System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open,
-                        System.IO.FileAccess.Read);
-                System.Runtime.Serialization.Formatters.Binary.BinaryFormatter f =
-                    new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
-                f.Binder = new WakaStoryBinder();
+                using (System.IO.FileStream fs = new System.IO.FileStream(path, System.IO.FileMode.Open,
+                        System.IO.FileAccess.Read))
+                {
+                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter f =
+                        new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                    f.Binder = new WakaStoryBinder();
 
-                story = (WakaStory)f.Deserialize(fs);
-                fs.Close();
+                    story = (WakaStory)f.Deserialize(fs);
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {
