@@ -302,6 +302,10 @@ namespace waka.Tests
                     Assert.Equal("簡易表示", view.Text);
                     frm.Close();
                     Assert.False(frm.Visible);
+                    // アプリの終了・シャットダウンの閉じるは取り消さない（利用者の閉じるだけが隠す）
+                    var exit = new FormClosingEventArgs(CloseReason.ApplicationExitCall, false);
+                    typeof(Form).GetMethod("OnFormClosing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(frm, new object[] { exit });
+                    Assert.False(exit.Cancel);
                 }
                 finally
                 {

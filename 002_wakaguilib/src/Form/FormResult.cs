@@ -54,8 +54,8 @@ namespace waka.gui.lib.Form
         {
             get
             {
-                // Closing only hides the form (see FormClosing), so the same instance and its
-                // loaded list are reused until it is disposed.
+                // The user's close only hides the form (see FormClosing), so the same instance and
+                // its loaded list are reused until it is disposed.
                 if (_instance == null || _instance.IsDisposed)
                     _instance = new FormResult();
                 return _instance;
@@ -585,10 +585,14 @@ namespace waka.gui.lib.Form
                 comp.formResultPoint_.X = this.Left;
                 comp.formResultPoint_.Y = this.Top;
             }
-            // Cancelling and hiding keeps the instance for reuse. FormClosed is not raised for a
-            // cancelled close.
-            e.Cancel = true;
-            this.Hide();
+            // The user's close (the close box or Close()) is cancelled and the form hidden, which
+            // keeps the instance for reuse; FormClosed is not raised for it. Application exit and
+            // shutdown close the form.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
         }
 
         private void FormResult_FormClosed(object sender, FormClosedEventArgs e)
