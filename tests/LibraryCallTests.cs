@@ -148,6 +148,25 @@ namespace waka.Tests
             Assert.Equal(new[] { "heian" }, await repo.GetHeianlDbList());
         }
 
+        // 複数の本文の印刷：組むと0行の本文は飛ばし、続く本文を印刷する
+        [Fact]
+        public void MultiPrintSkipsATextWithNoLines()
+        {
+            Gui.Login();
+            string dir = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "multi-" + Guid.NewGuid().ToString("N"))).FullName;
+            string empty = System.IO.Path.Combine(dir, "empty.xml"), uta = System.IO.Path.Combine(dir, "uta.xml");
+            System.IO.File.WriteAllText(empty, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<WEB和歌><集名>空</集名><本文>\n</本文></WEB和歌>");
+            System.IO.File.WriteAllText(uta, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<WEB和歌><集名>歌</集名><本文>\n<歌 行番=\"1\">としのうちに春はきにけり</歌>\n</本文></WEB和歌>");
+            Gui.Run(async () =>
+            {
+                Task job = null;
+                int pages = await Gui.PrintedPages(() => job = new WakaHonbunPrintMulti(WakaKankyoUtil.get().Log)
+                    .openPrintDialogMulti("ＭＳ 明朝", 9.5f, new List<string> { empty, uta }, false, 38, 3, dir));
+                await job;
+                Assert.Equal(1, pages);
+            });
+        }
+
         // 歌 ID のリストから ListBox に歌を並べ、件数のイベントを上げる
         [Fact]
         public void UtaListCoreFillsListBoxFromIds()

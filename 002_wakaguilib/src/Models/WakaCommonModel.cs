@@ -631,8 +631,9 @@ namespace waka.gui.lib.Models
 
             sttPage_ = prtdlg.PrinterSettings.FromPage;
             endPage_ = prtdlg.PrinterSettings.ToPage;
-            // Print runs synchronously and raises PrintPage once per page.
-            pd.Print();
+            // Print runs synchronously and raises PrintPage once per page. A file that composes to
+            // no page is not printed.
+            if (getPageCount() > 0) pd.Print();
             pd.Dispose();
         }
 
