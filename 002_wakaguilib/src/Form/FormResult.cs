@@ -431,10 +431,10 @@ namespace waka.gui.lib.Form
             StringBuilder sb = new StringBuilder();
             foreach (var item in lstText)
             {
-                // Each text must have at least 31 characters, or Substring throws. A 40-character
-                // text splits into 31 and 9.
-                var source = item.Substring(0, 31);
-                var kyogo = item.Substring(31);
+                // A 40-character text splits into 31 and 9. A text of 31 characters or fewer is
+                // all source, with an empty phrase.
+                var source = item.Substring(0, Math.Min(31, item.Length));
+                var kyogo = item.Substring(source.Length);
                 sb.AppendLine(string.Format("<文章>{0}</文章>", source));
                 sb.AppendLine(string.Format("<句 999>{0}</句>", kyogo));
             }
