@@ -368,6 +368,7 @@ namespace waka.gui.lib.Controls {
 			hScrollBar.SmallChange = 1;
 			Graphics g = CreateGraphics();
 			int pageLines = getLineCountForViewWidth(g);
+			g.Dispose();
 			// A page step keeps 3 lines of overlap, but only when a page holds more than 3 lines.
 			if (pageLines > 3) pageLines -= 3; ;
 			hScrollBar.LargeChange = pageLines;
@@ -436,7 +437,9 @@ namespace waka.gui.lib.Controls {
 			Graphics g = CreateGraphics();
 			// Characters per column are the height over one character's pixel size, minus 5. For
 			// example, 600 px with 16 px characters gives 37 - 5 = 32.
-			return (int)(this.Height / GraphicUtil.pt2pix(g, hbnsz)) - 5;
+			int jizume = (int)(this.Height / GraphicUtil.pt2pix(g, hbnsz)) - 5;
+			g.Dispose();
+			return jizume;
 		}
 		public async void composeStory() {
 			bool bNariyuki = this.isNariyuki;
@@ -497,6 +500,7 @@ namespace waka.gui.lib.Controls {
 			float gyokanpt = getGyokanPT(g);
 			float real_x = this.Width - mouse_x;
 			float gyopt = pix2pt(g, real_x - MarginRightPIX);
+			g.Dispose();
 			int result = -1;
 			if (hScrollBar.Value == 0 && gyopt < 0){
 				gyopt = 0;
@@ -515,6 +519,7 @@ namespace waka.gui.lib.Controls {
 			float vert_pix = mouse_y - MarginTopPIX;	//マージン分補正
 			if (vert_pix < 0) vert_pix = 0;
 			float result = pix2pt(g, vert_pix);
+			g.Dispose();
 			return result;
 		}
         int getPageCount() {
