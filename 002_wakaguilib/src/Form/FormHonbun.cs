@@ -187,6 +187,7 @@ namespace waka.gui.lib.Form
 			var path = (string)sender;
 			FormImage dlg = new FormImage(path);
 			dlg.ShowDialog();
+			dlg.Dispose();
 		}
 		private void FormHonbun_ScrollUpdate(object sender, EventArgs e)
 		{
