@@ -736,7 +736,7 @@ namespace waka.gui.lib.Models
         /// <summary>
         /// Composing happens before the dialog opens, so the page count can bound the selectable
         /// range. Layout uses the document's default page settings at this point. Zero pages
-        /// throws.
+        /// shows a message and prints nothing.
         /// </summary>
         public async void openPrintDialog(float hbnsz, string docname, string gaijidir)
         {
@@ -765,7 +765,13 @@ namespace waka.gui.lib.Models
             createPageListFromLines(prtdlg.Document.DefaultPageSettings);
             System.Console.WriteLine("WWTextView openPrintDialog 3b page.count={0}",
                          getPageCount());
-            if (!(getPageCount() > 0)) throw new Exception("ページ数が０");
+            if (!(getPageCount() > 0))
+            {
+                MessageBox.Show("ページ数が０");
+                prtdlg.Dispose();
+                pd.Dispose();
+                return;
+            }
 
             prtdlg.PrinterSettings.MaximumPage = getPageCount();
             prtdlg.PrinterSettings.MinimumPage = 1;
@@ -784,6 +790,7 @@ namespace waka.gui.lib.Models
                 pd.Print();
             }
             prtdlg.Dispose();
+            pd.Dispose();
         }
 
         /// <summary>
