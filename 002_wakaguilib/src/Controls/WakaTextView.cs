@@ -446,8 +446,8 @@ namespace waka.gui.lib.Controls {
 			int jizume = getJizumeFromView(HonbunSize);//水平行取り時
 			WakaTextComposerBase comp = WakaTextComposerBase.createComposer(WTLogin.AppType.EPLAIN,
 				jizume, bNariyuki,GaijiDir);
-			// The await returns control to the caller. Callers such as Resize go on with the old
-			// lines, and linesPtr_ changes only when composing ends.
+			// The composer's await completes at once, so linesPtr_ holds the new lines before
+			// Resize goes on to set up the scroll bars and repaint.
 			await comp.composeStory(this.HonbunSize, Story);
 			this.linesPtr_ = comp.WaxLines;
 		}
