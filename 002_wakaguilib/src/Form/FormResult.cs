@@ -54,8 +54,8 @@ namespace waka.gui.lib.Form
         {
             get
             {
-                // Closing only hides the form (see FormClosing), so the same instance and its
-                // loaded list are reused until it is disposed.
+                // The user's close only hides the form (see FormClosing), so the same instance and
+                // its loaded list are reused until it is disposed.
                 if (_instance == null || _instance.IsDisposed)
                     _instance = new FormResult();
                 return _instance;
@@ -431,10 +431,10 @@ namespace waka.gui.lib.Form
             StringBuilder sb = new StringBuilder();
             foreach (var item in lstText)
             {
-                // Each text must have at least 31 characters, or Substring throws. A 40-character
-                // text splits into 31 and 9.
-                var source = item.Substring(0, 31);
-                var kyogo = item.Substring(31);
+                // A 40-character text splits into 31 and 9. A text of 31 characters or fewer is
+                // all source, with an empty phrase.
+                var source = item.Substring(0, Math.Min(31, item.Length));
+                var kyogo = item.Substring(source.Length);
                 sb.AppendLine(string.Format("<文章>{0}</文章>", source));
                 sb.AppendLine(string.Format("<句 999>{0}</句>", kyogo));
             }
@@ -585,10 +585,14 @@ namespace waka.gui.lib.Form
                 comp.formResultPoint_.X = this.Left;
                 comp.formResultPoint_.Y = this.Top;
             }
-            // Cancelling and hiding keeps the instance for reuse. FormClosed is not raised for a
-            // cancelled close.
-            e.Cancel = true;
-            this.Hide();
+            // The user's close (the close box or Close()) is cancelled and the form hidden, which
+            // keeps the instance for reuse; FormClosed is not raised for it. Application exit and
+            // shutdown close the form.
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                this.Hide();
+            }
         }
 
         private void FormResult_FormClosed(object sender, FormClosedEventArgs e)
