@@ -157,10 +157,10 @@ namespace waka.Tests
         public void MultiPrintSkipsATextWithNoLines()
         {
             Gui.Login();
-            string dir = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "multi-" + Guid.NewGuid().ToString("N"))).FullName;
-            string empty = System.IO.Path.Combine(dir, "empty.xml"), uta = System.IO.Path.Combine(dir, "uta.xml");
-            System.IO.File.WriteAllText(empty, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<WEB和歌><集名>空</集名><本文>\n</本文></WEB和歌>");
-            System.IO.File.WriteAllText(uta, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<WEB和歌><集名>歌</集名><本文>\n<歌 行番=\"1\">としのうちに春はきにけり</歌>\n</本文></WEB和歌>");
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "multi-" + Guid.NewGuid().ToString("N"))).FullName;
+            string empty = Path.Combine(dir, "empty.xml"), uta = Path.Combine(dir, "uta.xml");
+            File.WriteAllText(empty, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<WEB和歌><集名>空</集名><本文>\n</本文></WEB和歌>");
+            File.WriteAllText(uta, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<WEB和歌><集名>歌</集名><本文>\n<歌 行番=\"1\">としのうちに春はきにけり</歌>\n</本文></WEB和歌>");
             Gui.Run(async () =>
             {
                 Task job = null;
