@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
-# Builds the solution and runs the tests, the program or the 001 example under Mono (see README.md).
+# Builds the solution and runs the tests, the program or the pelvodexmeigetu example under Mono (see README.md).
 #   ./run.sh test                  build, start the replacement server, run all tests
 #   ./run.sh start [user] [pass]   build, start the replacement server, start the program
-#   ./run.sh example               build, start the replacement server, start the 001 example
+#   ./run.sh example               build, start the replacement server, start the pelvodexmeigetu example
 set -u
 cd "$(dirname "$0")"
 export MONO_IOMAP=all

@@ -7,7 +7,7 @@ using waka.lib.Models;
 namespace pelvodex.meigetu.example
 {
     /// <summary>
-    /// 001 の例：同梱のデータを読んで一覧を出す。頁画像は設定 MainURL のサーバーから
+    /// pelvodexmeigetu の例：同梱のデータを読んで一覧を出す。頁画像は設定 MainURL のサーバーから
     /// </summary>
     public static class Program
     {

@@ -11,7 +11,7 @@ namespace waka.Tests
 {
     public class KihonReaderTests
     {
-        // 001 の読み込みと同じ形：UTF-16、タブ区切り、空行は読み飛ばし、行番号は元のファイルの行
+        // pelvodexmeigetu の読み込みと同じ形：UTF-16、タブ区切り、空行は読み飛ばし、行番号は元のファイルの行
         [Fact]
         public void TabSeparatedUnicodeRowsKeepCellsAndLineNumbers()
         {

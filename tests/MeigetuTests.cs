@@ -12,7 +12,7 @@ using Xunit;
 
 namespace waka.Tests
 {
-    // 001 明月記：同梱データ（テストの出力先の data\）を読む。頁画像は置き換えサーバー（localhost:7071）から
+    // pelvodexmeigetu 明月記：同梱データ（テストの出力先の data\）を読む。頁画像は置き換えサーバー（localhost:7071）から
     public class MeigetuTests
     {
         private static MeigKankyo loaded()
