@@ -41,11 +41,11 @@ namespace pelvodex.meigetu.example
                 tochu.Nodes.Add(new TreeNode(td.ToString()) { Tag = td.KijiList });
             }
             TreeNode jinmei = tree.Nodes.Add("人名索引");
-            foreach (JinemiItem oya in k.Jinmei)
+            foreach (JinmeiItem oya in k.Jinmei)
             {
                 TreeNode n = jinmei.Nodes.Add(oya.ToString());
                 n.Tag = oya.KijiListAll;
-                foreach (JinemiItem ko in oya.ChildList)
+                foreach (JinmeiItem ko in oya.ChildList)
                 {
                     n.Nodes.Add(new TreeNode(ko.ToString()) { Tag = ko.KijiList });
                 }

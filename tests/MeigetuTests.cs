@@ -182,10 +182,10 @@ namespace waka.Tests
                 "ふ\t定家（中将）\t藤原定家\t記事四\t2\t4",
                 "ふ\t藤原定家\t藤原定家\t記事五\t2\t5",
                 "く\t兼実");
-            JinemiList lst = new JinemiList();
+            JinmeiList lst = new JinmeiList();
             new JinmeiReader(new WakaLogger(Path.GetTempFileName())).readFile(path, true, ref lst);
 
-            JinemiItem oya = Assert.Single(lst);
+            JinmeiItem oya = Assert.Single(lst);
             Assert.Equal("ふ", oya.atama);
             Assert.Equal(new[] { "記事一", "記事五" }, oya.KijiList.Select(ki => ki.kiji));
             Assert.Equal(new[] { "\u3000定家（少将）", "\u3000定家（中将）" }, oya.ChildList.Select(c => c.ToString()));

@@ -14,7 +14,7 @@ namespace pelvodex.meigetu
         {
             log_ = log;
         }
-        public void readFile(string path, bool bSort, ref JinemiList lst)
+        public void readFile(string path, bool bSort, ref JinmeiList lst)
         {
             {
                 CSVFileReader csvfile = new CSVFileReader(log_);

@@ -36,7 +36,7 @@ namespace pelvodex.meigetu
         private TochuList tochulst_ = new TochuList();
         private NenjiList nenjilst_ = new NenjiList();
         private NenjiList nenpyolst_ = new NenjiList();
-        private JinemiList jinmeilst_ = new JinemiList();
+        private JinmeiList jinmeilst_ = new JinmeiList();
         private KijiList hashiralst_ = new KijiList();
         private KijiList tochuidx_ = new KijiList();
         private KijiList nenpyoidx_ = new KijiList();
@@ -296,7 +296,7 @@ namespace pelvodex.meigetu
         {
             get { return nenpyolst_; }
         }
-        public JinemiList Jinmei
+        public JinmeiList Jinmei
         {
             get { return jinmeilst_; }
         }

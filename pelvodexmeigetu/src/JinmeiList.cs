@@ -6,7 +6,7 @@ namespace pelvodex.meigetu
     /// <summary>
     /// 人名見出しのリスト。親見出しの下に子見出しを持つ
     /// </summary>
-    public class JinemiList : List<JinemiItem>
+    public class JinmeiList : List<JinmeiItem>
     {
         /// <summary>
         /// 1行分を追加する。親見出しmdがなければ作る。子見出しが空か親と同じなら親の記事、
@@ -14,8 +14,8 @@ namespace pelvodex.meigetu
         /// </summary>
         public void add(string atama, string md_ko, string md, CSVRow row)
         {
-            JinemiItem oya = null;
-            foreach (JinemiItem ji in this)
+            JinmeiItem oya = null;
+            foreach (JinmeiItem ji in this)
             {
                 if (ji.midasi == md)
                 {
@@ -25,7 +25,7 @@ namespace pelvodex.meigetu
             }
             if (oya == null)
             {
-                oya = new JinemiItem(atama, md);
+                oya = new JinmeiItem(atama, md);
                 Add(oya);
             }
 
@@ -34,7 +34,7 @@ namespace pelvodex.meigetu
                 oya.addKiji(row);
                 return;
             }
-            JinemiItem ko = oya.findMidasiKo(md_ko);
+            JinmeiItem ko = oya.findMidasiKo(md_ko);
             if (ko != null)
             {
                 ko.addKiji(row);
@@ -50,9 +50,9 @@ namespace pelvodex.meigetu
         /// </summary>
         public void sortChild()
         {
-            foreach (JinemiItem oya in this)
+            foreach (JinmeiItem oya in this)
             {
-                oya.ChildList.Sort(delegate (JinemiItem x, JinemiItem y)
+                oya.ChildList.Sort(delegate (JinmeiItem x, JinmeiItem y)
                 {
                     byte[] bx = EncodingUtil.SJIS.GetBytes(x.midasi);
                     byte[] by = EncodingUtil.SJIS.GetBytes(y.midasi);

@@ -7,7 +7,7 @@ using System.Text;
 namespace pelvodex.meigetu
 {
     // 人名(見出し)情報
-    public class JinemiItem 
+    public class JinmeiItem 
     {
         public string atama;        // 「あ」とか「レ」とか
         public string midasi;       // 「阿」とか「伽藍」とか
@@ -17,8 +17,8 @@ namespace pelvodex.meigetu
         /// begins after them.
         /// </summary>
         const int STTCOL = 3;        //記事情報はこの列から
-        private JinemiList childlst_ = new JinemiList();
-        public JinemiList ChildList { get { return childlst_; } }
+        private JinmeiList childlst_ = new JinmeiList();
+        public JinmeiList ChildList { get { return childlst_; } }
         private KijiList kijilst_ = new KijiList();
         public KijiList KijiList { get { return kijilst_; } }
         /// <summary>
@@ -28,7 +28,7 @@ namespace pelvodex.meigetu
         private bool bParent_ = true; // 親か？
 
         // csvファイルの値 頭 見出し　記事情報
-        public JinemiItem(string md_ko, CSVRow row)
+        public JinmeiItem(string md_ko, CSVRow row)
         {
             // A child keeps no atama value, so it stays null unless the caller sets it.
             this.bParent_ = false;
@@ -36,7 +36,7 @@ namespace pelvodex.meigetu
             this.addKiji(row);
         }
 
-        public JinemiItem(string at, string md)
+        public JinmeiItem(string at, string md)
         {
             this.bParent_ = true;
             this.atama = at;
@@ -75,7 +75,7 @@ namespace pelvodex.meigetu
         // 子を追加
         public void addChild(string md_ko, CSVRow row)
         {
-            this.childlst_.Add(new JinemiItem(md_ko, row));
+            this.childlst_.Add(new JinmeiItem(md_ko, row));
         }
         //項目を追加
         public void addKiji(CSVRow row)
@@ -98,7 +98,7 @@ namespace pelvodex.meigetu
                 // children's own lists in their stored order.
                 KijiList lst = new KijiList();
                 lst.AddRange(this.KijiList);
-                foreach (JinemiItem ji in this.ChildList)
+                foreach (JinmeiItem ji in this.ChildList)
                 {
                     lst.AddRange(ji.KijiList);
                 }
@@ -113,9 +113,9 @@ namespace pelvodex.meigetu
             }
         }
         // 子で見出しから探す
-        public JinemiItem findMidasiKo(string midasi_ko)
+        public JinmeiItem findMidasiKo(string midasi_ko)
         {
-            foreach (JinemiItem ji in childlst_)
+            foreach (JinmeiItem ji in childlst_)
             {
                 // Only the first child with an equal headword is returned; duplicates further on
                 // are never reached.
