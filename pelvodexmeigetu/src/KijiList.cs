@@ -20,11 +20,11 @@ namespace pelvodex.meigetu
             }
             // シワケ
             KijiList lst = new KijiList();
-            foreach (KijiItem kanji in this)
+            foreach (KijiItem ki in this)
             {
-                if (kanji.findText(buf))
+                if (ki.findText(buf))
                 {
-                    lst.Add(kanji);
+                    lst.Add(ki);
                 }
             }
             Console.WriteLine("kijilist findlist 2 count={0}", lst.Count);
@@ -34,13 +34,13 @@ namespace pelvodex.meigetu
                 if (bAndOR == false)
                 {
                     // OR
-                    foreach (KijiItem kanji_pre in prelst)
+                    foreach (KijiItem ki_pre in prelst)
                     {
                         // Duplicates are judged by article text alone, so OR never adds a previous
                         // hit whose text is already present.
-                        if (!lst.find(kanji_pre))
+                        if (!lst.find(ki_pre))
                         {
-                            lst.Add(kanji_pre);
+                            lst.Add(ki_pre);
                         }
                     }
                 } 
@@ -48,14 +48,14 @@ namespace pelvodex.meigetu
                 {
                     // AND
                     // 前回の条件で上がっているもので、今回、上がっていないものを外す
-                    foreach (KijiItem kanji_pre in prelst)
+                    foreach (KijiItem ki_pre in prelst)
                     {
                         // Each item tested here is missing from lst, so Remove finds nothing and
                         // the list is unchanged; the loop below does the AND filtering.
-                        if (!lst.find(kanji_pre))
+                        if (!lst.find(ki_pre))
                         {
-                            Console.WriteLine("kijilist findlist 3 ないので削除 buf={0}",kanji_pre.kiji);
-                            lst.Remove(kanji_pre);
+                            Console.WriteLine("kijilist findlist 3 ないので削除 buf={0}",ki_pre.kiji);
+                            lst.Remove(ki_pre);
                         }
                     }
                     // 今回の条件で上がっているものの中で、前回の条件で上がっていないものは削除
@@ -78,10 +78,10 @@ namespace pelvodex.meigetu
         // 同じのは入れない
         public bool find(KijiItem item)
         {
-            foreach (KijiItem kanji in this)
+            foreach (KijiItem ki in this)
             {
                 // 全項目同値ではないが、多分一緒
-                if (kanji.kiji == item.kiji)
+                if (ki.kiji == item.kiji)
                 {
                     return true;
                 }
@@ -92,9 +92,9 @@ namespace pelvodex.meigetu
         // 含まれているかを調べる
         public bool findText(string buf)
         {
-            foreach(KijiItem kanji in this)
+            foreach(KijiItem ki in this)
             {
-                if (kanji.findText(buf))
+                if (ki.findText(buf))
                 {
                     return true;
                 }
