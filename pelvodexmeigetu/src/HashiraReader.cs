@@ -19,7 +19,7 @@ namespace pelvodex.meigetu
             CSVData csv = new CSVData();
             // Columns are split on the tab character, so a comma inside a header cell stays part
             // of that cell.
-            csvfile.setupTargetToken((char)0x0009);
+            csvfile.setupTargetToken('\t');
             csvfile.readFile(path, Encoding.Unicode, true, ref csv);
             Console.WriteLine("ファイルを読み込み");
             Console.WriteLine("{0}", path);

@@ -20,7 +20,7 @@ namespace pelvodex.meigetu
                 CSVFileReader csvfile = new CSVFileReader(log_);
                 
                 CSVData csv = new CSVData();
-                csvfile.setupTargetToken((char)0x0009);
+                csvfile.setupTargetToken('\t');
                 csvfile.readFile(path, Encoding.Unicode, true, ref csv);
                 Console.WriteLine("ファイルを読み込み");
                 Console.WriteLine("{0}", path);
