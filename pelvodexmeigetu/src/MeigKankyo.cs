@@ -331,24 +331,24 @@ namespace pelvodex.meigetu
             log.log("meigkank", "initdata");
 
             log.log("meigkank", "initdata TochuPath=" + TochuPath);
-            TochuListReader rdr = new TochuListReader(Log);
-            rdr.readFile(TochuPath, ref tochulst_);
+            TochuListReader tochuRdr = new TochuListReader(Log);
+            tochuRdr.readFile(TochuPath, ref tochulst_);
 
-            NenjiListReader rdr2 = new NenjiListReader(Log);
+            NenjiListReader nenjiRdr = new NenjiListReader(Log);
             // One reader fills two lists from two files with the same layout.
-            rdr2.readFile(NenjiPath, ref nenjilst_);
-            rdr2.readFile(NenpyoPath, ref nenpyolst_);
+            nenjiRdr.readFile(NenjiPath, ref nenjilst_);
+            nenjiRdr.readFile(NenpyoPath, ref nenpyolst_);
 
-            JinmeiReader rdr3 = new JinmeiReader(Log);
-            rdr3.readFile(JinmeiPath, true, ref jinmeilst_);
+            JinmeiReader jinmeiRdr = new JinmeiReader(Log);
+            jinmeiRdr.readFile(JinmeiPath, true, ref jinmeilst_);
 
-            HashiraReader rdr4 = new HashiraReader(Log);
-            rdr4.readFile(HashiraPath, ref hashiralst_);
+            HashiraReader hashiraRdr = new HashiraReader(Log);
+            hashiraRdr.readFile(HashiraPath, ref hashiralst_);
 
-            KijiListReader rdr5 = new KijiListReader(Log);
-            rdr5.readFile(TochuIdxPath, ref tochuidx_);
-            rdr5.readFile(NenpyoIdxPath, ref nenpyoidx_);
-            rdr5.readFile(JinmeiIdxPath, ref jinmeiidx_);
+            KijiListReader kijiRdr = new KijiListReader(Log);
+            kijiRdr.readFile(TochuIdxPath, ref tochuidx_);
+            kijiRdr.readFile(NenpyoIdxPath, ref nenpyoidx_);
+            kijiRdr.readFile(JinmeiIdxPath, ref jinmeiidx_);
 
             log.log("meigkank", "initdata end");
         }
