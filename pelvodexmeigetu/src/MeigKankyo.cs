@@ -141,19 +141,19 @@ namespace pelvodex.meigetu
             Console.WriteLine("kankyo download path[{0}]", destpath);
             if (!System.IO.File.Exists(destpath)) {
                 // このサーバーから取得
-                string fupdate= WakaKankyoUtil.get().MainURL + "/meigetu/image/" + string.Format("{0:00}/{1:000}.jpg", kan, page);
-                Console.WriteLine("meigkankyo download uri={0}" , fupdate);
+                string url= WakaKankyoUtil.get().MainURL + "/meigetu/image/" + string.Format("{0:00}/{1:000}.jpg", kan, page);
+                Console.WriteLine("meigkankyo download uri={0}" , url);
                 // A failed download is logged, not thrown. The returned path does not prove the
                 // file exists.
                 try
                 {
                     using (System.Net.WebClient wc = new System.Net.WebClient())
                     {
-                        wc.DownloadFile(fupdate, destpath);
+                        wc.DownloadFile(url, destpath);
                     }
                 } catch (Exception e)
                 {
-                    Log.err("dloadimg", e.Message + " URI=" + fupdate);
+                    Log.err("dloadimg", e.Message + " URI=" + url);
                 }
             }
 
