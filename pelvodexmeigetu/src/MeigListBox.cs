@@ -84,16 +84,16 @@ namespace pelvodex.meigetu
                     {
                         brsReverse = new SolidBrush(Color.Red);
                     }
-                    float ddd = 10;
-                    float ss = bounds.Top;
+                    float pointSize = 10;
+                    float top = bounds.Top;
                     foreach (MeigCharBase mgchar in charlst)
                     {
-                        float fs = ddd;
+                        float fs = pointSize;
                         FontStyle fstyle = FontStyle.Regular;
                         Font fontnew = new Font(fnt.Name, fs, fstyle);
-                        // fs equals ddd, so the offset is 0 and every character sits on
+                        // fs equals pointSize, so the offset is 0 and every character sits on
                         // bounds.Top.
-                        float yy = ss + (ddd - fs);
+                        float yy = top + (pointSize - fs);
                         x = x + mgchar.draw(g, x, yy, fontnew , brsReverse);
                         // A new font is made for each character and disposed right after drawing.
                         fontnew.Dispose();
