@@ -48,7 +48,7 @@ namespace pelvodex.meigetu
         {
             StringBuilder sb = new StringBuilder();
             sb.Append(pretext);
-            sb.Append(string.Format("{0}" , kiji));
+            sb.Append(kiji);
             return sb.ToString();
         }
         /// <summary>
