@@ -21,22 +21,22 @@ namespace waka.gui.lib.Utils
 
             using (var stream = req.GetResponse().GetResponseStream())
             {
-                using (XmlTextReader reader1 = new XmlTextReader(stream))
+                using (XmlTextReader reader = new XmlTextReader(stream))
                 {
                     // Clearing the resolver stops the reader from fetching external DTDs or
                     // entities named in the response.
-                    reader1.XmlResolver = null;
-                    while (reader1.Read())
+                    reader.XmlResolver = null;
+                    while (reader.Read())
                     {
-                        if (reader1.NodeType != XmlNodeType.Element) continue;
+                        if (reader.NodeType != XmlNodeType.Element) continue;
 
-                        if (reader1.Name == "waka")
+                        if (reader.Name == "waka")
                         {
-                            count = ConvUtil.toInt(reader1.GetAttribute("count"), 0);
+                            count = ConvUtil.toInt(reader.GetAttribute("count"), 0);
                         }
-                        else if (reader1.Name == "item")
+                        else if (reader.Name == "item")
                         {
-                            utaid = reader1.GetAttribute("utaid");
+                            utaid = reader.GetAttribute("utaid");
                         }
                     }
                 }
