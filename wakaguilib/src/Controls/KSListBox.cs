@@ -25,7 +25,7 @@ namespace waka.gui.lib.Controls {
 		public void setupDrawMode(KSDrawMode mode) {
 			this.drawMode_ = mode;
 		}
-		public async Task viewHonbunSelectedItem(List<string> searctTexts) {
+		public async Task viewHonbunSelectedItem(List<string> searchTexts) {
 			// Forms open one after another, each awaiting showHonbun before the next is made. The
 			// selection is copied first, so changing it meanwhile does not stop the loop.
 			foreach (var sel in new System.Collections.ArrayList(SelectedItems)) {
@@ -33,7 +33,7 @@ namespace waka.gui.lib.Controls {
 				FormHonbun frm = new FormHonbun(WakaKankyoUtil.get().FontSize);
 				KSFormList.Instance.addForm(frm);
 				frm.FileName = item["fname"];
-				frm.SearchTexts = searctTexts;
+				frm.SearchTexts = searchTexts;
 				// A "type" string takes priority over the numeric "app" id. A missing or
 				// non-numeric id becomes 0.
 				if (!String.IsNullOrEmpty(item["type"])) {
