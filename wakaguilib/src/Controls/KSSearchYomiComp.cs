@@ -96,7 +96,7 @@ namespace waka.gui.lib.Controls
 		/// <summary>
 		/// 検索に使う入力を履歴に加えてから、補完の一覧を更新する。
 		/// </summary>
-		public void addTextAutoComlete(WakaHistroyList h)
+		public void addTextAutoComplete(WakaHistroyList h)
 		{
 			foreach (YomiItem item in Items)
 			{

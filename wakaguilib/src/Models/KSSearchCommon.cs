@@ -827,7 +827,7 @@ namespace waka.gui.lib.Models
             try
             {
                 MessageStartedSearch(this, new EventArgs());
-                RenkuComp.addTextAutoComlete(HistList);
+                RenkuComp.addTextAutoComplete(HistList);
                 RenkuComp.clearNumEdit();
                 await RenkuComp.searchYomiEach(SearchType, createAppRenkuPHP(), "");
                 String url = createCountRenkuPHP();
@@ -859,7 +859,7 @@ namespace waka.gui.lib.Models
             {
                 if (YomiComp != null)
                 {
-                    YomiComp.addTextAutoComlete(HistList);
+                    YomiComp.addTextAutoComplete(HistList);
                     YomiComp.clearNumEdit();
                 }
             }
