@@ -257,11 +257,11 @@ namespace waka.gui.lib.Component
         /// Shared by all four clear buttons; the sender decides which row is cleared. It throws if
         /// the button belongs to no row.
         /// </summary>
-        private void btnClear1_Click(object sender, EventArgs e)
+        private void btnClear_Click(object sender, EventArgs e)
         {
             Button btn = (Button)sender;
-            TextBox cmb = ShiboriList.getEditFromClear(btn);
-            cmb.Text = "";
+            TextBox edt = ShiboriList.getEditFromClear(btn);
+            edt.Text = "";
         }
         protected override void Dispose(bool disposing)
         {
@@ -410,7 +410,7 @@ namespace waka.gui.lib.Component
             this.btnClear4.TabIndex = 2;
             this.btnClear4.Text = "クリア";
             this.btnClear4.UseVisualStyleBackColor = true;
-            this.btnClear4.Click += new System.EventHandler(this.btnClear1_Click);
+            this.btnClear4.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // btnSansho4
             // 
@@ -431,7 +431,7 @@ namespace waka.gui.lib.Component
             this.btnClear3.TabIndex = 2;
             this.btnClear3.Text = "クリア";
             this.btnClear3.UseVisualStyleBackColor = true;
-            this.btnClear3.Click += new System.EventHandler(this.btnClear1_Click);
+            this.btnClear3.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // btnSansho3
             // 
@@ -452,7 +452,7 @@ namespace waka.gui.lib.Component
             this.btnClear2.TabIndex = 2;
             this.btnClear2.Text = "クリア";
             this.btnClear2.UseVisualStyleBackColor = true;
-            this.btnClear2.Click += new System.EventHandler(this.btnClear1_Click);
+            this.btnClear2.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // btnSansho2
             // 
@@ -473,7 +473,7 @@ namespace waka.gui.lib.Component
             this.btnClear1.TabIndex = 2;
             this.btnClear1.Text = "クリア";
             this.btnClear1.UseVisualStyleBackColor = true;
-            this.btnClear1.Click += new System.EventHandler(this.btnClear1_Click);
+            this.btnClear1.Click += new System.EventHandler(this.btnClear_Click);
             // 
             // btnSansho1
             // 
@@ -524,16 +524,16 @@ namespace waka.gui.lib.Component
             }
         }
 
-        public KSShiboriCompItem(int idx, TextBox i, KSShiboriComboBox c, Button bs, Button bc)
+        public KSShiboriCompItem(int idx, TextBox edt, KSShiboriComboBox cmb, Button sansho, Button clear)
         {
             datalst_ = new pelvodex.kihon.DataList();
             index_ = idx;
             // Until UpdateList runs, the lookup dialogs and the combo list use AppType.all.
             appTypes_ = new List<WTLogin.AppType>() { WTLogin.AppType.all };
-            edtShibori = i;
-            cmbShibori = c;
-            btnSansho = bs;
-            btnClear = bc;
+            edtShibori = edt;
+            cmbShibori = cmb;
+            btnSansho = sansho;
+            btnClear = clear;
             cmbShibori.SelectedIndexChanged += new System.EventHandler(this.cmbShibori_SelectedIndexChanged);
             edtShibori.TextChanged += new System.EventHandler(this.edtShibori_TextChanged);
             btnSansho.Click += new System.EventHandler(this.btnSansho_Click);
@@ -705,7 +705,7 @@ namespace waka.gui.lib.Component
             waka.lib.kjlib.RegUtil.writeReg(regmain, RegName, mybuf.ToString());
 
         }
-        public bool existContrl(Control con)
+        public bool existControl(Control con)
         {
             if (con == edtShibori) return true;
             else if (con == cmbShibori) return true;
@@ -716,15 +716,15 @@ namespace waka.gui.lib.Component
     }
     /// <summary>
     /// Lookups from a control to its row. Each get method throws when no row owns the control,
-    /// while findCompFromContrl returns null.
+    /// while findCompFromControl returns null.
     /// </summary>
     public class ShiboriCompList : List<KSShiboriCompItem>
     {
-        public KSShiboriCompItem findCompFromContrl(Control con)
+        public KSShiboriCompItem findCompFromControl(Control con)
         {
             foreach (KSShiboriCompItem item in this)
             {
-                if (item.existContrl(con)) return item;
+                if (item.existControl(con)) return item;
             }
             return null;
         }
