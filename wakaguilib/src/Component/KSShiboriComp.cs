@@ -563,7 +563,6 @@ namespace waka.gui.lib.Component
         /// </summary>
         private void btnSansho_Click(object sender, EventArgs e)
         {
-            Button btn = (Button)sender;
             Models.ShiboriItem item = (Models.ShiboriItem)cmbShibori.SelectedItem;
             SHIBORITYPE type = item.type;
             System.Console.WriteLine("ShiboriComp btnSansho1_Click 1 type={0}", type.ToString());
@@ -650,7 +649,6 @@ namespace waka.gui.lib.Component
             else
             {
                 edtShibori.Text = findValueFromDataList(cmbShibori.SelectedItem.ToString());
-                bool canSansho = false;
             }
         }
 
