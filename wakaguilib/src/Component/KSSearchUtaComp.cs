@@ -181,17 +181,17 @@ namespace waka.gui.lib.Component
             }
 
             int cnt;
-            string uta;
+            string utaIds;
 
-            AzureFunctionHelper.GetUtaListFromUrl(url, out cnt, out uta);
+            AzureFunctionHelper.GetUtaListFromUrl(url, out cnt, out utaIds);
 
             // The list is cleared only after the call returns, so an exception from the call keeps
             // the previous results.
             reslst.Clear();
 
-            if (uta != null && uta.Length > 0)
+            if (utaIds != null && utaIds.Length > 0)
             {
-                var tokens = new Tokens(uta, new char[] { ',' });
+                var tokens = new Tokens(utaIds, new char[] { ',' });
                 foreach (string t in tokens)
                 {
                     UtaIdItem item = new UtaIdItem();
@@ -371,7 +371,7 @@ namespace waka.gui.lib.Component
             }
         }
 
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void edtTotalKashu_TextChanged(object sender, EventArgs e)
         {
         }
 
@@ -393,7 +393,7 @@ namespace waka.gui.lib.Component
             updateApplyButton();
         }
 
-        private void edtUtaban1_TextChanged(object sender, EventArgs e)
+        private void edtUtaban_TextChanged(object sender, EventArgs e)
         {
             updateApplyButton();
         }
@@ -598,7 +598,7 @@ namespace waka.gui.lib.Component
             this.edtTotalKashu.Size = new System.Drawing.Size(49, 19);
             this.edtTotalKashu.TabIndex = 14;
             this.edtTotalKashu.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.edtTotalKashu.TextChanged += new System.EventHandler(this.textBox2_TextChanged);
+            this.edtTotalKashu.TextChanged += new System.EventHandler(this.edtTotalKashu_TextChanged);
             // 
             // btnClear
             // 
@@ -651,7 +651,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban10.Name = "edtUtaban10";
             this.edtUtaban10.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban10.TabIndex = 0;
-            this.edtUtaban10.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban10.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban5
             // 
@@ -659,7 +659,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban5.Name = "edtUtaban5";
             this.edtUtaban5.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban5.TabIndex = 0;
-            this.edtUtaban5.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban5.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban9
             // 
@@ -667,7 +667,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban9.Name = "edtUtaban9";
             this.edtUtaban9.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban9.TabIndex = 0;
-            this.edtUtaban9.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban9.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban4
             // 
@@ -675,7 +675,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban4.Name = "edtUtaban4";
             this.edtUtaban4.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban4.TabIndex = 0;
-            this.edtUtaban4.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban4.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban8
             // 
@@ -683,7 +683,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban8.Name = "edtUtaban8";
             this.edtUtaban8.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban8.TabIndex = 0;
-            this.edtUtaban8.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban8.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban3
             // 
@@ -691,7 +691,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban3.Name = "edtUtaban3";
             this.edtUtaban3.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban3.TabIndex = 0;
-            this.edtUtaban3.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban3.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban7
             // 
@@ -699,7 +699,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban7.Name = "edtUtaban7";
             this.edtUtaban7.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban7.TabIndex = 0;
-            this.edtUtaban7.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban7.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban2
             // 
@@ -707,7 +707,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban2.Name = "edtUtaban2";
             this.edtUtaban2.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban2.TabIndex = 0;
-            this.edtUtaban2.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban2.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban6
             // 
@@ -715,7 +715,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban6.Name = "edtUtaban6";
             this.edtUtaban6.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban6.TabIndex = 0;
-            this.edtUtaban6.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban6.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban1
             // 
@@ -723,7 +723,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban1.Name = "edtUtaban1";
             this.edtUtaban1.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban1.TabIndex = 0;
-            this.edtUtaban1.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban1.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // btnHanrei
             // 
