@@ -182,7 +182,7 @@ namespace waka.gui.lib.Component
             btnSansho.TabIndex = 4;
             btnSansho.Text = "参照";
             btnSansho.UseVisualStyleBackColor = true;
-            btnSansho.Click += new System.EventHandler(this.btnSansho_Click_1);
+            btnSansho.Click += new System.EventHandler(this.btnSansho_Click);
             // 
             // btnShioriYobi
             // 

@@ -62,11 +62,11 @@ namespace waka.gui.lib.Component
 		{
 			var list = new List<CheckBox>();
 
-			var applis = includeAll 
+			var apps = includeAll 
 				? AppTable 
 				: AppTable.Where(m=>m.Value != WTLogin.AppType.all);
 
-			foreach(var ap in applis)
+			foreach(var ap in apps)
 			{
 				// The buttons exist only after init has run; before that, Find returns an empty
 				// array and indexing it throws.
@@ -97,7 +97,7 @@ namespace waka.gui.lib.Component
 		{
 			foreach (var m in GetAllCheckBoxes(true))
 			{
-				m.CheckedChanged -= rdoKuniuta_CheckedChanged;
+				m.CheckedChanged -= appButton_CheckedChanged;
 			}
 
 			btnSearch.Enabled = true;
@@ -135,7 +135,7 @@ namespace waka.gui.lib.Component
 
 			foreach (var m in GetAllCheckBoxes(true))
 			{
-				m.CheckedChanged += rdoKuniuta_CheckedChanged;
+				m.CheckedChanged += appButton_CheckedChanged;
 			}
 		}
 
@@ -187,7 +187,7 @@ namespace waka.gui.lib.Component
 
 			foreach (var item in AppTable.Select((v, i) => new { v, i }))
 			{
-				var previt = item.v;
+				var entry = item.v;
 				ButtonBase checkBox = null;
 				if (_searchType == SEARCHTYPE.all)
 				{
@@ -204,14 +204,14 @@ namespace waka.gui.lib.Component
 				if (_searchType == SEARCHTYPE.renku)
 				{
 					var list = new[] { WTLogin.AppType.kota, WTLogin.AppType.kosi, WTLogin.AppType.kshu };
-					checkBox.Enabled = list.All(m => m != previt.Value);
+					checkBox.Enabled = list.All(m => m != entry.Value);
 				}
 
-				checkBox.Tag = previt.Value;
-				checkBox.Text = previt.Key;
+				checkBox.Tag = entry.Value;
+				checkBox.Text = entry.Key;
 				checkBox.AutoSize = true;
 				checkBox.Location = new System.Drawing.Point(6, 82);
-				checkBox.Name = CreateButtonTitle(previt.Value);
+				checkBox.Name = CreateButtonTitle(entry.Value);
 				checkBox.Size = new System.Drawing.Size(58, 16);
 				checkBox.TabStop = true;
 				checkBox.Visible = true;
@@ -238,12 +238,12 @@ namespace waka.gui.lib.Component
 				if (_searchType == SEARCHTYPE.all)
 				{
 					var checkBox = con as CheckBox;
-					checkBox.CheckedChanged += rdoKuniuta_CheckedChanged;
+					checkBox.CheckedChanged += appButton_CheckedChanged;
 				}
 				else
 				{
 					var checkBox = con as RadioButton;
-					checkBox.CheckedChanged += rdoKuniuta_CheckedChanged;
+					checkBox.CheckedChanged += appButton_CheckedChanged;
 				}
 
 			}
@@ -363,16 +363,16 @@ namespace waka.gui.lib.Component
             var builder = new System.Text.StringBuilder();
 			try
 			{
-				var holList = new List<String>();
+				var parts = new List<String>();
 				var honbunType = WakaGroupBoxUtil.GetSelectTagFromGroupBox(grpKashuKaidai);
-				if (honbunType.Length > 0) holList.Add("honbunType=" + honbunType);
+				if (honbunType.Length > 0) parts.Add("honbunType=" + honbunType);
 				var appType = WakaGroupBoxUtil.GetSelectTagFromGroupBox(flowApp_);
-				if (appType.Length > 0) holList.Add("app=" + appType);
+				if (appType.Length > 0) parts.Add("app=" + appType);
 				
-				for (var i = 0; i < holList.Count; i++)
+				for (var i = 0; i < parts.Count; i++)
 				{
 					if (i != 0) builder.Append("&");
-					builder.Append(holList[i]);
+					builder.Append(parts[i]);
 				}
 			}
 			catch
@@ -397,7 +397,7 @@ namespace waka.gui.lib.Component
 			eventCloseForm(this, new EventArgs());
 		}
 
-		private void btnSansho_Click_1(object sender, EventArgs e)
+		private void btnSansho_Click(object sender, EventArgs e)
 		{
 			// SanshoYomiEdit stays null until a reading-input box assigns it. In that case a hint
 			// is shown for 2 seconds instead.
@@ -411,7 +411,7 @@ namespace waka.gui.lib.Component
 			SanshoYomiEdit.showSanshoForm();
 		}
 
-		private void rdoKuniuta_CheckedChanged(object sender, EventArgs e)
+		private void appButton_CheckedChanged(object sender, EventArgs e)
 		{
 			if (eventAppTypeChanged != null)
 			{
