@@ -176,15 +176,6 @@ namespace waka.gui.lib.Component
 			// later control down by the same amount.
 			grpKuniShika.Height = kankyo.AppMode == WakaKankyo.APPMODE.CLIENT ? 98+16 : 98;
 
-			var explains = new[] { "国歌大観", "私家集大成", "歌書集成", "連歌大観", "すべて" };
-			var apps = new[] {
-				WTLogin.AppType.kota,
-				WTLogin.AppType.kosi,
-				WTLogin.AppType.kshu,
-				WTLogin.AppType.renga,
-				WTLogin.AppType.all
-			};
-
 			foreach (var item in AppTable.Select((v, i) => new { v, i }))
 			{
 				var entry = item.v;
@@ -342,8 +333,7 @@ namespace waka.gui.lib.Component
 			set
 			{
 				edtTotalNum2.setText(value.ToString());
-                var id = value > 0;
-                btnViewList.setEnabled(id);
+                btnViewList.setEnabled(value > 0);
 			}
 		}
 
@@ -421,9 +411,7 @@ namespace waka.gui.lib.Component
 
 		public string GetShiboriHonbunType()
 		{
-			var honbunType = WakaGroupBoxUtil.GetSelectTagFromGroupBox(grpKashuKaidai);
-
-			return honbunType;
+			return WakaGroupBoxUtil.GetSelectTagFromGroupBox(grpKashuKaidai);
 		}
 
 		public List<WTLogin.AppType> AppTypes => GetCurrentAppType();
