@@ -105,11 +105,11 @@ namespace waka.gui.lib.Controls
             searchUrl = searchUrl + "&yomi=" + KSTextUtil.urlenc(WakaUtil.daku2sei(yomi_));
             var login = new WTLoginUtil();
             WTContentList list = login.getContentListFromURLGet(searchUrl, kan.SessID);
-            int retval = 0;
-            // A missing or non-numeric count leaves retval at 0, so the box shows 0 rather than an
+            int count = 0;
+            // A missing or non-numeric count leaves count at 0, so the box shows 0 rather than an
             // error.
-            int.TryParse(list["count"], out retval);
-            tb_.setText(retval.ToString());
+            int.TryParse(list["count"], out count);
+            tb_.setText(count.ToString());
         }
 
     }
@@ -523,11 +523,11 @@ namespace waka.gui.lib.Controls
                         KSTextUtil.TYPE type = KSTextUtil.getTypeFromText(this.Text);
                         KSTextUtil.MODE mode = KSTextUtil.getModeFromText(this.Text);
                         int ichi = KSTextUtil.getIchiFromText(this.Text);
-                        string retval1 = KSTextUtil.getModeText(form.ResultText, mode);
-                        string retval2 = KSTextUtil.getTypeText(retval1, type);
-                        string retval3 = KSTextUtil.getIchiText(retval2, ichi);
+                        string withMode = KSTextUtil.getModeText(form.ResultText, mode);
+                        string withType = KSTextUtil.getTypeText(withMode, type);
+                        string withIchi = KSTextUtil.getIchiText(withType, ichi);
 
-                        this.Text = retval3;
+                        this.Text = withIchi;
                     }
                     form.Dispose();
                 }
@@ -652,20 +652,20 @@ namespace waka.gui.lib.Controls
         {
             //フォント
             Font font = new Font("ＭＳ 明朝", 7f);
-            int height = 10;
+            int rightMargin = 10;
             // The label is drawn 10 px from the right edge. With a width of 200 it starts at x =
             // 190.
-            int width = this.Size.Width - height;
+            int x = this.Size.Width - rightMargin;
             //文字列を描く
             e.Graphics.DrawString("本文", font, Brushes.Blue,
-                width, //X
+                x, //X
                 0);           //Y     
 
             e.Graphics.DrawString("本文", font, Brushes.Blue,
-                width, //X
+                x, //X
                 5);           //Y     
             e.Graphics.DrawString("本文", font, Brushes.Blue,
-                width, //X
+                x, //X
                 -5);           //Y     
 
             e.Graphics.DrawString("本文", font, Brushes.Blue,
