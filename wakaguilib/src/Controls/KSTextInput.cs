@@ -77,7 +77,6 @@ namespace waka.gui.lib.Controls
             // stays in the box.
             tb_.setText("検索中");
             string searchUrl = "";
-            WTContentList retval = null;
             string func = "CountYomi";
             // The enum's ToString gives its member name, so SEARCH_KU is sent as
             // searchType=SEARCH_KU.
@@ -97,7 +96,7 @@ namespace waka.gui.lib.Controls
         {
             tb_.setText("検索中");
             WakaKankyo kan = WakaKankyoUtil.get();
-            string searchUrl = kan.TargetURL + string.Format("count_yomi_renku.php");
+            string searchUrl = kan.TargetURL + "count_yomi_renku.php";
             searchUrl = searchUrl + "?dbname=" + kan.DBName;
             searchUrl = searchUrl + opturl_;
             // daku2sei is applied before URL encoding, so the server receives the converted
@@ -207,9 +206,7 @@ namespace waka.gui.lib.Controls
         {
             // This order is only for checking and enabling the items. It is not the order they
             // appear in the menu.
-            MenuItem[] retval = { this.bubunMenu_, kouhoMenu_, kanzenMenu_, zenpoMenu_ };
-
-            return retval;
+            return new MenuItem[] { this.bubunMenu_, kouhoMenu_, kanzenMenu_, zenpoMenu_ };
         }
 
         int BaseMenuItemCount
