@@ -146,8 +146,8 @@ namespace waka.gui.lib.Controls {
 		void downloadViewImage() {
 			string fname = WakaUtil.toHankaku(imageName_) + ".bmp";
 			string tmpPath = WakaUtil.getTempPath(fname);
-			WakaKankyo kanky = WakaKankyoUtil.get();
-			if (WTLoginUtil.downloadImage(kanky.TargetURL, AppType, fname, tmpPath)) {
+			WakaKankyo kankyo = WakaKankyoUtil.get();
+			if (WTLoginUtil.downloadImage(kankyo.TargetURL, AppType, fname, tmpPath)) {
 				EventViewImage(tmpPath, new EventArgs());
 			} else {
 				MessageBox.Show("画像をダウンロードできませんでした\nfname=" + fname);
@@ -237,7 +237,7 @@ namespace waka.gui.lib.Controls {
 			this.BackColor = Color.LightYellow;
 			this.DoubleBuffered = true;
 			createContextMenu();
-			this.MouseWheel += new MouseEventHandler(this.WWTextView_MouseWheel);
+			this.MouseWheel += new MouseEventHandler(this.WakaTextView_MouseWheel);
 			Click += new System.EventHandler(this.textview_Click);
 			this.PreviewKeyDown += new PreviewKeyDownEventHandler(this.textview_PreviewKeyDown);
 		}
@@ -350,7 +350,7 @@ namespace waka.gui.lib.Controls {
 			}
 			this.Invalidate();
 		}
-		void WWTextView_MouseWheel(object sender, MouseEventArgs e) {
+		void WakaTextView_MouseWheel(object sender, MouseEventArgs e) {
 			// One wheel notch of 120 moves one line, and rolling up lowers the value. Deltas under
 			// 120 round to 0 and do not move. A step that would leave the range is dropped, not
 			// clamped.
@@ -451,7 +451,7 @@ namespace waka.gui.lib.Controls {
 			await comp.composeStory(this.HonbunSize, Story);
 			this.linesPtr_ = comp.WaxLines;
 		}
-		void WWTextView_Resize(object sender, EventArgs e) {
+		void WakaTextView_Resize(object sender, EventArgs e) {
             if (!isValid()) return;
 			if (this.isNariyuki) {
 				composeStory();
@@ -599,10 +599,10 @@ namespace waka.gui.lib.Controls {
 		public String DownloadText {
 			get { return downtxt_; }
 		}
-		void WWTextView_MouseEnter(object sender, EventArgs e) {
+		void WakaTextView_MouseEnter(object sender, EventArgs e) {
 			gyo_s_ = gyo_e_ = -1;
 		}
-		void WWTextView_MouseMove(object sender, MouseEventArgs e) {
+		void WakaTextView_MouseMove(object sender, MouseEventArgs e) {
 			Cursor cur = Cursor.Current;
             float ypt = getPointFromMouseY(e.Y);
             int togyoidx = getGyoIndexFromMouseX(e.X);
@@ -622,9 +622,9 @@ namespace waka.gui.lib.Controls {
                 }
             }
             //画像かどうか
-			int gyoidx01 = this.getGyoIndexFromMouseX(e.X-20);
-			if (gyoidx01 >= 0 && gyoidx01 < linesPtr_.Count){
-				WakaWaxLine lx = linesPtr_[gyoidx01];
+			int figureGyoIdx = this.getGyoIndexFromMouseX(e.X-20);
+			if (figureGyoIdx >= 0 && figureGyoIdx < linesPtr_.Count){
+				WakaWaxLine lx = linesPtr_[figureGyoIdx];
 				if (lx.Name == "図版") {
 					if (ypt >= 10 && ypt <= 100) {
 						Cursor.Current = Cursors.Hand;
@@ -655,7 +655,7 @@ namespace waka.gui.lib.Controls {
 		}
 		int enterX_ = -1;
 		int enterY_ = -1;
-		void WWTextView_MouseDown(object sender, MouseEventArgs e) {
+		void WakaTextView_MouseDown(object sender, MouseEventArgs e) {
 			if (e.Button != MouseButtons.Left)
 				return;
 			// A figure or link under the pointer takes the press, and no selection starts.
@@ -679,9 +679,9 @@ namespace waka.gui.lib.Controls {
 				return;
 			}
 		}
-		void WWTextView_MouseLeave(object sender, EventArgs e) {
+		void WakaTextView_MouseLeave(object sender, EventArgs e) {
 		}
-        void WWTextView_MouseUp(object sender, MouseEventArgs e) {
+        void WakaTextView_MouseUp(object sender, MouseEventArgs e) {
 			bMouseEnter_ = false;
 			// A press and release at the same point is a plain click and clears the selection.
 			if (enterX_ == e.X && enterY_ == e.Y) {
@@ -693,14 +693,14 @@ namespace waka.gui.lib.Controls {
 		private void InitializeComponent() {
 			SuspendLayout();
 			// 
-			// WWTextView
+			// WakaTextView
 			// 
-			MouseLeave += new System.EventHandler(this.WWTextView_MouseLeave);
-            MouseMove += new System.Windows.Forms.MouseEventHandler(this.WWTextView_MouseMove);
-            MouseDown += new System.Windows.Forms.MouseEventHandler(this.WWTextView_MouseDown);
-            Resize += new System.EventHandler(this.WWTextView_Resize);
-            MouseUp += new System.Windows.Forms.MouseEventHandler(this.WWTextView_MouseUp);
-            MouseEnter += new System.EventHandler(this.WWTextView_MouseEnter);
+			MouseLeave += new System.EventHandler(this.WakaTextView_MouseLeave);
+            MouseMove += new System.Windows.Forms.MouseEventHandler(this.WakaTextView_MouseMove);
+            MouseDown += new System.Windows.Forms.MouseEventHandler(this.WakaTextView_MouseDown);
+            Resize += new System.EventHandler(this.WakaTextView_Resize);
+            MouseUp += new System.Windows.Forms.MouseEventHandler(this.WakaTextView_MouseUp);
+            MouseEnter += new System.EventHandler(this.WakaTextView_MouseEnter);
 			ResumeLayout(false);
 		}
 		/// <summary>
