@@ -343,8 +343,7 @@ namespace waka.gui.lib.Controls {
 				int result = getLineIndexFromKumino(kumino);
 				// Three lines are shown before the target. A target under 3 makes the value
 				// negative, the scroll bar rejects it, and the catch falls back to the top.
-				int result2 = result - 3;
-				hScrollBar.Value = result2;
+				hScrollBar.Value = result - 3;
 			} catch (Exception) {
 				hScrollBar.Value = 0;
 			}
