@@ -538,12 +538,12 @@ namespace waka.gui.lib.Controls {
 				float gyokanRate, int dansu, int tateYokoKeta,
 				String copyRight, String docname) {
 			this.bNariyuki_ = bNariyuki;
-			WakaHonbunPrint prx = new WakaHonbunPrint(AppType, storyPtr_, fnt, hbnsize,
+			WakaHonbunPrint honbunPrint = new WakaHonbunPrint(AppType, storyPtr_, fnt, hbnsize,
 			this.bNariyuki_, jizume, tateYokoKeta,gaidir_, WakaKankyoUtil.get().Log);
-			prx.CopyRightText = copyRight;
-			prx.GyokanRate = gyokanRate;
-			prx.Dansu = dansu;
-            prx.openPrintDialog(hbnsize, docname,GaijiDir);
+			honbunPrint.CopyRightText = copyRight;
+			honbunPrint.GyokanRate = gyokanRate;
+			honbunPrint.Dansu = dansu;
+            honbunPrint.openPrintDialog(hbnsize, docname,GaijiDir);
 		}
 		public void moveNextLine() {
 			int pos = hScrollBar.Value + 1;
