@@ -148,8 +148,8 @@ namespace waka.gui.lib.Component
             }            
         }
 
-        private bool _isHaikuTreeReaded = false;
-        private List<W2HaikuTreeList> bklstlst_ = new List<W2HaikuTreeList>();
+        private bool _isHaikuTreeRead = false;
+        private List<W2HaikuTreeList> haikuTreeLists_ = new List<W2HaikuTreeList>();
         private const string NAME_HAIKUTREE = "treeHaiku";
         private string[] TabTitleTable = new string[] { "国歌大観", "私家集大成", "歌書集成", "連歌大観" };
 
@@ -203,7 +203,7 @@ namespace waka.gui.lib.Component
         }
         void ReadHaikuTree()
         {
-            if (_isHaikuTreeReaded == true)
+            if (_isHaikuTreeRead == true)
             {
 
             }
@@ -211,21 +211,21 @@ namespace waka.gui.lib.Component
             {
                 // The flag is set before loading, so a failure partway through is not retried on
                 // later visits.
-                _isHaikuTreeReaded = true;
+                _isHaikuTreeRead = true;
                 // Entry i fills tree "treeHaiku" + i, that is, sub-tab i built in AddTabHaikuTree.
                 // Both arrays must keep the same order and length of four.
                 string[] baseFile = new string[] { "TREETOSH","TREEYOMI", "TREEYEAR", "TREEJANR" };
                 for (int tabno = 0; tabno < 4; tabno++)
                 {
                     W2HaikuUtil haiku = new W2HaikuUtil(WakaKankyoUtil.get().Log);
-                    W2HaikuTreeList bkList = new W2HaikuTreeList();
+                    W2HaikuTreeList treeList = new W2HaikuTreeList();
                     // The tree lists are kept for the life of the control.
-                    bklstlst_.Add(bkList);
-                    haiku.CreateHaikuTreeFromShiboriType(baseFile[tabno].ToLower(), true, ref bkList);
+                    haikuTreeLists_.Add(treeList);
+                    haiku.CreateHaikuTreeFromShiboriType(baseFile[tabno].ToLower(), true, ref treeList);
                     string nameTree = string.Format("{0}{1}", NAME_HAIKUTREE, tabno);
                     // Throws if the tree with this name has not been created yet.
                     TreeView treeView = (TreeView)(this.Controls.Find(nameTree, true))[0];
-                    haiku.viewTreeFromHaikuTreeList(bkList, treeView);
+                    haiku.viewTreeFromHaikuTreeList(treeList, treeView);
                 }
             }
         }
@@ -344,19 +344,19 @@ namespace waka.gui.lib.Component
                 int iPos = listbox.IndexFromPoint(p);
                 if (iPos >= 0)
                 {
-                    WakaKashuDocument k = (WakaKashuDocument)listbox.Items[iPos];
+                    WakaKashuDocument doc = (WakaKashuDocument)listbox.Items[iPos];
                     if (menu_.MenuItems.Count > 0)
                     {
                         menu_.MenuItems.Clear();
                     }
                     // Title2 is preferred when it is non-empty, otherwise Title is shown.
-                    if (string.IsNullOrEmpty(k.Title2) == false)
+                    if (string.IsNullOrEmpty(doc.Title2) == false)
                     {
-                        menu_.MenuItems.Add(k.Title2);
+                        menu_.MenuItems.Add(doc.Title2);
                     }
                     else
                     {
-                        menu_.MenuItems.Add(k.Title);
+                        menu_.MenuItems.Add(doc.Title);
                     }
                 }
             }
@@ -523,12 +523,12 @@ namespace waka.gui.lib.Component
         private async Task viewHonbunSelectedItemFromHaikuTree()
         {
             TreeView treevw =  this.getCurrentHaikuTreeView();
-            // With no node selected, sh is null and the lifted comparison yields false, so nothing
+            // With no node selected, haikuItem is null and the lifted comparison yields false, so nothing
             // opens. Nodes whose id is empty are also skipped.
-            W2HaikuItem sh = (W2HaikuItem)treevw.SelectedNode?.Tag;
-            if (sh?.id.Length > 0)
+            W2HaikuItem haikuItem = (W2HaikuItem)treevw.SelectedNode?.Tag;
+            if (haikuItem?.id.Length > 0)
             {
-                await FormHonbun.openHonbunForm(sh.id, sh.mador, WTLogin.AppType.koku, WakaKankyoUtil.get().FontSize);
+                await FormHonbun.openHonbunForm(haikuItem.id, haikuItem.mador, WTLogin.AppType.koku, WakaKankyoUtil.get().FontSize);
 
             }
         }
@@ -634,20 +634,20 @@ namespace waka.gui.lib.Component
         private void btnPrint_Click(object sender, EventArgs e)
         {
         WakaKankyo knk= WakaKankyoUtil.get();
-            WakaPrintListCore printPif = new WakaPrintListCore("日本文学Web図書館", "(C)2017 (株)サンプル出版 All rights reserved");
-            printPif.startProcess(getTargetText());
+            WakaPrintListCore printCore = new WakaPrintListCore("日本文学Web図書館", "(C)2017 (株)サンプル出版 All rights reserved");
+            printCore.startProcess(getTargetText());
         }
 
         List<string> getTargetText()
         {
             List<string> ary = new List<string>();
-            ListBox f = this.GetCurrentListBox();
+            ListBox listBox = this.GetCurrentListBox();
             // Returns null when no list box is shown. Otherwise it returns every item, not only
             // the selected ones.
-            if (f == null) return null;
-            for ( int lno =0;lno < f.Items.Count;lno ++)
+            if (listBox == null) return null;
+            for ( int lno =0;lno < listBox.Items.Count;lno ++)
             {
-                ary.Add(f.Items[lno].ToString());
+                ary.Add(listBox.Items[lno].ToString());
             }
             return ary;
         }
