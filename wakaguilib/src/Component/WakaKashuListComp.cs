@@ -64,7 +64,6 @@ namespace waka.gui.lib.Component
         /// <param name="isListBoxCreate"></param>
         private void InitTabNormal(Dictionary<string, string> tabTable, bool isListBoxCreate = true)
         {
-            string[] TabTitleTable = this.TabTitleTable;
             foreach (var pair in tabTable)
             {
                 TabPage tabPage1 = new TabPage();
