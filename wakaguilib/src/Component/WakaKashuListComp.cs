@@ -185,7 +185,7 @@ namespace waka.gui.lib.Component
 
         private void InitTabControlKashu()
         {
-            TabPage tabPage1 = this.tabControl1.TabPages["TabPageHaiku"];
+            TabPage haikuPage = this.tabControl1.TabPages["TabPageHaiku"];
             TabControl tabcontrol = new TabControl();
             tabcontrol.Alignment = TabAlignment.Bottom;
             tabcontrol.Dock = DockStyle.Fill;
@@ -197,7 +197,7 @@ namespace waka.gui.lib.Component
             tabcontrol.SelectedIndex = 0;
             tabcontrol.Size = new System.Drawing.Size(530, 400);
             tabcontrol.TabIndex = 0;
-            tabPage1.Controls.Add(tabcontrol);
+            haikuPage.Controls.Add(tabcontrol);
 
         }
         void ReadHaikuTree()
@@ -236,7 +236,7 @@ namespace waka.gui.lib.Component
 
         private void AddTabHaikuTree()
         {
-            TabPage tabPage1 = this.tabControl1.TabPages["TabPageHaiku"];
+            TabPage haikuPage = this.tabControl1.TabPages["TabPageHaiku"];
             string[] TextTable = new string[] { "書籍巻数順","五十音順", "成立年順", "分類別" };
             for (int cnt = 0; cnt < 4; cnt++)
             {
@@ -253,8 +253,8 @@ namespace waka.gui.lib.Component
                 treeView.DoubleClick += new System.EventHandler(this.treeViewHaiku_DoubleClick);
                 tabPage.Controls.Add(treeView);
 
-                Control tabcontrol1 = tabPage1.Controls["tabHaiku"];
-                tabcontrol1.Controls.Add(tabPage);
+                Control haikuTabs = haikuPage.Controls["tabHaiku"];
+                haikuTabs.Controls.Add(tabPage);
             }
 
         }
