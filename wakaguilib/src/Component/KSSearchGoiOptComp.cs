@@ -378,9 +378,9 @@ namespace waka.gui.lib.Component
             if (chk == this.chkRangeAll)
             {
                 CheckBox[] chkList = this.getOptCheckBoxList();
-                foreach (CheckBox chk2 in chkList)
+                foreach (CheckBox opt in chkList)
                 {
-                    chk2.Checked = this.chkRangeAll.Checked;
+                    opt.Checked = this.chkRangeAll.Checked;
                 }
             }
             else
@@ -414,7 +414,7 @@ namespace waka.gui.lib.Component
 
         }
 
-        private void chkRangeKosiOther_CheckedChanged(object sender, EventArgs e)
+        private void chkRangeKosiJo_CheckedChanged(object sender, EventArgs e)
         {
             bool chk = true;
             if (!this.chkRangeKosiJo.Checked)
@@ -422,7 +422,7 @@ namespace waka.gui.lib.Component
             grpKosiBousho.Enabled = chk;
         }
 
-        private void label3_Click(object sender, EventArgs e)
+        private void labelApp_Click(object sender, EventArgs e)
         {
 
         }
@@ -564,7 +564,7 @@ namespace waka.gui.lib.Component
             this.labelKoku.Size = new System.Drawing.Size(41, 12);
             this.labelKoku.TabIndex = 2;
             this.labelKoku.Text = "俳文学";
-            this.labelKoku.Click += new System.EventHandler(this.label3_Click);
+            this.labelKoku.Click += new System.EventHandler(this.labelApp_Click);
             // 
             // labelKosi
             // 
@@ -574,7 +574,7 @@ namespace waka.gui.lib.Component
             this.labelKosi.Size = new System.Drawing.Size(94, 12);
             this.labelKosi.TabIndex = 2;
             this.labelKosi.Text = "私家集･歌書集成\n連歌大観";
-            this.labelKosi.Click += new System.EventHandler(this.label3_Click);
+            this.labelKosi.Click += new System.EventHandler(this.labelApp_Click);
             // 
             // labelKota
             // 
