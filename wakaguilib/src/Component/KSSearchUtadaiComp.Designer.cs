@@ -57,7 +57,7 @@ namespace waka.gui.lib.Component
             ShiboriComp.Size = new System.Drawing.Size(611, 130);
             ShiboriComp.TabIndex = 32;
             // 
-            // KSSearchGoiComp
+            // KSSearchUtadaiComp
             // 
             AutoScaleDimensions = new System.Drawing.SizeF(7F, 12F);
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -67,7 +67,7 @@ namespace waka.gui.lib.Component
             Controls.Add(YomiComp);
             Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, 128);
             Margin = new System.Windows.Forms.Padding(0);
-            Name = "KSSearchGoiComp";
+            Name = "KSSearchUtadaiComp";
 			Size = new System.Drawing.Size(717, 527);
 			ResumeLayout(false);
         }
