@@ -73,7 +73,7 @@ namespace waka.gui.lib.Component
         private System.Windows.Forms.Button btnSansho;
         private System.Windows.Forms.Button btnClear;
         private System.Windows.Forms.Button btnHanrei;
-        private System.Windows.Forms.Button btnShoriAdd;
+        private System.Windows.Forms.Button btnShioriAdd;
         private System.Windows.Forms.Button btnShioriYobi;
         private System.Windows.Forms.Button btnHist;
 
@@ -106,7 +106,7 @@ namespace waka.gui.lib.Component
 
 
             btnShioriYobi.Enabled = false;
-            btnShoriAdd.Enabled = false;
+            btnShioriAdd.Enabled = false;
         }
 
 
@@ -403,7 +403,7 @@ namespace waka.gui.lib.Component
             WakaUtil.showEii();
         }
 
-        private void btnShoriAdd_Click(object sender, EventArgs e)
+        private void btnShioriAdd_Click(object sender, EventArgs e)
         {
             WakaUtil.showEii();
         }
@@ -495,7 +495,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban6 = new System.Windows.Forms.TextBox();
             this.edtUtaban1 = new System.Windows.Forms.TextBox();
             this.btnHanrei = new System.Windows.Forms.Button();
-            this.btnShoriAdd = new System.Windows.Forms.Button();
+            this.btnShioriAdd = new System.Windows.Forms.Button();
             this.btnShioriYobi = new System.Windows.Forms.Button();
             this.btnHist = new System.Windows.Forms.Button();
             this.edtTotalNum = new waka.gui.lib.Controls.KSTextInput();
@@ -737,17 +737,17 @@ namespace waka.gui.lib.Component
             this.btnHanrei.UseVisualStyleBackColor = true;
             this.btnHanrei.Click += new System.EventHandler(this.btnHanrei_Click);
             // 
-            // btnShoriAdd
+            // btnShioriAdd
             // 
-            this.btnShoriAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnShoriAdd.Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.btnShoriAdd.Location = new System.Drawing.Point(460, 224);
-            this.btnShoriAdd.Name = "btnShoriAdd";
-            this.btnShoriAdd.Size = new System.Drawing.Size(83, 28);
-            this.btnShoriAdd.TabIndex = 22;
-            this.btnShoriAdd.Text = "しおり登録";
-            this.btnShoriAdd.UseVisualStyleBackColor = true;
-            this.btnShoriAdd.Click += new System.EventHandler(this.btnShoriAdd_Click);
+            this.btnShioriAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnShioriAdd.Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
+            this.btnShioriAdd.Location = new System.Drawing.Point(460, 224);
+            this.btnShioriAdd.Name = "btnShioriAdd";
+            this.btnShioriAdd.Size = new System.Drawing.Size(83, 28);
+            this.btnShioriAdd.TabIndex = 22;
+            this.btnShioriAdd.Text = "しおり登録";
+            this.btnShioriAdd.UseVisualStyleBackColor = true;
+            this.btnShioriAdd.Click += new System.EventHandler(this.btnShioriAdd_Click);
             // 
             // btnShioriYobi
             // 
@@ -803,7 +803,7 @@ namespace waka.gui.lib.Component
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.btnHanrei);
-            this.Controls.Add(this.btnShoriAdd);
+            this.Controls.Add(this.btnShioriAdd);
             this.Controls.Add(this.btnShioriYobi);
             this.Controls.Add(this.btnHist);
             this.Controls.Add(this.btnClear);

@@ -17,7 +17,7 @@ namespace waka.gui.lib.Component
         private System.Windows.Forms.Button btnHist;
         private System.Windows.Forms.Button btnSansho;
         private System.Windows.Forms.Button btnShioriYobi;
-        private System.Windows.Forms.Button btnShoriAdd;
+        private System.Windows.Forms.Button btnShioriAdd;
         private System.Windows.Forms.Button btnHanrei;
         private System.Windows.Forms.FlowLayoutPanel flowApp_ = new System.Windows.Forms.FlowLayoutPanel();
 
@@ -61,7 +61,7 @@ namespace waka.gui.lib.Component
             btnHist = new System.Windows.Forms.Button();
             btnSansho = new System.Windows.Forms.Button();
             btnShioriYobi = new System.Windows.Forms.Button();
-            btnShoriAdd = new System.Windows.Forms.Button();
+            btnShioriAdd = new System.Windows.Forms.Button();
             btnHanrei = new System.Windows.Forms.Button();
             toolTip1 = new System.Windows.Forms.ToolTip(this.components);
             btnViewList = new Controls.KSButton();
@@ -194,15 +194,15 @@ namespace waka.gui.lib.Component
             btnShioriYobi.UseVisualStyleBackColor = true;
             btnShioriYobi.Click += new System.EventHandler(this.btnShioriYobi_Click);
             // 
-            // btnShoriAdd
+            // btnShioriAdd
             // 
-            btnShoriAdd.Location = new System.Drawing.Point(6, 400);
-            btnShoriAdd.Name = "btnShoriAdd";
-            btnShoriAdd.Size = new System.Drawing.Size(88, 28);
-            btnShoriAdd.TabIndex = 11;
-            btnShoriAdd.Text = "しおり登録";
-            btnShoriAdd.UseVisualStyleBackColor = true;
-            btnShoriAdd.Click += new System.EventHandler(this.btnShoriAdd_Click);
+            btnShioriAdd.Location = new System.Drawing.Point(6, 400);
+            btnShioriAdd.Name = "btnShioriAdd";
+            btnShioriAdd.Size = new System.Drawing.Size(88, 28);
+            btnShioriAdd.TabIndex = 11;
+            btnShioriAdd.Text = "しおり登録";
+            btnShioriAdd.UseVisualStyleBackColor = true;
+            btnShioriAdd.Click += new System.EventHandler(this.btnShioriAdd_Click);
             // 
             // btnHanrei
             // 
@@ -252,7 +252,7 @@ namespace waka.gui.lib.Component
             this.Controls.Add(labelNum);
             this.Controls.Add(edtTotalNum2);
             this.Controls.Add(btnHanrei);
-            this.Controls.Add(btnShoriAdd);
+            this.Controls.Add(btnShioriAdd);
             this.Controls.Add(btnShioriYobi);
             this.Controls.Add(btnHist);
             this.Controls.Add(btnBack);

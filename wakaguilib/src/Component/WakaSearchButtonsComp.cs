@@ -55,7 +55,7 @@ namespace waka.gui.lib.Component
 			rdoKashuAll.Checked = true;
 
 			btnShioriYobi.Enabled = false;
-			btnShoriAdd.Enabled = false;
+			btnShioriAdd.Enabled = false;
 		}
 
 		private CheckBox[] GetAllCheckBoxes(bool includeAll)
@@ -240,7 +240,7 @@ namespace waka.gui.lib.Component
 			}
 
 			Control[] ctrls = { grpKuniShika, grpKashuKaidai, chkNotSearch, btnSearch, btnSansho, btnClear, edtTotalNum2, btnViewList,
-											btnHist,btnShioriYobi,btnShoriAdd,btnHanrei,
+											btnHist,btnShioriYobi,btnShioriAdd,btnHanrei,
 											btnBack};
 
 			// The array order is the visual order: each control is placed 2 px below the previous
@@ -421,7 +421,7 @@ namespace waka.gui.lib.Component
 			FormHanrei.Instance.showHonbun();
 		}
 
-		private void btnShoriAdd_Click(object sender, EventArgs e)
+		private void btnShioriAdd_Click(object sender, EventArgs e)
 		{
 			WakaUtil.showEii();
 			eventOpenFormShioriAdd(sender, e);
