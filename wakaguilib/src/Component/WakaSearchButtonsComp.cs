@@ -70,7 +70,7 @@ namespace waka.gui.lib.Component
 			{
 				// The buttons exist only after init has run; before that, Find returns an empty
 				// array and indexing it throws.
-				var checkBox = flowApp_.Controls.Find(CreateButtonTitle(ap.Value), false)[0] as CheckBox;
+				var checkBox = flowApp_.Controls.Find(CreateButtonName(ap.Value), false)[0] as CheckBox;
 				list.Add(checkBox);
 			}
 				
@@ -79,7 +79,7 @@ namespace waka.gui.lib.Component
 
 		private CheckBox GetAllCheckBox()
 		{
-			return flowApp_.Controls.Find(CreateButtonTitle(WTLogin.AppType.all), false)[0] as CheckBox;
+			return flowApp_.Controls.Find(CreateButtonName(WTLogin.AppType.all), false)[0] as CheckBox;
 		}
 
 
@@ -139,7 +139,7 @@ namespace waka.gui.lib.Component
 			}
 		}
 
-		private string CreateButtonTitle(WTLogin.AppType appType)
+		private string CreateButtonName(WTLogin.AppType appType)
 			=> "btn" + appType.ToString();
 
 		/// <summary>
@@ -202,7 +202,7 @@ namespace waka.gui.lib.Component
 				checkBox.Text = entry.Key;
 				checkBox.AutoSize = true;
 				checkBox.Location = new System.Drawing.Point(6, 82);
-				checkBox.Name = CreateButtonTitle(entry.Value);
+				checkBox.Name = CreateButtonName(entry.Value);
 				checkBox.Size = new System.Drawing.Size(58, 16);
 				checkBox.TabStop = true;
 				checkBox.Visible = true;
