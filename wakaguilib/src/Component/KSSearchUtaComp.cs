@@ -73,7 +73,7 @@ namespace waka.gui.lib.Component
         private System.Windows.Forms.Button btnSansho;
         private System.Windows.Forms.Button btnClear;
         private System.Windows.Forms.Button btnHanrei;
-        private System.Windows.Forms.Button btnShoriAdd;
+        private System.Windows.Forms.Button btnShioriAdd;
         private System.Windows.Forms.Button btnShioriYobi;
         private System.Windows.Forms.Button btnHist;
 
@@ -106,7 +106,7 @@ namespace waka.gui.lib.Component
 
 
             btnShioriYobi.Enabled = false;
-            btnShoriAdd.Enabled = false;
+            btnShioriAdd.Enabled = false;
         }
 
 
@@ -181,17 +181,17 @@ namespace waka.gui.lib.Component
             }
 
             int cnt;
-            string uta;
+            string utaIds;
 
-            AzureFunctionHelper.GetUtaListFromUrl(url, out cnt, out uta);
+            AzureFunctionHelper.GetUtaListFromUrl(url, out cnt, out utaIds);
 
             // The list is cleared only after the call returns, so an exception from the call keeps
             // the previous results.
             reslst.Clear();
 
-            if (uta != null && uta.Length > 0)
+            if (utaIds != null && utaIds.Length > 0)
             {
-                var tokens = new Tokens(uta, new char[] { ',' });
+                var tokens = new Tokens(utaIds, new char[] { ',' });
                 foreach (string t in tokens)
                 {
                     UtaIdItem item = new UtaIdItem();
@@ -371,7 +371,7 @@ namespace waka.gui.lib.Component
             }
         }
 
-        private void textBox2_TextChanged(object sender, EventArgs e)
+        private void edtTotalKashu_TextChanged(object sender, EventArgs e)
         {
         }
 
@@ -393,7 +393,7 @@ namespace waka.gui.lib.Component
             updateApplyButton();
         }
 
-        private void edtUtaban1_TextChanged(object sender, EventArgs e)
+        private void edtUtaban_TextChanged(object sender, EventArgs e)
         {
             updateApplyButton();
         }
@@ -403,7 +403,7 @@ namespace waka.gui.lib.Component
             WakaUtil.showEii();
         }
 
-        private void btnShoriAdd_Click(object sender, EventArgs e)
+        private void btnShioriAdd_Click(object sender, EventArgs e)
         {
             WakaUtil.showEii();
         }
@@ -495,7 +495,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban6 = new System.Windows.Forms.TextBox();
             this.edtUtaban1 = new System.Windows.Forms.TextBox();
             this.btnHanrei = new System.Windows.Forms.Button();
-            this.btnShoriAdd = new System.Windows.Forms.Button();
+            this.btnShioriAdd = new System.Windows.Forms.Button();
             this.btnShioriYobi = new System.Windows.Forms.Button();
             this.btnHist = new System.Windows.Forms.Button();
             this.edtTotalNum = new waka.gui.lib.Controls.KSTextInput();
@@ -598,7 +598,7 @@ namespace waka.gui.lib.Component
             this.edtTotalKashu.Size = new System.Drawing.Size(49, 19);
             this.edtTotalKashu.TabIndex = 14;
             this.edtTotalKashu.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.edtTotalKashu.TextChanged += new System.EventHandler(this.textBox2_TextChanged);
+            this.edtTotalKashu.TextChanged += new System.EventHandler(this.edtTotalKashu_TextChanged);
             // 
             // btnClear
             // 
@@ -651,7 +651,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban10.Name = "edtUtaban10";
             this.edtUtaban10.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban10.TabIndex = 0;
-            this.edtUtaban10.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban10.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban5
             // 
@@ -659,7 +659,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban5.Name = "edtUtaban5";
             this.edtUtaban5.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban5.TabIndex = 0;
-            this.edtUtaban5.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban5.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban9
             // 
@@ -667,7 +667,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban9.Name = "edtUtaban9";
             this.edtUtaban9.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban9.TabIndex = 0;
-            this.edtUtaban9.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban9.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban4
             // 
@@ -675,7 +675,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban4.Name = "edtUtaban4";
             this.edtUtaban4.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban4.TabIndex = 0;
-            this.edtUtaban4.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban4.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban8
             // 
@@ -683,7 +683,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban8.Name = "edtUtaban8";
             this.edtUtaban8.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban8.TabIndex = 0;
-            this.edtUtaban8.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban8.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban3
             // 
@@ -691,7 +691,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban3.Name = "edtUtaban3";
             this.edtUtaban3.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban3.TabIndex = 0;
-            this.edtUtaban3.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban3.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban7
             // 
@@ -699,7 +699,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban7.Name = "edtUtaban7";
             this.edtUtaban7.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban7.TabIndex = 0;
-            this.edtUtaban7.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban7.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban2
             // 
@@ -707,7 +707,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban2.Name = "edtUtaban2";
             this.edtUtaban2.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban2.TabIndex = 0;
-            this.edtUtaban2.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban2.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban6
             // 
@@ -715,7 +715,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban6.Name = "edtUtaban6";
             this.edtUtaban6.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban6.TabIndex = 0;
-            this.edtUtaban6.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban6.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // edtUtaban1
             // 
@@ -723,7 +723,7 @@ namespace waka.gui.lib.Component
             this.edtUtaban1.Name = "edtUtaban1";
             this.edtUtaban1.Size = new System.Drawing.Size(57, 19);
             this.edtUtaban1.TabIndex = 0;
-            this.edtUtaban1.TextChanged += new System.EventHandler(this.edtUtaban1_TextChanged);
+            this.edtUtaban1.TextChanged += new System.EventHandler(this.edtUtaban_TextChanged);
             // 
             // btnHanrei
             // 
@@ -737,17 +737,17 @@ namespace waka.gui.lib.Component
             this.btnHanrei.UseVisualStyleBackColor = true;
             this.btnHanrei.Click += new System.EventHandler(this.btnHanrei_Click);
             // 
-            // btnShoriAdd
+            // btnShioriAdd
             // 
-            this.btnShoriAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.btnShoriAdd.Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
-            this.btnShoriAdd.Location = new System.Drawing.Point(460, 224);
-            this.btnShoriAdd.Name = "btnShoriAdd";
-            this.btnShoriAdd.Size = new System.Drawing.Size(83, 28);
-            this.btnShoriAdd.TabIndex = 22;
-            this.btnShoriAdd.Text = "しおり登録";
-            this.btnShoriAdd.UseVisualStyleBackColor = true;
-            this.btnShoriAdd.Click += new System.EventHandler(this.btnShoriAdd_Click);
+            this.btnShioriAdd.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnShioriAdd.Font = new System.Drawing.Font("ＭＳ Ｐ明朝", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(128)));
+            this.btnShioriAdd.Location = new System.Drawing.Point(460, 224);
+            this.btnShioriAdd.Name = "btnShioriAdd";
+            this.btnShioriAdd.Size = new System.Drawing.Size(83, 28);
+            this.btnShioriAdd.TabIndex = 22;
+            this.btnShioriAdd.Text = "しおり登録";
+            this.btnShioriAdd.UseVisualStyleBackColor = true;
+            this.btnShioriAdd.Click += new System.EventHandler(this.btnShioriAdd_Click);
             // 
             // btnShioriYobi
             // 
@@ -803,7 +803,7 @@ namespace waka.gui.lib.Component
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.btnHanrei);
-            this.Controls.Add(this.btnShoriAdd);
+            this.Controls.Add(this.btnShioriAdd);
             this.Controls.Add(this.btnShioriYobi);
             this.Controls.Add(this.btnHist);
             this.Controls.Add(this.btnClear);

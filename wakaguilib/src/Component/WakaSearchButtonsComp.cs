@@ -55,22 +55,22 @@ namespace waka.gui.lib.Component
 			rdoKashuAll.Checked = true;
 
 			btnShioriYobi.Enabled = false;
-			btnShoriAdd.Enabled = false;
+			btnShioriAdd.Enabled = false;
 		}
 
 		private CheckBox[] GetAllCheckBoxes(bool includeAll)
 		{
 			var list = new List<CheckBox>();
 
-			var applis = includeAll 
+			var apps = includeAll 
 				? AppTable 
 				: AppTable.Where(m=>m.Value != WTLogin.AppType.all);
 
-			foreach(var ap in applis)
+			foreach(var ap in apps)
 			{
 				// The buttons exist only after init has run; before that, Find returns an empty
 				// array and indexing it throws.
-				var checkBox = flowApp_.Controls.Find(CreateButtonTitle(ap.Value), false)[0] as CheckBox;
+				var checkBox = flowApp_.Controls.Find(CreateButtonName(ap.Value), false)[0] as CheckBox;
 				list.Add(checkBox);
 			}
 				
@@ -79,7 +79,7 @@ namespace waka.gui.lib.Component
 
 		private CheckBox GetAllCheckBox()
 		{
-			return flowApp_.Controls.Find(CreateButtonTitle(WTLogin.AppType.all), false)[0] as CheckBox;
+			return flowApp_.Controls.Find(CreateButtonName(WTLogin.AppType.all), false)[0] as CheckBox;
 		}
 
 
@@ -97,7 +97,7 @@ namespace waka.gui.lib.Component
 		{
 			foreach (var m in GetAllCheckBoxes(true))
 			{
-				m.CheckedChanged -= rdoKuniuta_CheckedChanged;
+				m.CheckedChanged -= appButton_CheckedChanged;
 			}
 
 			btnSearch.Enabled = true;
@@ -135,11 +135,11 @@ namespace waka.gui.lib.Component
 
 			foreach (var m in GetAllCheckBoxes(true))
 			{
-				m.CheckedChanged += rdoKuniuta_CheckedChanged;
+				m.CheckedChanged += appButton_CheckedChanged;
 			}
 		}
 
-		private string CreateButtonTitle(WTLogin.AppType appType)
+		private string CreateButtonName(WTLogin.AppType appType)
 			=> "btn" + appType.ToString();
 
 		/// <summary>
@@ -176,18 +176,9 @@ namespace waka.gui.lib.Component
 			// later control down by the same amount.
 			grpKuniShika.Height = kankyo.AppMode == WakaKankyo.APPMODE.CLIENT ? 98+16 : 98;
 
-			var explains = new[] { "国歌大観", "私家集大成", "歌書集成", "連歌大観", "すべて" };
-			var apps = new[] {
-				WTLogin.AppType.kota,
-				WTLogin.AppType.kosi,
-				WTLogin.AppType.kshu,
-				WTLogin.AppType.renga,
-				WTLogin.AppType.all
-			};
-
 			foreach (var item in AppTable.Select((v, i) => new { v, i }))
 			{
-				var previt = item.v;
+				var entry = item.v;
 				ButtonBase checkBox = null;
 				if (_searchType == SEARCHTYPE.all)
 				{
@@ -204,14 +195,14 @@ namespace waka.gui.lib.Component
 				if (_searchType == SEARCHTYPE.renku)
 				{
 					var list = new[] { WTLogin.AppType.kota, WTLogin.AppType.kosi, WTLogin.AppType.kshu };
-					checkBox.Enabled = list.All(m => m != previt.Value);
+					checkBox.Enabled = list.All(m => m != entry.Value);
 				}
 
-				checkBox.Tag = previt.Value;
-				checkBox.Text = previt.Key;
+				checkBox.Tag = entry.Value;
+				checkBox.Text = entry.Key;
 				checkBox.AutoSize = true;
 				checkBox.Location = new System.Drawing.Point(6, 82);
-				checkBox.Name = CreateButtonTitle(previt.Value);
+				checkBox.Name = CreateButtonName(entry.Value);
 				checkBox.Size = new System.Drawing.Size(58, 16);
 				checkBox.TabStop = true;
 				checkBox.Visible = true;
@@ -238,18 +229,18 @@ namespace waka.gui.lib.Component
 				if (_searchType == SEARCHTYPE.all)
 				{
 					var checkBox = con as CheckBox;
-					checkBox.CheckedChanged += rdoKuniuta_CheckedChanged;
+					checkBox.CheckedChanged += appButton_CheckedChanged;
 				}
 				else
 				{
 					var checkBox = con as RadioButton;
-					checkBox.CheckedChanged += rdoKuniuta_CheckedChanged;
+					checkBox.CheckedChanged += appButton_CheckedChanged;
 				}
 
 			}
 
 			Control[] ctrls = { grpKuniShika, grpKashuKaidai, chkNotSearch, btnSearch, btnSansho, btnClear, edtTotalNum2, btnViewList,
-											btnHist,btnShioriYobi,btnShoriAdd,btnHanrei,
+											btnHist,btnShioriYobi,btnShioriAdd,btnHanrei,
 											btnBack};
 
 			// The array order is the visual order: each control is placed 2 px below the previous
@@ -342,8 +333,7 @@ namespace waka.gui.lib.Component
 			set
 			{
 				edtTotalNum2.setText(value.ToString());
-                var id = value > 0;
-                btnViewList.setEnabled(id);
+                btnViewList.setEnabled(value > 0);
 			}
 		}
 
@@ -363,16 +353,16 @@ namespace waka.gui.lib.Component
             var builder = new System.Text.StringBuilder();
 			try
 			{
-				var holList = new List<String>();
+				var parts = new List<String>();
 				var honbunType = WakaGroupBoxUtil.GetSelectTagFromGroupBox(grpKashuKaidai);
-				if (honbunType.Length > 0) holList.Add("honbunType=" + honbunType);
+				if (honbunType.Length > 0) parts.Add("honbunType=" + honbunType);
 				var appType = WakaGroupBoxUtil.GetSelectTagFromGroupBox(flowApp_);
-				if (appType.Length > 0) holList.Add("app=" + appType);
+				if (appType.Length > 0) parts.Add("app=" + appType);
 				
-				for (var i = 0; i < holList.Count; i++)
+				for (var i = 0; i < parts.Count; i++)
 				{
 					if (i != 0) builder.Append("&");
-					builder.Append(holList[i]);
+					builder.Append(parts[i]);
 				}
 			}
 			catch
@@ -397,7 +387,7 @@ namespace waka.gui.lib.Component
 			eventCloseForm(this, new EventArgs());
 		}
 
-		private void btnSansho_Click_1(object sender, EventArgs e)
+		private void btnSansho_Click(object sender, EventArgs e)
 		{
 			// SanshoYomiEdit stays null until a reading-input box assigns it. In that case a hint
 			// is shown for 2 seconds instead.
@@ -411,7 +401,7 @@ namespace waka.gui.lib.Component
 			SanshoYomiEdit.showSanshoForm();
 		}
 
-		private void rdoKuniuta_CheckedChanged(object sender, EventArgs e)
+		private void appButton_CheckedChanged(object sender, EventArgs e)
 		{
 			if (eventAppTypeChanged != null)
 			{
@@ -421,9 +411,7 @@ namespace waka.gui.lib.Component
 
 		public string GetShiboriHonbunType()
 		{
-			var honbunType = WakaGroupBoxUtil.GetSelectTagFromGroupBox(grpKashuKaidai);
-
-			return honbunType;
+			return WakaGroupBoxUtil.GetSelectTagFromGroupBox(grpKashuKaidai);
 		}
 
 		public List<WTLogin.AppType> AppTypes => GetCurrentAppType();
@@ -433,7 +421,7 @@ namespace waka.gui.lib.Component
 			FormHanrei.Instance.showHonbun();
 		}
 
-		private void btnShoriAdd_Click(object sender, EventArgs e)
+		private void btnShioriAdd_Click(object sender, EventArgs e)
 		{
 			WakaUtil.showEii();
 			eventOpenFormShioriAdd(sender, e);
