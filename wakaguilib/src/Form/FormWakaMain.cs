@@ -21,7 +21,7 @@ namespace waka.gui.lib.Form
 		#region Tab index
 		private KSSearchUtadaiComp SearchUtadaiComp;
 		System.Windows.Forms.Form parentForm_ = null;
-		private bool bShibriSearch_ = false;
+		private bool bShiboriSearch_ = false;
 		/// <summary>
 		/// Narrowing mode. The flag goes to the verse, vocabulary and every poem-number component,
 		/// and their NOT checkbox is enabled only while narrowing. Set it only after initUtaPage
@@ -31,11 +31,11 @@ namespace waka.gui.lib.Form
 		{
 			get
 			{
-				return bShibriSearch_;
+				return bShiboriSearch_;
 			}
 			set
 			{
-				bShibriSearch_ = value;
+				bShiboriSearch_ = value;
 				SearchGoiComp.Common.ShiboriSearch = value;
 				SearchKuComp.Common.ShiboriSearch = value;
 				foreach (var v in utaComps_)

@@ -54,16 +54,16 @@ namespace waka.gui.lib.Models
                 histList_ = value;
             }
         }
-        bool bShibriSearch_ = false;
+        bool bShiboriSearch_ = false;
         public bool ShiboriSearch
         {
             get
             {
-                return bShibriSearch_;
+                return bShiboriSearch_;
             }
             set
             {
-                bShibriSearch_ = value;
+                bShiboriSearch_ = value;
             }
         }
         bool bNotSearch_ = false;
