@@ -167,10 +167,10 @@ namespace waka.gui.lib.Models
                 switch(SearchType)
                 {
                     case SEARCHTYPE.renku:
-                        SearchButtonsComp.eventStartSearch += KSSearchCommon_SrartSearchRenku;
+                        SearchButtonsComp.eventStartSearch += KSSearchCommon_StartSearchRenku;
                         break;
                     default:
-                        SearchButtonsComp.eventStartSearch += KSSearchCommon_SrartSearch;
+                        SearchButtonsComp.eventStartSearch += KSSearchCommon_StartSearch;
                         break;
             }
                 SearchButtonsComp.eventViewResult += KSSearchCommon_ViewResult;
@@ -822,7 +822,7 @@ namespace waka.gui.lib.Models
         /// <summary>
         /// The count runs on the calling thread. Any exception ends the search inside this handler.
         /// </summary>
-        private async void KSSearchCommon_SrartSearchRenku(object sender, EventArgs e)
+        private async void KSSearchCommon_StartSearchRenku(object sender, EventArgs e)
         {
             try
             {
@@ -843,7 +843,7 @@ namespace waka.gui.lib.Models
         /// search is announced. Otherwise history is saved first, then MessageStartedSearch is
         /// raised.
         /// </summary>
-        private async void KSSearchCommon_SrartSearch(object sender, EventArgs e)
+        private async void KSSearchCommon_StartSearch(object sender, EventArgs e)
         {
             if(UIType == UITYPE.Pad)
             {
