@@ -326,7 +326,7 @@ namespace waka.Tests
                     KSSearchCommon goi = Fill(main, TAB_GOI, (1, "!*苫屋"));
                     Assert.Equal(2, await Gui.StartSearch(goi));
                     FormResult frm = await View(goi.SearchButtonsComp, FormResult.Instance);
-                    Assert.Equal(new List<string> { "苫屋" }, frm.SearctTexts);
+                    Assert.Equal(new List<string> { "苫屋" }, frm.SearchTexts);
                     KSListBox lst = Gui.Find<KSListBox>(frm, "lstView");
                     lst.SetSelected(0, true);
                     int before = KSFormList.Instance.FormList.Count;
@@ -347,7 +347,7 @@ namespace waka.Tests
                     // 次の歌集・歌番号検索の結果は、語彙の条件も赤字の語も持ち越さない
                     frm = await View(Utaban(main, "古今和歌集", "1", "53"), FormResult.Instance);
                     Assert.Equal("検索結果 検索条件=", frm.Text);
-                    Assert.Null(frm.SearctTexts);
+                    Assert.Null(frm.SearchTexts);
                     frm.Close();
                 }
                 finally

@@ -23,7 +23,7 @@ namespace waka.gui.lib.Form
         /// <summary>
         /// 検索結果
         /// </summary>
-        public List<string> SearctTexts { get; set; }
+        public List<string> SearchTexts { get; set; }
 
         /// <summary>
         /// utaidIDリスト
@@ -444,7 +444,7 @@ namespace waka.gui.lib.Form
         }
         private async Task viewHonbunSelectedItem()
         {
-            await this.lstView.viewHonbunSelectedItem(this.SearctTexts);
+            await this.lstView.viewHonbunSelectedItem(this.SearchTexts);
         }
 
         private void btnCopy_Click(object sender, EventArgs e)

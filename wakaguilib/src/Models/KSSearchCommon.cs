@@ -974,12 +974,12 @@ namespace waka.gui.lib.Models
             w.UtaIDList = ResultUtaIDList;
             // The poem-number panels have no readings, so their title shows none.
             w.setSearchJokenText((YomiComp ?? RenkuComp)?.YomiLstLst.ToStringSearchResult() ?? "");
-            // SearctTexts is reset first so the shared window does not keep texts from an
+            // SearchTexts is reset first so the shared window does not keep texts from an
             // earlier goi.
-            w.SearctTexts = null;
+            w.SearchTexts = null;
             if (SearchType == SEARCHTYPE.goi)
             {
-                w.SearctTexts = YomiComp.SearchTextList.ToList();
+                w.SearchTexts = YomiComp.SearchTextList.ToList();
             }
 
             // The window is shown before its data loads.
