@@ -907,9 +907,9 @@ namespace waka.gui.lib.Models
         {
             WakaKankyo knk = WakaKankyoUtil.get();
             GrepRepository repo = new GrepRepository(knk.FunctionUrl, knk.FunctionKey, false);
-            SearchGoiResponse responce = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, false, 0);
+            SearchGoiResponse response = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, false, 0);
             // A failed response shows 0 rather than an error.
-            SearchButtonsComp.TotalEdit = responce.IsSuccess ? responce.Result.Count : 0;
+            SearchButtonsComp.TotalEdit = response.IsSuccess ? response.Result.Count : 0;
         }
 
         /// <summary>
@@ -920,11 +920,11 @@ namespace waka.gui.lib.Models
         {
             WakaKankyo knk = WakaKankyoUtil.get();
             GrepRepository repo = new GrepRepository(knk.FunctionUrl, knk.FunctionKey, false);
-            SearchGoiResponse responce = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, true, 0);
+            SearchGoiResponse response = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, true, 0);
             FormResult frm = FormResult.Instance;
 
             List<UtaIdItem> utadaiList = new List<UtaIdItem>();
-            foreach(SearchGoiResult uta in responce.Result)
+            foreach(SearchGoiResult uta in response.Result)
             {
                 utadaiList.Add(new UtaIdItem()
                 {
