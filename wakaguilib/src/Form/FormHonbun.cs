@@ -35,7 +35,7 @@ namespace waka.gui.lib.Form
 		/// A name of the form "name|3" is split into "name" and MadoR 3. A leading "|" (pos 0) is
 		/// not split, so the whole string stays the file name.
 		/// </summary>
-		public static async Task openHonbunForm(string fname, WTLogin.AppType appType, float fonsSize)
+		public static async Task openHonbunForm(string fname, WTLogin.AppType appType, float fontSize)
 		{
 			string motof = fname;
 			int mador = 0;
@@ -46,9 +46,9 @@ namespace waka.gui.lib.Form
 				mador = ConvUtil.toInt(motof.Substring(pos + 1), 0);
 			}
 
-			await openHonbunForm(fname, mador, appType, fonsSize);
+			await openHonbunForm(fname, mador, appType, fontSize);
 		}
-		public static async Task openHonbunForm(string fname, int mador, WTLogin.AppType appType, float fonsSize)
+		public static async Task openHonbunForm(string fname, int mador, WTLogin.AppType appType, float fontSize)
 		{
 			// Every form in KSFormList counts toward 25. At that count even a text that is already
 			// open is refused, not brought to the front.
@@ -65,7 +65,7 @@ namespace waka.gui.lib.Form
 			}
 			else
 			{
-				FormHonbun frm = new FormHonbun(fonsSize)
+				FormHonbun frm = new FormHonbun(fontSize)
 				{
 					FileName = fname,
 					AppType = appType,
