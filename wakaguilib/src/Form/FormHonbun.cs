@@ -588,24 +588,24 @@ namespace waka.gui.lib.Form
 
 			System.Console.WriteLine("btnKaidai_Click FindKashu AppType={0} FileName={1} FileNameOnly={2} IsKaidai={3}", AppType, FileName, FileNameOnly, IsKaidai);
 			var kashu = await repo.FindKashu(AppType, FileName);
-			List<WakaKashuDocument> liks = new List<WakaKashuDocument>();
-			var liks1 = await repo.FindLinkKashu(kashu.LinkId.ToArray());
-			if (liks1.Count > 0)
+			List<WakaKashuDocument> links = new List<WakaKashuDocument>();
+			var linkedKashu = await repo.FindLinkKashu(kashu.LinkId.ToArray());
+			if (linkedKashu.Count > 0)
             {
-				liks.AddRange(liks1);
+				links.AddRange(linkedKashu);
             }
 
-			if (liks != null)
+			if (links != null)
 			{
 				// Exactly one linked document opens directly. Any other count goes through the
 				// menu.
-				if (liks.Count() == 1)
+				if (links.Count() == 1)
 				{
-					await FormHonbun.openHonbunForm(liks[0].GetFileNameWithJumpName(), this.AppType, FontSize);
+					await FormHonbun.openHonbunForm(links[0].GetFileNameWithJumpName(), this.AppType, FontSize);
 				}
 				else
 				{
-					this.showContextMenu(liks);
+					this.showContextMenu(links);
 				}
 			}
 		}
@@ -637,8 +637,8 @@ namespace waka.gui.lib.Form
 		protected async void onOpenHonbunFromContextMenu(object s, EventArgs e)
 		{
 			var item = ((MenuItem)s).Tag as WakaKashuDocument;
-			WTLogin.AppType wtlogin = WTLogin.GetAppType(item.AppType);
-			await FormHonbun.openHonbunForm(item.GetFileNameWithJumpName(), wtlogin, FontSize);
+			WTLogin.AppType appType = WTLogin.GetAppType(item.AppType);
+			await FormHonbun.openHonbunForm(item.GetFileNameWithJumpName(), appType, FontSize);
 		}
 		private void cmbMadoLeft_SelectedIndexChanged(object sender, EventArgs e)
 		{
