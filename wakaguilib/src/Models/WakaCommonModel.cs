@@ -123,16 +123,16 @@ namespace waka.gui.lib.Models
         {
             StringBuilder tmp = new StringBuilder();
             bool isAnd = false;
-            foreach (KSYomiList token in this)
+            foreach (KSYomiList yomilist in this)
             {
-                if (token.ToString().Length > 0)
+                if (yomilist.ToString().Length > 0)
                 {
                     if (isAnd)
                     {
                         tmp.Append(" AND ");
                         isAnd = false;
                     }
-                    tmp.Append(token.ToString());
+                    tmp.Append(yomilist.ToString());
                     isAnd = true;
                 }
             }
@@ -178,15 +178,15 @@ namespace waka.gui.lib.Models
                 // Only half-width search types run daku2sei, and it runs before URL encoding.
                 if (input.edtYomi.isValid())
                 {
-                    string wkwk = input.edtYomi.Text;
+                    string text = input.edtYomi.Text;
                     switch (type)
                     {
                         case SEARCHTYPE.HAN_KANA:
                         case SEARCHTYPE.HAN_HIRA:
-                            wkwk = WakaUtil.daku2sei(wkwk);
+                            text = WakaUtil.daku2sei(text);
                             break;
                     }
-                    tmp.Append(KSTextUtil.urlenc(wkwk));
+                    tmp.Append(KSTextUtil.urlenc(text));
                 }
                 autobar = false;
             }
@@ -613,9 +613,9 @@ namespace waka.gui.lib.Models
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
             pd.DocumentName = Path.GetFileNameWithoutExtension(path);
 
-            bool isYomiMde = true;
+            bool isYomiMode = true;
 
-            WakaStoryReader reader = new WakaStoryReader(isYomiMde, bNariyuki_, log_);
+            WakaStoryReader reader = new WakaStoryReader(isYomiMode, bNariyuki_, log_);
             await reader.startProcess(path, tateYokoKeta_);
             storyPtr_ = reader.WakaStory;
 
