@@ -519,14 +519,14 @@ namespace waka.gui.lib.Form
 		private List<SearchMenuItem> getSearchMenuTable()
 		{
 			List<SearchMenuItem> tbl = new List<SearchMenuItem>();
-			tbl.Add(new SearchMenuItem((int)0, "作品一覧"));
-			tbl.Add(new SearchMenuItem((int)1, "解題一覧"));
-			tbl.Add(new SearchMenuItem((int)2, "句検索"));
-			tbl.Add(new SearchMenuItem((int)3, "語彙検索"));
-			tbl.Add(new SearchMenuItem((int)4, "歌集・歌番号検索(和歌)"));
-			tbl.Add(new SearchMenuItem((int)5, "連句検索(連歌・俳文)"));
-			tbl.Add(new SearchMenuItem((int)6, "作者別句検索(俳文)"));
-			tbl.Add(new SearchMenuItem((int)7, "出典別句検索(俳文)"));
+			tbl.Add(new SearchMenuItem(0, "作品一覧"));
+			tbl.Add(new SearchMenuItem(1, "解題一覧"));
+			tbl.Add(new SearchMenuItem(2, "句検索"));
+			tbl.Add(new SearchMenuItem(3, "語彙検索"));
+			tbl.Add(new SearchMenuItem(4, "歌集・歌番号検索(和歌)"));
+			tbl.Add(new SearchMenuItem(5, "連句検索(連歌・俳文)"));
+			tbl.Add(new SearchMenuItem(6, "作者別句検索(俳文)"));
+			tbl.Add(new SearchMenuItem(7, "出典別句検索(俳文)"));
 			return tbl;
 		}
 
@@ -571,10 +571,10 @@ namespace waka.gui.lib.Form
 			// closes that window if it is showing.
 			switch (tabControl1.SelectedIndex)
 			{
-				case (int)0:
+				case 0:
 					getFormSearch().LinkListBox = ListCompKashu.GetCurrentListBox();
 					break;
-				case (int)1:
+				case 1:
 					getFormSearch().LinkListBox = ListCompKaidai.GetCurrentListBox();
 					break;
 				default:
@@ -599,8 +599,7 @@ namespace waka.gui.lib.Form
 		private void kashuListMenuItem_Click(object sender, EventArgs e)
 		{
 			// Tag holds the boxed tab index set in the constructor.
-			int indx = (int)((ToolStripMenuItem)sender).Tag;
-			tabControl1.SelectedIndex = indx;
+			tabControl1.SelectedIndex = (int)((ToolStripMenuItem)sender).Tag;
 		}
 
 		private void FormWakaMain_FormClosed(object sender, FormClosedEventArgs e)
