@@ -131,7 +131,7 @@ namespace waka.gui.lib.Form
             this.lstView.initListContent(list);
 
             bool isEnable = true;
-            // Refining is not offered for UTADAI searches.
+            // Refining is not offered for utadai searches.
             if (this.SearchType == SEARCHTYPE.utadai)
                 isEnable = false;
             this.btnSearchShibori.Enabled = isEnable;

@@ -132,7 +132,7 @@ namespace waka.gui.lib.Form
 		private System.Windows.Forms.TabPage[] utaTabPages_ = null;
 
 		/// <summary>
-		/// Any other search type maps to TAB_NULL. No page carries that Tag, so selecting it only
+		/// Any other search type maps to TAB_INVALID. No page carries that Tag, so selecting it only
 		/// logs a missing tab.
 		/// </summary>
 		public static TABID getTabIDFromSearchType(SEARCHTYPE searchType)

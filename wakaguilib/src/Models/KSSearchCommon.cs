@@ -321,7 +321,7 @@ namespace waka.gui.lib.Models
         private string createAppRenkuPHP()
         {
             List<WTLogin.AppType> apps = SearchButtonsComp.AppTypes;
-            // The app filter is sent only when Renku is not among the selected apps; with Renku
+            // The app filter is sent only when all is not among the selected apps; with all
             // selected the parameter is omitted. The enum names are joined, for example
             // "&app=A,B".
             if (apps.All(m => m != WTLogin.AppType.all))
@@ -709,7 +709,7 @@ namespace waka.gui.lib.Models
             ShiboriComp?.UpdateList(apps, searchType_);
             if (searchType_ == SEARCHTYPE.ku && SearchKotaHito != null)
             {
-                // The author box is enabled only when exactly one app is selected and it is Kise.
+                // The author box is enabled only when exactly one app is selected and it is kota.
                 bool b = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.kota));
                 SearchKotaHito.Enabled = b;
             }
@@ -887,7 +887,7 @@ namespace waka.gui.lib.Models
             // after it finishes.
             await YomiComp.searchYomiEach(SearchType, optsearch, optgoi);
 
-            // UTADAI has its own count path and skips the ku and goi counts.
+            // utadai has its own count path and skips the ku and goi counts.
             if(SearchType == SEARCHTYPE.utadai)
             {
                 await CountUtadaiAllNum();
@@ -946,7 +946,7 @@ namespace waka.gui.lib.Models
         }
 
         /// <summary>
-        /// UTADAI is re-queried on every view, while other types need a non-empty counted result.
+        /// utadai is re-queried on every view, while other types need a non-empty counted result.
         /// </summary>
         private async void KSSearchCommon_ViewResult(object sender, EventArgs e)
         {

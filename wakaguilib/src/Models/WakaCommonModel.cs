@@ -338,8 +338,8 @@ namespace waka.gui.lib.Models
         /// <summary>
         /// appTypes must not be empty: with no items the code reaches appTypes[0] and throws. If
         /// all is present, its list alone is used. Otherwise, with several apps, the
-        /// result is the intersection in the order of the first app's list. For example kokin
-        /// [TITLE, ERA, TYPE] with nihon [KAJIN, TITLE, ERA] gives [TITLE, ERA].
+        /// result is the intersection in the order of the first app's list. For example kota
+        /// [kashu, jidai, shubetu] with kosi [kosikajin, kashu, jidai] gives [kashu, jidai].
         /// </summary>
         public static List<SHIBORITYPE> GetShiboriTypeFromAppTypes(List<WTLogin.AppType> appTypes, SEARCHTYPE searchType = SEARCHTYPE.HAN_KANA)
         {
