@@ -283,7 +283,6 @@ namespace waka.gui.lib.Form
 			bool bNariyuki = this.isNariyuki;
 			WakaStoryReader reader = new WakaStoryReader(WakaKankyoUtil.get().YomiMode, bNariyuki, knk.Log);
 			await reader.startProcess(path, 3);
-			WakaStory story = reader.WakaStory;
 			WakaTextComposerBase comp = WakaTextComposerBase.createComposer(this.AppType, this.Jizume, bNariyuki, "");
 			await comp.composeStory(FontSize, reader.WakaStory);
 
@@ -557,7 +556,7 @@ namespace waka.gui.lib.Form
 
 		private void btnSanko_Click(object sender, EventArgs e)
         {
-			var dlg = System.Windows.Forms.MessageBox.Show("参考ボタン");
+			System.Windows.Forms.MessageBox.Show("参考ボタン");
 		}
 
 		private void btnClose_Click(object sender, EventArgs e)

@@ -127,8 +127,7 @@ namespace waka.gui.lib.Form
 
         private void initListContent()
         {
-            WTContentList list = this.ContentList;
-            this.lstView.initListContent(list);
+            this.lstView.initListContent(this.ContentList);
 
             bool isEnable = true;
             // Refining is not offered for utadai searches.
@@ -440,7 +439,7 @@ namespace waka.gui.lib.Form
             }
             // The temp file is written as Shift_JIS.
             var tempPath = FileUtil.writeTempFile(sb.ToString(), Encoding.GetEncoding("Shift_JIS"));
-            var result = viewHonbun(tempPath, 0);
+            viewHonbun(tempPath, 0);
         }
         private async Task viewHonbunSelectedItem()
         {

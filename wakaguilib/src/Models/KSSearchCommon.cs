@@ -145,7 +145,6 @@ namespace waka.gui.lib.Models
             // The goi options component is assigned by the owner after construction, when the
             // panel has one.
             SearchGoiOptComp = null;
-            WTLoginUtil util = new WTLoginUtil();
         } 
 
         public void init(WTLogin.LOGINTYPE loginType)
@@ -581,7 +580,6 @@ namespace waka.gui.lib.Models
             WakaKankyo knk = WakaKankyoUtil.get();
             string apiUrl = knk.FunctionUrl;
             string apiKey = knk.FunctionKey;
-            WTLoginUtil util = new WTLoginUtil();
             WTContentList contentList = await GetContentListFromURL(url);
             // Here the Distinct runs before the author step, so ids added by AddRange below are
             // kept as the author list returns them.
