@@ -579,10 +579,10 @@ namespace waka.gui.lib.Form
             // the saved geometry.
             if (this.WindowState == FormWindowState.Normal)
             {
-                var comp = WakaKankyoUtil.get();
-                comp.formResultSize_ = this.Size;
-                comp.formResultPoint_.X = this.Left;
-                comp.formResultPoint_.Y = this.Top;
+                var knk = WakaKankyoUtil.get();
+                knk.formResultSize_ = this.Size;
+                knk.formResultPoint_.X = this.Left;
+                knk.formResultPoint_.Y = this.Top;
             }
             // The user's close (the close box or Close()) is cancelled and the form hidden, which
             // keeps the instance for reuse; FormClosed is not raised for it. Application exit and

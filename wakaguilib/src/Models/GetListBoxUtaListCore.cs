@@ -97,8 +97,8 @@ namespace waka.gui.lib.Models
             // The trailing & lets the utaid field be appended directly.
             string postData = String.Format("type={0}&dbname={1}&", SearchType.ToString(), kankyo.DBName);
 
-            var KS = new WTLoginUtil();
-            System.IO.Stream resst = KS.GetStreamFromURL(file, kankyo.SessID, postData + getUtaListTextForPostData());
+            var util = new WTLoginUtil();
+            System.IO.Stream resst = util.GetStreamFromURL(file, kankyo.SessID, postData + getUtaListTextForPostData());
             WakaUtil.CreateContentListFromXmlReader(new XmlTextReader(resst) { XmlResolver = null }, ref conlst_);
 
             initListContent();
