@@ -63,13 +63,13 @@ namespace waka.gui.lib.Models
         public string ToStringPHP()
         {
             StringBuilder tmp = new StringBuilder();
-            bool autobar = true;
+            bool isFirst = true;
             foreach (KSYomi token in this)
             {
 
-                if (!autobar) tmp.Append(",");
+                if (!isFirst) tmp.Append(",");
                 tmp.Append(KSTextUtil.urlenc(token.token));
-                autobar = false;
+                isFirst = false;
             }
             return tmp.ToString();
         }
@@ -170,11 +170,11 @@ namespace waka.gui.lib.Models
         public string ToStringPHP(SEARCHTYPE type)
         {
             StringBuilder tmp = new StringBuilder();
-            bool autobar = true;
+            bool isFirst = true;
             foreach (YomiItem input in this)
             {
 
-                if (!autobar) tmp.Append(",");
+                if (!isFirst) tmp.Append(",");
                 // Only half-width search types run daku2sei, and it runs before URL encoding.
                 if (input.edtYomi.isValid())
                 {
@@ -188,7 +188,7 @@ namespace waka.gui.lib.Models
                     }
                     tmp.Append(KSTextUtil.urlenc(text));
                 }
-                autobar = false;
+                isFirst = false;
             }
             return tmp.ToString();
         }
@@ -354,21 +354,21 @@ namespace waka.gui.lib.Models
             }
             else
             {
-                List<SHIBORITYPE> tmp = new List<SHIBORITYPE>( GetShiboriTypeFromAppType(appTypes[0], searchType));
+                List<SHIBORITYPE> common = new List<SHIBORITYPE>( GetShiboriTypeFromAppType(appTypes[0], searchType));
                 foreach( WTLogin.AppType apptype in appTypes.Skip(1))
                 {
-                    List<SHIBORITYPE> lst = GetShiboriTypeFromAppType(apptype, searchType);
-                    List<SHIBORITYPE> tmp2 = new List<SHIBORITYPE>();
-                    foreach( SHIBORITYPE item in tmp)
+                    List<SHIBORITYPE> appShiboriTypes = GetShiboriTypeFromAppType(apptype, searchType);
+                    List<SHIBORITYPE> kept = new List<SHIBORITYPE>();
+                    foreach( SHIBORITYPE item in common)
                     {
-                        if( lst.Any( m=> m == item))
+                        if( appShiboriTypes.Any( m=> m == item))
                         {
-                            tmp2.Add(item);
+                            kept.Add(item);
                         }
                     }
-                    tmp = tmp2;
+                    common = kept;
                 }
-                rValue = tmp;
+                rValue = common;
             }
             return rValue;
 
