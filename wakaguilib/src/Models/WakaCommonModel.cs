@@ -934,33 +934,33 @@ namespace waka.gui.lib.Models
             TreeNode current = null; int olevel = 0;
             foreach (W2HaikuItem item in lst)
             {
-                TreeNode parent = new TreeNode(item.title);
-                parent.Tag = item;
+                TreeNode node = new TreeNode(item.title);
+                node.Tag = item;
 
                 if (item.level == 0)
                 {
-                    tree.Nodes.Add(parent);
+                    tree.Nodes.Add(node);
                 }
                 else if (item.level == (olevel + 1)) //子供
                 {
-                    current.Nodes.Add(parent);
+                    current.Nodes.Add(node);
                 }
                 else if (item.level == olevel) //兄弟
                 {
-                    current.Parent.Nodes.Add(parent);
+                    current.Parent.Nodes.Add(node);
                 }
                 else if (item.level == (olevel - 1)) //兄弟
                 {
                     // current sits two levels below the new item's parent, so the grandparent is
                     // where its siblings live.
-                    current.Parent.Parent.Nodes.Add(parent);
+                    current.Parent.Parent.Nodes.Add(node);
                 }
                 else
                 {
                     throw new Exception(string.Format("Levelが違う??? level={0} title={1}", item.level, item.title));
                 }
                 olevel = item.level;
-                current = parent;
+                current = node;
             }
         }
 
@@ -995,27 +995,27 @@ namespace waka.gui.lib.Models
             tree.BeginUpdate();
             if (tree.Nodes.Count > 0) tree.Nodes.Clear();
             TreeNode parent = null;
-            foreach (var idx in lst)
+            foreach (var item in lst)
             {
                 // Blank names and a lone full-width space are skipped. Substring(0, 1) needs at
                 // least one character.
-                if (idx.name.Length == 0 || idx.name == "　") continue;
+                if (item.name.Length == 0 || item.name == "　") continue;
 
-                if (parent == null || parent.Text.Substring(0, 1) != idx.name.Substring(0, 1))
+                if (parent == null || parent.Text.Substring(0, 1) != item.name.Substring(0, 1))
                 {
-                    parent = new TreeNode(idx.name.Substring(0, 1));
+                    parent = new TreeNode(item.name.Substring(0, 1));
                     tree.Nodes.Add(parent);
                 }
-                TreeNode node = new TreeNode(idx.name);
-                node.Tag = idx.id;
+                TreeNode node = new TreeNode(item.name);
+                node.Tag = item.id;
                 parent.Nodes.Add(node);
 
-                if (idx.getChildList() != null)
+                if (item.getChildList() != null)
                 {
-                    foreach (var idx2 in idx.getChildList())
+                    foreach (var child in item.getChildList())
                     {
-                        TreeNode node2 = new TreeNode(idx2.name);
-                        node2.Tag = idx2.id;
+                        TreeNode node2 = new TreeNode(child.name);
+                        node2.Tag = child.id;
                         node.Nodes.Add(node2);
                     }
                 }
