@@ -741,7 +741,6 @@ namespace waka.gui.lib.Models
         public async void openPrintDialog(float hbnsz, string docname, string gaijidir)
         {
 
-            WakaStory story = storyPtr_;
             PrintDocument pd = new PrintDocument();
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
             pd.DocumentName = Path.GetFileNameWithoutExtension(docname);
@@ -758,7 +757,7 @@ namespace waka.gui.lib.Models
             WakaTextComposerBase comp = WakaTextComposerBase.createComposer(
                                         WTLogin.AppType.kota, jizume, bNariyuki_, gaijidir);
             comp.PrintMode = true;
-            await comp.composeStory(hbnsz, story);
+            await comp.composeStory(hbnsz, storyPtr_);
             linesPtr_ = comp.WaxLines;
 
             System.Console.WriteLine("WWTextView openPrintDialog 3 prtdlg.Document = pd");
@@ -846,14 +845,12 @@ namespace waka.gui.lib.Models
         private void createPageListFromLines(PageSettings pg)
         {
             System.Console.WriteLine("wakahonbunprt createPageListFromLines 1");
-            WakaWaxLines line = linesPtr_;
+            WakaWaxLines lines = linesPtr_;
             // Cleared so that repeated calls do not append to an earlier layout.
             if (pagelst_.Count > 0) pagelst_.Clear();
             Rectangle pageSize = pg.Bounds; //印刷可能領域
-            float mgrgt = MG_RIGHT;
-            float mglft = MG_LEFT;
             float pageWidth = WakaHonbunDraw.inch2pt(pageSize.Width / 100f);
-            float hanmenWidth = (pageWidth - (mgrgt + mglft));
+            float hanmenWidth = (pageWidth - (MG_RIGHT + MG_LEFT));
 
             System.Console.WriteLine("wakahonbunprt createPageListFromLines 2 page.w={0} hanmen.w={1}",
                 pageWidth, hanmenWidth);
@@ -861,9 +858,9 @@ namespace waka.gui.lib.Models
             int sttPage = 0;
             int danNo = 1;
             float y = 0;
-            for (int i = 0; i < line.Count; i++)
+            for (int i = 0; i < lines.Count; i++)
             {
-                y += getGyokanPT(line[i].Gyokan);
+                y += getGyokanPT(lines[i].Gyokan);
                 // The line that crosses the width belongs to the current tier. For example, with a
                 // width of 537 pt, 17.1 pt lines and two tiers, i=31 reaches 547.2 and closes tier
                 // 1. i=63 closes tier 2, giving page (0,63).
@@ -883,9 +880,9 @@ namespace waka.gui.lib.Models
                 }
             }
             //ページ分け残りの処理
-            if (sttPage < line.Count)
+            if (sttPage < lines.Count)
             {
-                pagelst_.Add(new Pair<int, int>(sttPage, line.Count - 1));
+                pagelst_.Add(new Pair<int, int>(sttPage, lines.Count - 1));
             }
             System.Console.WriteLine("wakahonbunprt createPageListFromLines z page.count={0}", pagelst_.Count);
         }
