@@ -570,11 +570,11 @@ namespace waka.gui.lib.Form
 			string printFontName = "ＭＳ 明朝";
 			float fontSize = 9.5f;
 			float gyokan = 1.8f;
-			int jm = 2;
+			int dansu = 2;
 			this.wwTextView.openPrintDialog(printFontName,
 				fontSize,
 				gyokan,
-				jm, 
+				dansu, 
 				false, 0, 3, 
 				"(C)2017 (株)サンプル出版 All rights reserved",
 				FileNameOnly);
