@@ -200,7 +200,7 @@ namespace waka.gui.lib.Form
         {
             this.ContentList.Clear();
             // IDs are requested in batches of at most 1000 per call.
-            var lstlst = this.GetDivideUtaList(this.UtaIDList, 1000);
+            var chunks = this.GetDivideUtaList(this.UtaIDList, 1000);
             var knk = WakaKankyoUtil.get();
 
             var apiUrl = knk.FunctionUrl;
@@ -209,22 +209,22 @@ namespace waka.gui.lib.Form
             if (this.SearchType == SEARCHTYPE.KOTOBAGAKI)
             {
                 var repo = new KumiRepository(knk.TargetURL, knk.DBName, knk.SessID, this.SearchType);
-                foreach (var lst in lstlst)
+                foreach (var chunk in chunks)
                 {
                     // Integer percentage: 2000 of 2500 received gives 80. An empty UtaIDList
                     // produces no chunks, so this division never runs with a zero divisor.
                     this.Text = string.Format("{0}% 受信しています", this.ContentList.Count * 100 / this.UtaIDList.Count);
-                    var conlst = await repo.GetContentList(lst);
+                    var conlst = await repo.GetContentList(chunk);
                     this.ContentList.AddRange(conlst);
                 }
             }
             else
             {
                 var repo = new wakatool.lib.Repositories.WakaUtaListRepository(apiUrl, apiKey);
-                foreach (var lst in lstlst)
+                foreach (var chunk in chunks)
                 {
                     this.Text = string.Format("{0}% 受信しています", this.ContentList.Count * 100 / this.UtaIDList.Count);
-                    var doclst = await repo.Get(lst.Select(m => m.UtaId).ToList());
+                    var doclst = await repo.Get(chunk.Select(m => m.UtaId).ToList());
                     foreach (var item in doclst)
                     {
 
@@ -266,7 +266,7 @@ namespace waka.gui.lib.Form
         private string getViewUtadaiText(HbnItem item)
         {
             var sb = new StringBuilder();
-            var onedic = new Dictionary<string, int>
+            var padCounts = new Dictionary<string, int>
             {
                 {"作", 6},
                 {"左", 3},
@@ -276,11 +276,11 @@ namespace waka.gui.lib.Form
             };
 
             sb.Append(item.TextUtaBango);
-            if (onedic.ContainsKey(item.TextShubetu))
+            if (padCounts.ContainsKey(item.TextShubetu))
             {
                 // Pads with ideographic spaces (U+3000), for example six after type "作". Types
                 // missing from the table get no padding.
-                sb.Append(new string((char)0x3000, onedic[item.TextShubetu]));
+                sb.Append(new string((char)0x3000, padCounts[item.TextShubetu]));
             }
             sb.Append(" " + item.TextHonbun);
 
