@@ -604,7 +604,7 @@ namespace waka.gui.lib.Form
 
 		private void FormWakaMain_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			showHaikuForm();
+			showParentForm();
 		}
 
 		/// <summary>
@@ -612,7 +612,7 @@ namespace waka.gui.lib.Form
 		/// lists are deselected before writeReg, and control returns to the parent given to Show,
 		/// so Show must have been called first.
 		/// </summary>
-		private void showHaikuForm()
+		private void showParentForm()
 		{
 			if (bExit_)
 				return;
