@@ -73,15 +73,15 @@ namespace waka.gui.lib.Models
         {
             int left = 0;
             int top = 0;
-            int kaityo = 20;
+            int shift = 20;
             int border = 160;
             foreach (FormHonbun fm in frmlst_)
             {
                 fm.Left = left;
                 fm.Top = top;
                 fm.BringToFront();
-                left += kaityo;
-                top += kaityo;
+                left += shift;
+                top += shift;
                 // Each form shifts 20 px right and down. Once top passes 210, it returns to 50 and
                 // left jumps 60 more, so the 12th form lands at (280, 50).
                 if (top > 50 + border)
