@@ -348,7 +348,7 @@ namespace waka.gui.lib.Form
 			for (int i = 0; i < MenuTbl.Length; i++)
 			{
 				MenuTbl[i].Tag = i;
-				MenuTbl[i].Click += new System.EventHandler(this.kashuListMenuItem_Click);
+				MenuTbl[i].Click += new System.EventHandler(this.tabMenuItem_Click);
 			}
 			WakaKankyo kankyo = WakaKankyoUtil.get();
 			if (kankyo.LoginType == LOGINTYPE.LOGINTYPE_CHARGE)
@@ -596,7 +596,7 @@ namespace waka.gui.lib.Form
 		{
 		}
 
-		private void kashuListMenuItem_Click(object sender, EventArgs e)
+		private void tabMenuItem_Click(object sender, EventArgs e)
 		{
 			// Tag holds the boxed tab index set in the constructor.
 			tabControl1.SelectedIndex = (int)((ToolStripMenuItem)sender).Tag;
