@@ -80,7 +80,7 @@ namespace waka.gui.lib.Form
             this.btnLast.Text = "<<";
             this.toolTip1.SetToolTip(this.btnLast, "最終ページ");
             this.btnLast.UseVisualStyleBackColor = true;
-            this.btnLast.Click += new System.EventHandler(this.btnLast_Click);
+            this.btnLast.Click += new System.EventHandler(this.btnMovePage_Click);
             // 
             // btnNext
             // 
@@ -93,7 +93,7 @@ namespace waka.gui.lib.Form
             this.btnNext.Text = "<";
             this.toolTip1.SetToolTip(this.btnNext, "次のページ");
             this.btnNext.UseVisualStyleBackColor = true;
-            this.btnNext.Click += new System.EventHandler(this.btnLast_Click);
+            this.btnNext.Click += new System.EventHandler(this.btnMovePage_Click);
             // 
             // btnPrev
             // 
@@ -106,7 +106,7 @@ namespace waka.gui.lib.Form
             this.btnPrev.Text = ">";
             this.toolTip1.SetToolTip(this.btnPrev, "前のページ");
             this.btnPrev.UseVisualStyleBackColor = true;
-            this.btnPrev.Click += new System.EventHandler(this.btnLast_Click);
+            this.btnPrev.Click += new System.EventHandler(this.btnMovePage_Click);
             // 
             // btnTop
             // 
@@ -119,7 +119,7 @@ namespace waka.gui.lib.Form
             this.btnTop.Text = ">>";
             this.toolTip1.SetToolTip(this.btnTop, "先頭ページ");
             this.btnTop.UseVisualStyleBackColor = true;
-            this.btnTop.Click += new System.EventHandler(this.btnLast_Click);
+            this.btnTop.Click += new System.EventHandler(this.btnMovePage_Click);
             // 
             // lblMado1
             // 

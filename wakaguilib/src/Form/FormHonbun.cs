@@ -673,7 +673,7 @@ namespace waka.gui.lib.Form
         /// Shared by the four page buttons. The button's Tag picks the move, and any exception from
         /// movePage is shown as a message instead of propagating.
         /// </summary>
-        private void btnLast_Click(object sender, EventArgs e)
+        private void btnMovePage_Click(object sender, EventArgs e)
 		{
 			try
 			{ 
