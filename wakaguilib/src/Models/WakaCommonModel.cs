@@ -481,11 +481,11 @@ namespace waka.gui.lib.Models
             foreach (var path in pathlst)
             {
                 string fname = Path.GetFileNameWithoutExtension(path);
-                WakaHonbunPrint draw = new WakaHonbunPrint(WTLogin.AppType.kota, null, fnt, fontSize,
+                WakaHonbunPrint printer = new WakaHonbunPrint(WTLogin.AppType.kota, null, fnt, fontSize,
                                                            bNariyuki, jizume, tateYokoKeta, gaijidir, log_);
-                draw.FileName = fname;
+                printer.FileName = fname;
 
-                await draw.startPrintForMulti(prtdlg, path, gaijidir);
+                await printer.startPrintForMulti(prtdlg, path, gaijidir);
             }
             prtdlg.Dispose();
         }
