@@ -88,7 +88,7 @@ namespace waka.gui.lib.Form
             System.IO.File.WriteAllText(path, xml, System.Text.Encoding.UTF8);
 
             WakaStoryReader reader = new WakaStoryReader(knk.YomiMode, false, knk.Log);
-            await reader.startProcess(path, 3);
+            await reader.startProcess(path, WTLogin.TATEYOKO_KETA);
             WakaTextComposerBase comp = WakaTextComposerBase.createComposer(app, 38, false, "");
             await comp.composeStory(knk.FontSize, reader.WakaStory);
 

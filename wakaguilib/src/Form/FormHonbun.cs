@@ -282,7 +282,7 @@ namespace waka.gui.lib.Form
 
 			bool bNariyuki = this.isNariyuki;
 			WakaStoryReader reader = new WakaStoryReader(WakaKankyoUtil.get().YomiMode, bNariyuki, knk.Log);
-			await reader.startProcess(path, 3);
+			await reader.startProcess(path, WTLogin.TATEYOKO_KETA);
 			WakaTextComposerBase comp = WakaTextComposerBase.createComposer(this.AppType, this.Jizume, bNariyuki, "");
 			await comp.composeStory(FontSize, reader.WakaStory);
 
@@ -567,15 +567,15 @@ namespace waka.gui.lib.Form
 
 		private void btnPrint_Click(object sender, EventArgs e)
 		{
-			string printFontName = "ＭＳ 明朝";
-			float fontSize = 9.5f;
-			float gyokan = 1.8f;
+			string printFontName = WTLogin.HBN_FONTNAME;
+			float fontSize = WTLogin.HBN_FONTSIZE_PRINT;
+			float gyokan = WTLogin.PRT_GYOKANRATE;
 			int dansu = 2;
 			this.wwTextView.openPrintDialog(printFontName,
 				fontSize,
 				gyokan,
 				dansu, 
-				false, 0, 3, 
+				false, 0, WTLogin.TATEYOKO_KETA, 
 				"(C)2017 (株)サンプル出版 All rights reserved",
 				FileNameOnly);
 		}
