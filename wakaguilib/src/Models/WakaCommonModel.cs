@@ -522,11 +522,11 @@ namespace waka.gui.lib.Models
         #endregion
 
         #region 印刷関数
-        private float HONBUN_PRTSIZE_WEBTOSHO = 9.5f;
+        private float HONBUN_PRTSIZE_WEBTOSHO = WTLogin.HBN_FONTSIZE_PRINT;
         private float mg_top = 35;
         private float mg_btm = 30;
-        private float mg_rgt = 50;
-        private float mg_lft = 25;
+        private float mg_rgt = MG_RIGHT;
+        private float mg_lft = MG_LEFT;
         private const float MG_RIGHT = 50.0f;
         private const float MG_LEFT = 25.0f;
 
@@ -559,7 +559,7 @@ namespace waka.gui.lib.Models
             return new WakaHonbunDraw(g, 0, fnt_, hbnsz_, 0, gaidir_);
         }
 
-        private float gyokanRate_ = 1.8f;//行間のサイズ比
+        private float gyokanRate_ = WTLogin.PRT_GYOKANRATE;//行間のサイズ比
         public float GyokanRate
         {
             set { gyokanRate_ = value; }
