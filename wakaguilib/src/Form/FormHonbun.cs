@@ -479,11 +479,9 @@ namespace waka.gui.lib.Form
 
 				CreateHantenXmlCore core = new CreateHantenXmlCore();
 				core.setupSearchText(this.SearchTexts);
-				int selstt = this.SelStt;
-				int selend = this.SelEnd;
 				core.createKuminoXmlFromPath(
-					selstt,
-					selend,
+					this.SelStt,
+					this.SelEnd,
 					xmlpath,
 					tmppath);
 				xmlpath = tmppath;

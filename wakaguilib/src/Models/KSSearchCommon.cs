@@ -708,8 +708,7 @@ namespace waka.gui.lib.Models
             if (searchType_ == SEARCHTYPE.ku && SearchKotaHito != null)
             {
                 // The author box is enabled only when exactly one app is selected and it is kota.
-                bool b = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.kota));
-                SearchKotaHito.Enabled = b;
+                SearchKotaHito.Enabled = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.kota));
             }
             if (searchType_ == SEARCHTYPE.goi)
             {
