@@ -470,7 +470,7 @@ namespace waka.gui.lib.Form
         {
 			WakaKankyo knk = WakaKankyoUtil.get();
 
-			this.Text = string.Format("(本文を作成しています)");
+			this.Text = "(本文を作成しています)";
 			// A positive SelStt marks a search hit. The xml is rewritten to a temp file with that
 			// range and the search texts, and the temp file is displayed instead.
 			if (this.SelStt > 0)

@@ -341,7 +341,7 @@ namespace waka.gui.lib.Form
             }
 
 
-            this.Text = string.Format("(データを受信しています)");
+            this.Text = "(データを受信しています)";
             this.DrawType = KSDrawMode.Normal;
             this.btnViewChange.Text = "簡易表示";
             this.toolStripStatusLabel1.Text = "";

@@ -88,12 +88,12 @@ namespace waka.gui.lib.Models
 
             var kankyo = WakaKankyoUtil.get();
 
-            setMessage(String.Format("(データを受信しています)"));
+            setMessage("(データを受信しています)");
 
             // This always resets to Normal, overriding any earlier setupDrawMode call.
             drawMode_ = KSDrawMode.Normal;
 
-            string file = kankyo.TargetURL + String.Format("getkumi.php");
+            string file = kankyo.TargetURL + "getkumi.php";
             // The trailing & lets the utaid field be appended directly.
             string postData = String.Format("type={0}&dbname={1}&", SearchType.ToString(), kankyo.DBName);
 
