@@ -35,7 +35,7 @@ namespace waka.gui.lib.Form
 		/// A name of the form "name|3" is split into "name" and MadoR 3. A leading "|" (pos 0) is
 		/// not split, so the whole string stays the file name.
 		/// </summary>
-		public static async Task openHonbunForm(string fname, WTLogin.AppType appType, float fonsSize)
+		public static async Task openHonbunForm(string fname, WTLogin.AppType appType, float fontSize)
 		{
 			string motof = fname;
 			int mador = 0;
@@ -46,9 +46,9 @@ namespace waka.gui.lib.Form
 				mador = ConvUtil.toInt(motof.Substring(pos + 1), 0);
 			}
 
-			await openHonbunForm(fname, mador, appType, fonsSize);
+			await openHonbunForm(fname, mador, appType, fontSize);
 		}
-		public static async Task openHonbunForm(string fname, int mador, WTLogin.AppType appType, float fonsSize)
+		public static async Task openHonbunForm(string fname, int mador, WTLogin.AppType appType, float fontSize)
 		{
 			// Every form in KSFormList counts toward 25. At that count even a text that is already
 			// open is refused, not brought to the front.
@@ -65,7 +65,7 @@ namespace waka.gui.lib.Form
 			}
 			else
 			{
-				FormHonbun frm = new FormHonbun(fonsSize)
+				FormHonbun frm = new FormHonbun(fontSize)
 				{
 					FileName = fname,
 					AppType = appType,
@@ -282,8 +282,7 @@ namespace waka.gui.lib.Form
 
 			bool bNariyuki = this.isNariyuki;
 			WakaStoryReader reader = new WakaStoryReader(WakaKankyoUtil.get().YomiMode, bNariyuki, knk.Log);
-			await reader.startProcess(path, 3);
-			WakaStory story = reader.WakaStory;
+			await reader.startProcess(path, WTLogin.TATEYOKO_KETA);
 			WakaTextComposerBase comp = WakaTextComposerBase.createComposer(this.AppType, this.Jizume, bNariyuki, "");
 			await comp.composeStory(FontSize, reader.WakaStory);
 
@@ -471,7 +470,7 @@ namespace waka.gui.lib.Form
         {
 			WakaKankyo knk = WakaKankyoUtil.get();
 
-			this.Text = string.Format("(本文を作成しています)");
+			this.Text = "(本文を作成しています)";
 			// A positive SelStt marks a search hit. The xml is rewritten to a temp file with that
 			// range and the search texts, and the temp file is displayed instead.
 			if (this.SelStt > 0)
@@ -480,11 +479,9 @@ namespace waka.gui.lib.Form
 
 				CreateHantenXmlCore core = new CreateHantenXmlCore();
 				core.setupSearchText(this.SearchTexts);
-				int selstt = this.SelStt;
-				int selend = this.SelEnd;
 				core.createKuminoXmlFromPath(
-					selstt,
-					selend,
+					this.SelStt,
+					this.SelEnd,
 					xmlpath,
 					tmppath);
 				xmlpath = tmppath;
@@ -557,7 +554,7 @@ namespace waka.gui.lib.Form
 
 		private void btnSanko_Click(object sender, EventArgs e)
         {
-			var dlg = System.Windows.Forms.MessageBox.Show("参考ボタン");
+			System.Windows.Forms.MessageBox.Show("参考ボタン");
 		}
 
 		private void btnClose_Click(object sender, EventArgs e)
@@ -568,15 +565,15 @@ namespace waka.gui.lib.Form
 
 		private void btnPrint_Click(object sender, EventArgs e)
 		{
-			string printFontName = "ＭＳ 明朝";
-			float fontSize = 9.5f;
-			float gyokan = 1.8f;
-			int jm = 2;
+			string printFontName = WTLogin.HBN_FONTNAME;
+			float fontSize = WTLogin.HBN_FONTSIZE_PRINT;
+			float gyokan = WTLogin.PRT_GYOKANRATE;
+			int dansu = 2;
 			this.wwTextView.openPrintDialog(printFontName,
 				fontSize,
 				gyokan,
-				jm, 
-				false, 0, 3, 
+				dansu, 
+				false, 0, WTLogin.TATEYOKO_KETA, 
 				"(C)2017 (株)サンプル出版 All rights reserved",
 				FileNameOnly);
 		}
@@ -588,24 +585,24 @@ namespace waka.gui.lib.Form
 
 			System.Console.WriteLine("btnKaidai_Click FindKashu AppType={0} FileName={1} FileNameOnly={2} IsKaidai={3}", AppType, FileName, FileNameOnly, IsKaidai);
 			var kashu = await repo.FindKashu(AppType, FileName);
-			List<WakaKashuDocument> liks = new List<WakaKashuDocument>();
-			var liks1 = await repo.FindLinkKashu(kashu.LinkId.ToArray());
-			if (liks1.Count > 0)
+			List<WakaKashuDocument> links = new List<WakaKashuDocument>();
+			var linkedKashu = await repo.FindLinkKashu(kashu.LinkId.ToArray());
+			if (linkedKashu.Count > 0)
             {
-				liks.AddRange(liks1);
+				links.AddRange(linkedKashu);
             }
 
-			if (liks != null)
+			if (links != null)
 			{
 				// Exactly one linked document opens directly. Any other count goes through the
 				// menu.
-				if (liks.Count() == 1)
+				if (links.Count() == 1)
 				{
-					await FormHonbun.openHonbunForm(liks[0].GetFileNameWithJumpName(), this.AppType, FontSize);
+					await FormHonbun.openHonbunForm(links[0].GetFileNameWithJumpName(), this.AppType, FontSize);
 				}
 				else
 				{
-					this.showContextMenu(liks);
+					this.showContextMenu(links);
 				}
 			}
 		}
@@ -637,8 +634,8 @@ namespace waka.gui.lib.Form
 		protected async void onOpenHonbunFromContextMenu(object s, EventArgs e)
 		{
 			var item = ((MenuItem)s).Tag as WakaKashuDocument;
-			WTLogin.AppType wtlogin = WTLogin.GetAppType(item.AppType);
-			await FormHonbun.openHonbunForm(item.GetFileNameWithJumpName(), wtlogin, FontSize);
+			WTLogin.AppType appType = WTLogin.GetAppType(item.AppType);
+			await FormHonbun.openHonbunForm(item.GetFileNameWithJumpName(), appType, FontSize);
 		}
 		private void cmbMadoLeft_SelectedIndexChanged(object sender, EventArgs e)
 		{
@@ -674,7 +671,7 @@ namespace waka.gui.lib.Form
         /// Shared by the four page buttons. The button's Tag picks the move, and any exception from
         /// movePage is shown as a message instead of propagating.
         /// </summary>
-        private void btnLast_Click(object sender, EventArgs e)
+        private void btnMovePage_Click(object sender, EventArgs e)
 		{
 			try
 			{ 

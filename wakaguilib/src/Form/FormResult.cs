@@ -23,7 +23,7 @@ namespace waka.gui.lib.Form
         /// <summary>
         /// 検索結果
         /// </summary>
-        public List<string> SearctTexts { get; set; }
+        public List<string> SearchTexts { get; set; }
 
         /// <summary>
         /// utaidIDリスト
@@ -127,11 +127,10 @@ namespace waka.gui.lib.Form
 
         private void initListContent()
         {
-            WTContentList list = this.ContentList;
-            this.lstView.initListContent(list);
+            this.lstView.initListContent(this.ContentList);
 
             bool isEnable = true;
-            // Refining is not offered for UTADAI searches.
+            // Refining is not offered for utadai searches.
             if (this.SearchType == SEARCHTYPE.utadai)
                 isEnable = false;
             this.btnSearchShibori.Enabled = isEnable;
@@ -201,7 +200,7 @@ namespace waka.gui.lib.Form
         {
             this.ContentList.Clear();
             // IDs are requested in batches of at most 1000 per call.
-            var lstlst = this.GetDivideUtaList(this.UtaIDList, 1000);
+            var chunks = this.GetDivideUtaList(this.UtaIDList, 1000);
             var knk = WakaKankyoUtil.get();
 
             var apiUrl = knk.FunctionUrl;
@@ -210,22 +209,22 @@ namespace waka.gui.lib.Form
             if (this.SearchType == SEARCHTYPE.KOTOBAGAKI)
             {
                 var repo = new KumiRepository(knk.TargetURL, knk.DBName, knk.SessID, this.SearchType);
-                foreach (var lst in lstlst)
+                foreach (var chunk in chunks)
                 {
                     // Integer percentage: 2000 of 2500 received gives 80. An empty UtaIDList
                     // produces no chunks, so this division never runs with a zero divisor.
                     this.Text = string.Format("{0}% 受信しています", this.ContentList.Count * 100 / this.UtaIDList.Count);
-                    var conlst = await repo.GetContentList(lst);
+                    var conlst = await repo.GetContentList(chunk);
                     this.ContentList.AddRange(conlst);
                 }
             }
             else
             {
                 var repo = new wakatool.lib.Repositories.WakaUtaListRepository(apiUrl, apiKey);
-                foreach (var lst in lstlst)
+                foreach (var chunk in chunks)
                 {
                     this.Text = string.Format("{0}% 受信しています", this.ContentList.Count * 100 / this.UtaIDList.Count);
-                    var doclst = await repo.Get(lst.Select(m => m.UtaId).ToList());
+                    var doclst = await repo.Get(chunk.Select(m => m.UtaId).ToList());
                     foreach (var item in doclst)
                     {
 
@@ -267,7 +266,7 @@ namespace waka.gui.lib.Form
         private string getViewUtadaiText(HbnItem item)
         {
             var sb = new StringBuilder();
-            var onedic = new Dictionary<string, int>
+            var padCounts = new Dictionary<string, int>
             {
                 {"作", 6},
                 {"左", 3},
@@ -277,11 +276,11 @@ namespace waka.gui.lib.Form
             };
 
             sb.Append(item.TextUtaBango);
-            if (onedic.ContainsKey(item.TextShubetu))
+            if (padCounts.ContainsKey(item.TextShubetu))
             {
                 // Pads with ideographic spaces (U+3000), for example six after type "作". Types
                 // missing from the table get no padding.
-                sb.Append(new string((char)0x3000, onedic[item.TextShubetu]));
+                sb.Append(new string((char)0x3000, padCounts[item.TextShubetu]));
             }
             sb.Append(" " + item.TextHonbun);
 
@@ -342,7 +341,7 @@ namespace waka.gui.lib.Form
             }
 
 
-            this.Text = string.Format("(データを受信しています)");
+            this.Text = "(データを受信しています)";
             this.DrawType = KSDrawMode.Normal;
             this.btnViewChange.Text = "簡易表示";
             this.toolStripStatusLabel1.Text = "";
@@ -440,11 +439,11 @@ namespace waka.gui.lib.Form
             }
             // The temp file is written as Shift_JIS.
             var tempPath = FileUtil.writeTempFile(sb.ToString(), Encoding.GetEncoding("Shift_JIS"));
-            var result = viewHonbun(tempPath, 0);
+            viewHonbun(tempPath, 0);
         }
         private async Task viewHonbunSelectedItem()
         {
-            await this.lstView.viewHonbunSelectedItem(this.SearctTexts);
+            await this.lstView.viewHonbunSelectedItem(this.SearchTexts);
         }
 
         private void btnCopy_Click(object sender, EventArgs e)
@@ -580,10 +579,10 @@ namespace waka.gui.lib.Form
             // the saved geometry.
             if (this.WindowState == FormWindowState.Normal)
             {
-                var comp = WakaKankyoUtil.get();
-                comp.formResultSize_ = this.Size;
-                comp.formResultPoint_.X = this.Left;
-                comp.formResultPoint_.Y = this.Top;
+                var knk = WakaKankyoUtil.get();
+                knk.formResultSize_ = this.Size;
+                knk.formResultPoint_.X = this.Left;
+                knk.formResultPoint_.Y = this.Top;
             }
             // The user's close (the close box or Close()) is cancelled and the form hidden, which
             // keeps the instance for reuse; FormClosed is not raised for it. Application exit and

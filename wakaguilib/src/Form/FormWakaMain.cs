@@ -21,7 +21,7 @@ namespace waka.gui.lib.Form
 		#region Tab index
 		private KSSearchUtadaiComp SearchUtadaiComp;
 		System.Windows.Forms.Form parentForm_ = null;
-		private bool bShibriSearch_ = false;
+		private bool bShiboriSearch_ = false;
 		/// <summary>
 		/// Narrowing mode. The flag goes to the verse, vocabulary and every poem-number component,
 		/// and their NOT checkbox is enabled only while narrowing. Set it only after initUtaPage
@@ -31,11 +31,11 @@ namespace waka.gui.lib.Form
 		{
 			get
 			{
-				return bShibriSearch_;
+				return bShiboriSearch_;
 			}
 			set
 			{
-				bShibriSearch_ = value;
+				bShiboriSearch_ = value;
 				SearchGoiComp.Common.ShiboriSearch = value;
 				SearchKuComp.Common.ShiboriSearch = value;
 				foreach (var v in utaComps_)
@@ -132,7 +132,7 @@ namespace waka.gui.lib.Form
 		private System.Windows.Forms.TabPage[] utaTabPages_ = null;
 
 		/// <summary>
-		/// Any other search type maps to TAB_NULL. No page carries that Tag, so selecting it only
+		/// Any other search type maps to TAB_INVALID. No page carries that Tag, so selecting it only
 		/// logs a missing tab.
 		/// </summary>
 		public static TABID getTabIDFromSearchType(SEARCHTYPE searchType)
@@ -348,7 +348,7 @@ namespace waka.gui.lib.Form
 			for (int i = 0; i < MenuTbl.Length; i++)
 			{
 				MenuTbl[i].Tag = i;
-				MenuTbl[i].Click += new System.EventHandler(this.kashuListMenuItem_Click);
+				MenuTbl[i].Click += new System.EventHandler(this.tabMenuItem_Click);
 			}
 			WakaKankyo kankyo = WakaKankyoUtil.get();
 			if (kankyo.LoginType == LOGINTYPE.LOGINTYPE_CHARGE)
@@ -519,14 +519,14 @@ namespace waka.gui.lib.Form
 		private List<SearchMenuItem> getSearchMenuTable()
 		{
 			List<SearchMenuItem> tbl = new List<SearchMenuItem>();
-			tbl.Add(new SearchMenuItem((int)0, "作品一覧"));
-			tbl.Add(new SearchMenuItem((int)1, "解題一覧"));
-			tbl.Add(new SearchMenuItem((int)2, "句検索"));
-			tbl.Add(new SearchMenuItem((int)3, "語彙検索"));
-			tbl.Add(new SearchMenuItem((int)4, "歌集・歌番号検索(和歌)"));
-			tbl.Add(new SearchMenuItem((int)5, "連句検索(連歌・俳文)"));
-			tbl.Add(new SearchMenuItem((int)6, "作者別句検索(俳文)"));
-			tbl.Add(new SearchMenuItem((int)7, "出典別句検索(俳文)"));
+			tbl.Add(new SearchMenuItem(0, "作品一覧"));
+			tbl.Add(new SearchMenuItem(1, "解題一覧"));
+			tbl.Add(new SearchMenuItem(2, "句検索"));
+			tbl.Add(new SearchMenuItem(3, "語彙検索"));
+			tbl.Add(new SearchMenuItem(4, "歌集・歌番号検索(和歌)"));
+			tbl.Add(new SearchMenuItem(5, "連句検索(連歌・俳文)"));
+			tbl.Add(new SearchMenuItem(6, "作者別句検索(俳文)"));
+			tbl.Add(new SearchMenuItem(7, "出典別句検索(俳文)"));
 			return tbl;
 		}
 
@@ -571,10 +571,10 @@ namespace waka.gui.lib.Form
 			// closes that window if it is showing.
 			switch (tabControl1.SelectedIndex)
 			{
-				case (int)0:
+				case 0:
 					getFormSearch().LinkListBox = ListCompKashu.GetCurrentListBox();
 					break;
-				case (int)1:
+				case 1:
 					getFormSearch().LinkListBox = ListCompKaidai.GetCurrentListBox();
 					break;
 				default:
@@ -596,16 +596,15 @@ namespace waka.gui.lib.Form
 		{
 		}
 
-		private void kashuListMenuItem_Click(object sender, EventArgs e)
+		private void tabMenuItem_Click(object sender, EventArgs e)
 		{
 			// Tag holds the boxed tab index set in the constructor.
-			int indx = (int)((ToolStripMenuItem)sender).Tag;
-			tabControl1.SelectedIndex = indx;
+			tabControl1.SelectedIndex = (int)((ToolStripMenuItem)sender).Tag;
 		}
 
 		private void FormWakaMain_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			showHaikuForm();
+			showParentForm();
 		}
 
 		/// <summary>
@@ -613,7 +612,7 @@ namespace waka.gui.lib.Form
 		/// lists are deselected before writeReg, and control returns to the parent given to Show,
 		/// so Show must have been called first.
 		/// </summary>
-		private void showHaikuForm()
+		private void showParentForm()
 		{
 			if (bExit_)
 				return;

@@ -54,16 +54,16 @@ namespace waka.gui.lib.Models
                 histList_ = value;
             }
         }
-        bool bShibriSearch_ = false;
+        bool bShiboriSearch_ = false;
         public bool ShiboriSearch
         {
             get
             {
-                return bShibriSearch_;
+                return bShiboriSearch_;
             }
             set
             {
-                bShibriSearch_ = value;
+                bShiboriSearch_ = value;
             }
         }
         bool bNotSearch_ = false;
@@ -145,7 +145,6 @@ namespace waka.gui.lib.Models
             // The goi options component is assigned by the owner after construction, when the
             // panel has one.
             SearchGoiOptComp = null;
-            WTLoginUtil util = new WTLoginUtil();
         } 
 
         public void init(WTLogin.LOGINTYPE loginType)
@@ -167,10 +166,10 @@ namespace waka.gui.lib.Models
                 switch(SearchType)
                 {
                     case SEARCHTYPE.renku:
-                        SearchButtonsComp.eventStartSearch += KSSearchCommon_SrartSearchRenku;
+                        SearchButtonsComp.eventStartSearch += KSSearchCommon_StartSearchRenku;
                         break;
                     default:
-                        SearchButtonsComp.eventStartSearch += KSSearchCommon_SrartSearch;
+                        SearchButtonsComp.eventStartSearch += KSSearchCommon_StartSearch;
                         break;
             }
                 SearchButtonsComp.eventViewResult += KSSearchCommon_ViewResult;
@@ -321,7 +320,7 @@ namespace waka.gui.lib.Models
         private string createAppRenkuPHP()
         {
             List<WTLogin.AppType> apps = SearchButtonsComp.AppTypes;
-            // The app filter is sent only when Renku is not among the selected apps; with Renku
+            // The app filter is sent only when all is not among the selected apps; with all
             // selected the parameter is omitted. The enum names are joined, for example
             // "&app=A,B".
             if (apps.All(m => m != WTLogin.AppType.all))
@@ -581,7 +580,6 @@ namespace waka.gui.lib.Models
             WakaKankyo knk = WakaKankyoUtil.get();
             string apiUrl = knk.FunctionUrl;
             string apiKey = knk.FunctionKey;
-            WTLoginUtil util = new WTLoginUtil();
             WTContentList contentList = await GetContentListFromURL(url);
             // Here the Distinct runs before the author step, so ids added by AddRange below are
             // kept as the author list returns them.
@@ -709,9 +707,8 @@ namespace waka.gui.lib.Models
             ShiboriComp?.UpdateList(apps, searchType_);
             if (searchType_ == SEARCHTYPE.ku && SearchKotaHito != null)
             {
-                // The author box is enabled only when exactly one app is selected and it is Kise.
-                bool b = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.kota));
-                SearchKotaHito.Enabled = b;
+                // The author box is enabled only when exactly one app is selected and it is kota.
+                SearchKotaHito.Enabled = (apps.Count == 1 && apps.Any(m => m == WTLogin.AppType.kota));
             }
             if (searchType_ == SEARCHTYPE.goi)
             {
@@ -822,7 +819,7 @@ namespace waka.gui.lib.Models
         /// <summary>
         /// The count runs on the calling thread. Any exception ends the search inside this handler.
         /// </summary>
-        private async void KSSearchCommon_SrartSearchRenku(object sender, EventArgs e)
+        private async void KSSearchCommon_StartSearchRenku(object sender, EventArgs e)
         {
             try
             {
@@ -843,7 +840,7 @@ namespace waka.gui.lib.Models
         /// search is announced. Otherwise history is saved first, then MessageStartedSearch is
         /// raised.
         /// </summary>
-        private async void KSSearchCommon_SrartSearch(object sender, EventArgs e)
+        private async void KSSearchCommon_StartSearch(object sender, EventArgs e)
         {
             if(UIType == UITYPE.Pad)
             {
@@ -887,7 +884,7 @@ namespace waka.gui.lib.Models
             // after it finishes.
             await YomiComp.searchYomiEach(SearchType, optsearch, optgoi);
 
-            // UTADAI has its own count path and skips the ku and goi counts.
+            // utadai has its own count path and skips the ku and goi counts.
             if(SearchType == SEARCHTYPE.utadai)
             {
                 await CountUtadaiAllNum();
@@ -907,9 +904,9 @@ namespace waka.gui.lib.Models
         {
             WakaKankyo knk = WakaKankyoUtil.get();
             GrepRepository repo = new GrepRepository(knk.FunctionUrl, knk.FunctionKey, false);
-            SearchGoiResponse responce = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, false, 0);
+            SearchGoiResponse response = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, false, 0);
             // A failed response shows 0 rather than an error.
-            SearchButtonsComp.TotalEdit = responce.IsSuccess ? responce.Result.Count : 0;
+            SearchButtonsComp.TotalEdit = response.IsSuccess ? response.Result.Count : 0;
         }
 
         /// <summary>
@@ -920,11 +917,11 @@ namespace waka.gui.lib.Models
         {
             WakaKankyo knk = WakaKankyoUtil.get();
             GrepRepository repo = new GrepRepository(knk.FunctionUrl, knk.FunctionKey, false);
-            SearchGoiResponse responce = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, true, 0);
+            SearchGoiResponse response = await repo.SearchUtadaiHonbun(YomiComp.SearchTextList, true, 0);
             FormResult frm = FormResult.Instance;
 
             List<UtaIdItem> utadaiList = new List<UtaIdItem>();
-            foreach(SearchGoiResult uta in responce.Result)
+            foreach(SearchGoiResult uta in response.Result)
             {
                 utadaiList.Add(new UtaIdItem()
                 {
@@ -946,7 +943,7 @@ namespace waka.gui.lib.Models
         }
 
         /// <summary>
-        /// UTADAI is re-queried on every view, while other types need a non-empty counted result.
+        /// utadai is re-queried on every view, while other types need a non-empty counted result.
         /// </summary>
         private async void KSSearchCommon_ViewResult(object sender, EventArgs e)
         {
@@ -974,12 +971,12 @@ namespace waka.gui.lib.Models
             w.UtaIDList = ResultUtaIDList;
             // The poem-number panels have no readings, so their title shows none.
             w.setSearchJokenText((YomiComp ?? RenkuComp)?.YomiLstLst.ToStringSearchResult() ?? "");
-            // SearctTexts is reset first so the shared window does not keep texts from an
+            // SearchTexts is reset first so the shared window does not keep texts from an
             // earlier goi.
-            w.SearctTexts = null;
+            w.SearchTexts = null;
             if (SearchType == SEARCHTYPE.goi)
             {
-                w.SearctTexts = YomiComp.SearchTextList.ToList();
+                w.SearchTexts = YomiComp.SearchTextList.ToList();
             }
 
             // The window is shown before its data loads.

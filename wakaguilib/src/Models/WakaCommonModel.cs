@@ -63,13 +63,13 @@ namespace waka.gui.lib.Models
         public string ToStringPHP()
         {
             StringBuilder tmp = new StringBuilder();
-            bool autobar = true;
+            bool isFirst = true;
             foreach (KSYomi token in this)
             {
 
-                if (!autobar) tmp.Append(",");
+                if (!isFirst) tmp.Append(",");
                 tmp.Append(KSTextUtil.urlenc(token.token));
-                autobar = false;
+                isFirst = false;
             }
             return tmp.ToString();
         }
@@ -123,16 +123,16 @@ namespace waka.gui.lib.Models
         {
             StringBuilder tmp = new StringBuilder();
             bool isAnd = false;
-            foreach (KSYomiList token in this)
+            foreach (KSYomiList yomilist in this)
             {
-                if (token.ToString().Length > 0)
+                if (yomilist.ToString().Length > 0)
                 {
                     if (isAnd)
                     {
                         tmp.Append(" AND ");
                         isAnd = false;
                     }
-                    tmp.Append(token.ToString());
+                    tmp.Append(yomilist.ToString());
                     isAnd = true;
                 }
             }
@@ -170,25 +170,25 @@ namespace waka.gui.lib.Models
         public string ToStringPHP(SEARCHTYPE type)
         {
             StringBuilder tmp = new StringBuilder();
-            bool autobar = true;
+            bool isFirst = true;
             foreach (YomiItem input in this)
             {
 
-                if (!autobar) tmp.Append(",");
+                if (!isFirst) tmp.Append(",");
                 // Only half-width search types run daku2sei, and it runs before URL encoding.
                 if (input.edtYomi.isValid())
                 {
-                    string wkwk = input.edtYomi.Text;
+                    string text = input.edtYomi.Text;
                     switch (type)
                     {
                         case SEARCHTYPE.HAN_KANA:
                         case SEARCHTYPE.HAN_HIRA:
-                            wkwk = WakaUtil.daku2sei(wkwk);
+                            text = WakaUtil.daku2sei(text);
                             break;
                     }
-                    tmp.Append(KSTextUtil.urlenc(wkwk));
+                    tmp.Append(KSTextUtil.urlenc(text));
                 }
-                autobar = false;
+                isFirst = false;
             }
             return tmp.ToString();
         }
@@ -338,8 +338,8 @@ namespace waka.gui.lib.Models
         /// <summary>
         /// appTypes must not be empty: with no items the code reaches appTypes[0] and throws. If
         /// all is present, its list alone is used. Otherwise, with several apps, the
-        /// result is the intersection in the order of the first app's list. For example kokin
-        /// [TITLE, ERA, TYPE] with nihon [KAJIN, TITLE, ERA] gives [TITLE, ERA].
+        /// result is the intersection in the order of the first app's list. For example kota
+        /// [kashu, jidai, shubetu] with kosi [kosikajin, kashu, jidai] gives [kashu, jidai].
         /// </summary>
         public static List<SHIBORITYPE> GetShiboriTypeFromAppTypes(List<WTLogin.AppType> appTypes, SEARCHTYPE searchType = SEARCHTYPE.HAN_KANA)
         {
@@ -354,21 +354,21 @@ namespace waka.gui.lib.Models
             }
             else
             {
-                List<SHIBORITYPE> tmp = new List<SHIBORITYPE>( GetShiboriTypeFromAppType(appTypes[0], searchType));
+                List<SHIBORITYPE> common = new List<SHIBORITYPE>( GetShiboriTypeFromAppType(appTypes[0], searchType));
                 foreach( WTLogin.AppType apptype in appTypes.Skip(1))
                 {
-                    List<SHIBORITYPE> lst = GetShiboriTypeFromAppType(apptype, searchType);
-                    List<SHIBORITYPE> tmp2 = new List<SHIBORITYPE>();
-                    foreach( SHIBORITYPE item in tmp)
+                    List<SHIBORITYPE> appShiboriTypes = GetShiboriTypeFromAppType(apptype, searchType);
+                    List<SHIBORITYPE> kept = new List<SHIBORITYPE>();
+                    foreach( SHIBORITYPE item in common)
                     {
-                        if( lst.Any( m=> m == item))
+                        if( appShiboriTypes.Any( m=> m == item))
                         {
-                            tmp2.Add(item);
+                            kept.Add(item);
                         }
                     }
-                    tmp = tmp2;
+                    common = kept;
                 }
-                rValue = tmp;
+                rValue = common;
             }
             return rValue;
 
@@ -481,11 +481,11 @@ namespace waka.gui.lib.Models
             foreach (var path in pathlst)
             {
                 string fname = Path.GetFileNameWithoutExtension(path);
-                WakaHonbunPrint draw = new WakaHonbunPrint(WTLogin.AppType.kota, null, fnt, fontSize,
+                WakaHonbunPrint printer = new WakaHonbunPrint(WTLogin.AppType.kota, null, fnt, fontSize,
                                                            bNariyuki, jizume, tateYokoKeta, gaijidir, log_);
-                draw.FileName = fname;
+                printer.FileName = fname;
 
-                await draw.startPrintForMulti(prtdlg, path, gaijidir);
+                await printer.startPrintForMulti(prtdlg, path, gaijidir);
             }
             prtdlg.Dispose();
         }
@@ -522,11 +522,11 @@ namespace waka.gui.lib.Models
         #endregion
 
         #region 印刷関数
-        private float HONBUN_PRTSIZE_WEBTOSHO = 9.5f;
+        private float HONBUN_PRTSIZE_WEBTOSHO = WTLogin.HBN_FONTSIZE_PRINT;
         private float mg_top = 35;
         private float mg_btm = 30;
-        private float mg_rgt = 50;
-        private float mg_lft = 25;
+        private float mg_rgt = MG_RIGHT;
+        private float mg_lft = MG_LEFT;
         private const float MG_RIGHT = 50.0f;
         private const float MG_LEFT = 25.0f;
 
@@ -559,7 +559,7 @@ namespace waka.gui.lib.Models
             return new WakaHonbunDraw(g, 0, fnt_, hbnsz_, 0, gaidir_);
         }
 
-        private float gyokanRate_ = 1.8f;//行間のサイズ比
+        private float gyokanRate_ = WTLogin.PRT_GYOKANRATE;//行間のサイズ比
         public float GyokanRate
         {
             set { gyokanRate_ = value; }
@@ -613,9 +613,9 @@ namespace waka.gui.lib.Models
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
             pd.DocumentName = Path.GetFileNameWithoutExtension(path);
 
-            bool isYomiMde = true;
+            bool isYomiMode = true;
 
-            WakaStoryReader reader = new WakaStoryReader(isYomiMde, bNariyuki_, log_);
+            WakaStoryReader reader = new WakaStoryReader(isYomiMode, bNariyuki_, log_);
             await reader.startProcess(path, tateYokoKeta_);
             storyPtr_ = reader.WakaStory;
 
@@ -741,7 +741,6 @@ namespace waka.gui.lib.Models
         public async void openPrintDialog(float hbnsz, string docname, string gaijidir)
         {
 
-            WakaStory story = storyPtr_;
             PrintDocument pd = new PrintDocument();
             pd.PrintPage += new PrintPageEventHandler(pd_PrintPage);
             pd.DocumentName = Path.GetFileNameWithoutExtension(docname);
@@ -758,7 +757,7 @@ namespace waka.gui.lib.Models
             WakaTextComposerBase comp = WakaTextComposerBase.createComposer(
                                         WTLogin.AppType.kota, jizume, bNariyuki_, gaijidir);
             comp.PrintMode = true;
-            await comp.composeStory(hbnsz, story);
+            await comp.composeStory(hbnsz, storyPtr_);
             linesPtr_ = comp.WaxLines;
 
             System.Console.WriteLine("WWTextView openPrintDialog 3 prtdlg.Document = pd");
@@ -846,14 +845,12 @@ namespace waka.gui.lib.Models
         private void createPageListFromLines(PageSettings pg)
         {
             System.Console.WriteLine("wakahonbunprt createPageListFromLines 1");
-            WakaWaxLines line = linesPtr_;
+            WakaWaxLines lines = linesPtr_;
             // Cleared so that repeated calls do not append to an earlier layout.
             if (pagelst_.Count > 0) pagelst_.Clear();
             Rectangle pageSize = pg.Bounds; //印刷可能領域
-            float mgrgt = MG_RIGHT;
-            float mglft = MG_LEFT;
             float pageWidth = WakaHonbunDraw.inch2pt(pageSize.Width / 100f);
-            float hanmenWidth = (pageWidth - (mgrgt + mglft));
+            float hanmenWidth = (pageWidth - (MG_RIGHT + MG_LEFT));
 
             System.Console.WriteLine("wakahonbunprt createPageListFromLines 2 page.w={0} hanmen.w={1}",
                 pageWidth, hanmenWidth);
@@ -861,9 +858,9 @@ namespace waka.gui.lib.Models
             int sttPage = 0;
             int danNo = 1;
             float y = 0;
-            for (int i = 0; i < line.Count; i++)
+            for (int i = 0; i < lines.Count; i++)
             {
-                y += getGyokanPT(line[i].Gyokan);
+                y += getGyokanPT(lines[i].Gyokan);
                 // The line that crosses the width belongs to the current tier. For example, with a
                 // width of 537 pt, 17.1 pt lines and two tiers, i=31 reaches 547.2 and closes tier
                 // 1. i=63 closes tier 2, giving page (0,63).
@@ -883,9 +880,9 @@ namespace waka.gui.lib.Models
                 }
             }
             //ページ分け残りの処理
-            if (sttPage < line.Count)
+            if (sttPage < lines.Count)
             {
-                pagelst_.Add(new Pair<int, int>(sttPage, line.Count - 1));
+                pagelst_.Add(new Pair<int, int>(sttPage, lines.Count - 1));
             }
             System.Console.WriteLine("wakahonbunprt createPageListFromLines z page.count={0}", pagelst_.Count);
         }
@@ -934,33 +931,33 @@ namespace waka.gui.lib.Models
             TreeNode current = null; int olevel = 0;
             foreach (W2HaikuItem item in lst)
             {
-                TreeNode parent = new TreeNode(item.title);
-                parent.Tag = item;
+                TreeNode node = new TreeNode(item.title);
+                node.Tag = item;
 
                 if (item.level == 0)
                 {
-                    tree.Nodes.Add(parent);
+                    tree.Nodes.Add(node);
                 }
                 else if (item.level == (olevel + 1)) //子供
                 {
-                    current.Nodes.Add(parent);
+                    current.Nodes.Add(node);
                 }
                 else if (item.level == olevel) //兄弟
                 {
-                    current.Parent.Nodes.Add(parent);
+                    current.Parent.Nodes.Add(node);
                 }
                 else if (item.level == (olevel - 1)) //兄弟
                 {
                     // current sits two levels below the new item's parent, so the grandparent is
                     // where its siblings live.
-                    current.Parent.Parent.Nodes.Add(parent);
+                    current.Parent.Parent.Nodes.Add(node);
                 }
                 else
                 {
                     throw new Exception(string.Format("Levelが違う??? level={0} title={1}", item.level, item.title));
                 }
                 olevel = item.level;
-                current = parent;
+                current = node;
             }
         }
 
@@ -995,27 +992,27 @@ namespace waka.gui.lib.Models
             tree.BeginUpdate();
             if (tree.Nodes.Count > 0) tree.Nodes.Clear();
             TreeNode parent = null;
-            foreach (var idx in lst)
+            foreach (var item in lst)
             {
                 // Blank names and a lone full-width space are skipped. Substring(0, 1) needs at
                 // least one character.
-                if (idx.name.Length == 0 || idx.name == "　") continue;
+                if (item.name.Length == 0 || item.name == "　") continue;
 
-                if (parent == null || parent.Text.Substring(0, 1) != idx.name.Substring(0, 1))
+                if (parent == null || parent.Text.Substring(0, 1) != item.name.Substring(0, 1))
                 {
-                    parent = new TreeNode(idx.name.Substring(0, 1));
+                    parent = new TreeNode(item.name.Substring(0, 1));
                     tree.Nodes.Add(parent);
                 }
-                TreeNode node = new TreeNode(idx.name);
-                node.Tag = idx.id;
+                TreeNode node = new TreeNode(item.name);
+                node.Tag = item.id;
                 parent.Nodes.Add(node);
 
-                if (idx.getChildList() != null)
+                if (item.getChildList() != null)
                 {
-                    foreach (var idx2 in idx.getChildList())
+                    foreach (var child in item.getChildList())
                     {
-                        TreeNode node2 = new TreeNode(idx2.name);
-                        node2.Tag = idx2.id;
+                        TreeNode node2 = new TreeNode(child.name);
+                        node2.Tag = child.id;
                         node.Nodes.Add(node2);
                     }
                 }
