@@ -3,10 +3,6 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using wakalib.login.Models;
 
-namespace pelvodex.kihon
-{
-}
-
 namespace waka.lib.kjlib
 {
     /// <summary>
