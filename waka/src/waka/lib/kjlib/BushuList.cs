@@ -73,48 +73,48 @@ namespace waka.lib.kjlib
         /// Returns true when two or more entries share this Kadokawa number. A value of 0 or less
         /// always gives false.
         /// </summary>
-        public bool checkDaburuiKadokawa(int kakusu)
+        public bool checkDaburuiKadokawa(int bushu)
         {
-            int canc = 0;
+            int count = 0;
             foreach (var item in this)
             {
-                if (kakusu > 0 && item.bushu_kado == kakusu)
+                if (bushu > 0 && item.bushu_kado == bushu)
                 {
-                    canc++;
+                    count++;
                 }
             }
-            if (canc >= 2)
+            if (count >= 2)
                 return true;
             return false;
         }
         /// <summary>
         /// The same check as checkDaburuiKadokawa, applied to the JIS number.
         /// </summary>
-        public bool checkDaburuiJIS(int kakusu)
+        public bool checkDaburuiJIS(int bushu)
         {
-            int canc = 0;
+            int count = 0;
             foreach (var item in this)
             {
-                if (kakusu > 0 && item.bushu_jis == kakusu)
+                if (bushu > 0 && item.bushu_jis == bushu)
                 {
-                    canc++;
+                    count++;
                 }
             }
-            if (canc >= 2)
+            if (count >= 2)
                 return true;
             return false;
         }
-        public bool checkDaburuiChimeiV1(int kakusu)
+        public bool checkDaburuiChimeiV1(int bushu)
         {
-            int canc = 0;
+            int count = 0;
             foreach (var item in this)
             {
-                if (kakusu > 0 && item.bushu_chimeiv1 == kakusu)
+                if (bushu > 0 && item.bushu_chimeiv1 == bushu)
                 {
-                    canc++;
+                    count++;
                 }
             }
-            if (canc >= 2)
+            if (count >= 2)
                 return true;
             return false;
         }
@@ -122,17 +122,17 @@ namespace waka.lib.kjlib
         /// Returns true when two or more entries share this group number. A value of 0 or less
         /// always gives false.
         /// </summary>
-        public bool checkDaburuiChimeiGrp(int kakusu)
+        public bool checkDaburuiChimeiGrp(int bushu)
         {
-            int canc = 0;
+            int count = 0;
             foreach (var item in this)
             {
-                if (kakusu > 0 && item.bushu_chimeigrp == kakusu)
+                if (bushu > 0 && item.bushu_chimeigrp == bushu)
                 {
-                    canc++;
+                    count++;
                 }
             }
-            if (canc >= 2)
+            if (count >= 2)
                 return true;
             return false;
         }
