@@ -20,13 +20,13 @@ namespace waka.lib.kjlib
 		/// <summary>
 		/// 設定対象クラスの作成
 		/// </summary> 
-		/// <param name="b"></param>
-		/// <param name="d"></param>
-		public RegItem(object b, string d)
+		/// <param name="target"></param>
+		/// <param name="defValue"></param>
+		public RegItem(object target, string defValue)
 		{
 			// def is always text, and each reader in RegList parses it for its control type.
-			obj = b;
-			def = d;
+			obj = target;
+			def = defValue;
 		}
 	}
 	public class RegList : List<RegItem>
