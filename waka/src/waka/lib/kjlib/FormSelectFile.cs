@@ -142,14 +142,14 @@ namespace waka.lib.kjlib
             this.MinimizeBox = false;
             this.Name = "FormSelectFile";
             this.Text = "ファイルの選択";
-            this.Load += new System.EventHandler(this.FromSelectFile_Load);
+            this.Load += new System.EventHandler(this.FormSelectFile_Load);
             this.ResumeLayout(false);
             this.PerformLayout();
         }
 
         #endregion
 
-        private void FromSelectFile_Load(object sender, EventArgs e)
+        private void FormSelectFile_Load(object sender, EventArgs e)
         {
             try
             {
