@@ -105,7 +105,7 @@ namespace waka.lib.kjlib
             {
                 throw new Exception("部首テーブルの項目がありません PATH=" + path);
             }
-            int kirj = 0;
+            int kakusu = 0;
             // "*" rows are comments, and rows with an empty first cell are skipped. A "##KAKUSU=n"
             // row sets the stroke count for every following row until the next one; for example,
             // after "##KAKUSU=3" each item gets kakusu 3. Rows after "##EOF" are ignored.
@@ -122,7 +122,7 @@ namespace waka.lib.kjlib
                 if (row[0].Length >= "##KAKUSU".Length && row[0].Substring(0, "##KAKUSU".Length) == "##KAKUSU")
                 {
                     Tokens tokens = new Tokens(row[0], new char[] { '=' });
-                    kirj = int.Parse(tokens[1]);
+                    kakusu = int.Parse(tokens[1]);
                     continue;
                 }
                 if (row[0] == "##EOF")
@@ -131,7 +131,7 @@ namespace waka.lib.kjlib
                 }
                 BushuItem bushu = new BushuItem();
                 bushu.ch = CharUtil.sjis2utf_ch(row[0]);
-                bushu.kakusu = kirj;
+                bushu.kakusu = kakusu;
                 // Reads column 6 and columns up to 9, so a short row lands in the catch. Only that
                 // row is lost; loading continues.
                 try
@@ -184,7 +184,7 @@ namespace waka.lib.kjlib
                   log_.err(path, 0, "readbush", "部首テーブルの項目がありません");
                   return ErrCode.hFailure;
             }
-            int kirj = 0;
+            int kakusu = 0;
             ErrCode ret = ErrCode.hSuccess;
             foreach (CSVRow row in csv.Rows) {
                 
@@ -196,7 +196,7 @@ namespace waka.lib.kjlib
                 }
                 if (row[0].Length >= "##KAKUSU".Length && row[0].Substring(0, "##KAKUSU".Length) == "##KAKUSU") {
                     Tokens tokens = new Tokens(row[0], new char[] { '=' });
-                    kirj = int.Parse(tokens[1]);
+                    kakusu = int.Parse(tokens[1]);
                     continue;
                 }
                 if (row[0] == "##EOF") {
@@ -204,7 +204,7 @@ namespace waka.lib.kjlib
                 }
                 BushuItem bushu = new BushuItem();
                 bushu.ch = CharUtil.sjis2utf_ch(row[0]);
-                bushu.kakusu = kirj;
+                bushu.kakusu = kakusu;
                 try {
                     if (row[1].Length > 0) {
                         bushu.bushu_kado = ConvUtil.toInt(row[1].Trim(), 0);
