@@ -14,11 +14,11 @@ namespace waka.lib.Helpers
 		{
 			// The log goes to a "logs" folder beside the entry assembly, named after the assembly
 			// with a ".log" extension.
-			var logDir = Assembly.GetEntryAssembly().Location;
+			var assemblyPath = Assembly.GetEntryAssembly().Location;
 
-			return Path.Combine(Path.GetDirectoryName(logDir).combine("logs").createDirIfNotExist(false),
+			return Path.Combine(Path.GetDirectoryName(assemblyPath).combine("logs").createDirIfNotExist(false),
 
-				logDir.getFileNameWithoutExtension() + ".log");
+				assemblyPath.getFileNameWithoutExtension() + ".log");
 		}
 
 		/// <summary>
