@@ -38,11 +38,10 @@ namespace waka.lib.Repositories
                 // Sets the process-wide protocol to TLS 1.2 on every call, which affects all other
                 // connections too.
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                var client = _httpClient;
 
                 using (HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url))
                 {
-                    HttpResponseMessage response = await client.SendAsync(request);
+                    HttpResponseMessage response = await _httpClient.SendAsync(request);
                     if (!response.IsSuccessStatusCode)
                     {
                         // A non-success status raises a plain Exception, which is not caught below
