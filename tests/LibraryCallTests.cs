@@ -143,7 +143,7 @@ namespace waka.Tests
         public async Task SettingsGiveHeianUrlsAndDbs()
         {
             Gui.Login();
-            var repo = new SettingesRepository();
+            var repo = new SettingsRepository();
             var groups = await repo.ReadSettingFile();
             Assert.Equal(new[] { "平安url.default", "平安url.list", "平安db.default", "平安db.list", "平安hbnurl.default", "平安hbnurl.list" },
                 groups.Select(g => g.name));

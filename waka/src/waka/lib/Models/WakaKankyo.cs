@@ -329,7 +329,7 @@ namespace waka.lib.Models
         /// </summary>
         public string GaijiURL { get; set; } = "https://gaiji-store.example";
         /// <summary>
-        /// 会員・認証 API（MemberRepository）と設定ファイル（SettingesRepository）の取得先
+        /// 会員・認証 API（MemberRepository）と設定ファイル（SettingsRepository）の取得先
         /// </summary>
         public string MemberURL { get; set; } = "https://login.example/";
         public string StorageURL { get; set; } = "https://storage.example";

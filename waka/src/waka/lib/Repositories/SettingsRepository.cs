@@ -10,7 +10,7 @@ namespace waka.lib.Repositories
     /// <summary>
     /// Reads settings.ini from the storage container on each call, with no caching.
     /// </summary>
-    public class SettingesRepository
+    public class SettingsRepository
     {
         private static string MainUrl { get { return waka.lib.Models.WakaKankyoUtil.get().StorageURL; } }
         private const string ProgContainer = "prog";
