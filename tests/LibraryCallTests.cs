@@ -148,8 +148,8 @@ namespace waka.Tests
             Assert.Equal(new[] { "平安url.default", "平安url.list", "平安db.default", "平安db.list", "平安hbnurl.default", "平安hbnurl.list" },
                 groups.Select(g => g.name));
 
-            Assert.Equal("http://localhost:7071", await repo.GetHeianlUrl());
-            Assert.Equal(new[] { "heian" }, await repo.GetHeianlDbList());
+            Assert.Equal("http://localhost:7071", await repo.GetHeianUrl());
+            Assert.Equal(new[] { "heian" }, await repo.GetHeianDbList());
         }
 
         // 複数の本文の印刷：組むと0行の本文は飛ばし、続く本文を印刷する

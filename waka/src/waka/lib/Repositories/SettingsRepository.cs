@@ -62,27 +62,27 @@ namespace waka.lib.Repositories
         /// <summary>
         /// Each getter downloads and parses the whole file again.
         /// </summary>
-        public async Task<string> GetHeianlUrl()
+        public async Task<string> GetHeianUrl()
         {
             return await GetName(NameHeianUrl);
         }
-        public async Task<List<string>> GetHeianlUrlList()
+        public async Task<List<string>> GetHeianUrlList()
         {
             return await GetList(NameHeianUrl);
         }
-        public async Task<string> GetHeianlDbName()
+        public async Task<string> GetHeianDbName()
         {
             return await GetName(NameHeianDb);
         }
-        public async Task<List<string>> GetHeianlDbList()
+        public async Task<List<string>> GetHeianDbList()
         {
             return await GetList(NameHeianDb);
         }
-        public async Task<string> GetHeianlHbnUrlName()
+        public async Task<string> GetHeianHbnUrlName()
         {
             return await GetName(NameHeianHbnUrl);
         }
-        public async Task<List<string>> GetHeianlHbnUrlList()
+        public async Task<List<string>> GetHeianHbnUrlList()
         {
             return await GetList(NameHeianHbnUrl);
         }
