@@ -41,19 +41,19 @@ namespace waka.lib.Repositories
         }
         private async Task<string> GetName(string name)
         {
-            var isInfo = await ReadSettingFile();
+            var settings = await ReadSettingFile();
             // A name lookup reads the name key from the default section, then uses that value as
             // the key in the list section.
-            var defs = isInfo[name + ".default"];
+            var defs = settings[name + ".default"];
             var def = defs?.Items?["name"];
-            var lst = isInfo[name +".list"];
+            var lst = settings[name +".list"];
             // Returns null when either section or key is missing, rather than throwing.
             return lst?.Items?[def];
         }
         private async Task<List<string>> GetList(string name)
         {
-            var isInfo = await ReadSettingFile();
-            var lst = isInfo[name + ".list"];
+            var settings = await ReadSettingFile();
+            var lst = settings[name + ".list"];
             // Returns the values of the list section in file order, or null when the section is
             // missing.
             return lst?.Items?.Select(m => m.value).ToList();
