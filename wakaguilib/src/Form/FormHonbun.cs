@@ -426,7 +426,7 @@ namespace waka.gui.lib.Form
 			}
 
 			HonbunRepository repo = new HonbunRepository(knk.FunctionUrl, knk.FunctionKey);
-			var honbunDocument = await repo.GetDocumment(AppType, FileName);
+			var honbunDocument = await repo.GetDocument(AppType, FileName);
 			if (honbunDocument == null)
 			{
 				return;

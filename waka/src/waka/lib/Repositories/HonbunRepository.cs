@@ -29,7 +29,7 @@ namespace waka.lib.Repositories
         /// <param name="appType"><see cref="AppType"/>で指定したAPP種別</param>
         /// <param name="fileName">出典の fileName.json</param>
         /// <returns>出典ドキュメント</returns>
-        public async Task<WakaHonbunDocument> GetDocumment(AppType appType, string fileName)
+        public async Task<WakaHonbunDocument> GetDocument(AppType appType, string fileName)
         {
             string url = "";
             try
