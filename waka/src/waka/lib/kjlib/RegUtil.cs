@@ -110,11 +110,11 @@ namespace waka.lib.kjlib
 				if (string.IsNullOrEmpty(value))
 					value = string.Empty;
 				// レジストリキーを作る
-				RegistryKey keep = Registry.CurrentUser.CreateSubKey(regName);
+				RegistryKey key = Registry.CurrentUser.CreateSubKey(regName);
 				// 値を設定する
-				keep.SetValue(name, value);
+				key.SetValue(name, value);
 				// レジストリを閉じる
-				keep.Close();
+				key.Close();
 			}
 			catch (Exception ex)
 			{
@@ -199,16 +199,16 @@ namespace waka.lib.kjlib
 		{
 			string val = def;
 			// OpenSubKey only reads. A missing key or value returns def and creates nothing.
-			RegistryKey keep = mainKey.OpenSubKey(regName);
-			if (keep != null)
+			RegistryKey key = mainKey.OpenSubKey(regName);
+			if (key != null)
 			{
-				if (keep.GetValue(name) != null)
+				if (key.GetValue(name) != null)
 				{
 					// 値を取り出す
-					val = keep.GetValue(name).ToString();
+					val = key.GetValue(name).ToString();
 				}
 				// レジストリを閉じる
-				keep.Close();
+				key.Close();
 			}
 			return val;
 		}
