@@ -136,32 +136,32 @@ namespace waka.lib.kjlib
 		/// <returns></returns>
 		public static int readRegInt(string regName, string name, int def)
 		{
-			int id;
+			int value;
 			string str;
 
 			// The default is passed as text, so a missing value parses back to def. A stored value
 			// that is not an integer also falls back to def.
 			str = readReg(regName, name, def.ToString());
 
-			if (int.TryParse(str, out id) == false)
+			if (int.TryParse(str, out value) == false)
 			{
-				id = def;
+				value = def;
 			}
-			return id;
+			return value;
 		}
 
 		public static float readRegFloat(string regName, string name, float def)
 		{
-			float id;
+			float value;
 			string str;
 
 			str = readReg(regName, name, def.ToString());
 
-			if (float.TryParse(str, out id) == false)
+			if (float.TryParse(str, out value) == false)
 			{
-				id = def;
+				value = def;
 			}
-			return id;
+			return value;
 		}
 
 
@@ -178,8 +178,8 @@ namespace waka.lib.kjlib
 			if (def)
 				d = 1;
 			// Any stored integer other than 1, such as 2 or 0, reads as false.
-			int id = readRegInt(regName, name, d);
-			if (id == 1)
+			int value = readRegInt(regName, name, d);
+			if (value == 1)
 				return true;
 			return false;
 		}
