@@ -40,14 +40,14 @@ namespace waka.lib.Repositories
             // For the goi type the URL and key come from the global settings, not from the
             // constructor's target URL.
             var kankyo = WakaKankyoUtil.get();
-            string MainUrl = kankyo.FunctionUrl;
-            string FunctionKey = kankyo.FunctionKey;
+            string functionUrl = kankyo.FunctionUrl;
+            string functionKey = kankyo.FunctionKey;
             // 文字検索なら{出典ファイル名},{番号}が入る
             // 句検索なら utaid が入る
             if (SearchType == SEARCHTYPE.goi)
             {
                 // ここには入らないかも・・・
-                var funcUri = MainUrl + "GetHbnList?code=" + FunctionKey;
+                var funcUri = functionUrl + "GetHbnList?code=" + functionKey;
                 string utaidList = string.Join(",", utalst.Select(m=>m.UtaId));
                 return await GetContentListFromURL(funcUri, utaidList);
             }
