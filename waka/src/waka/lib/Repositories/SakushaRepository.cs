@@ -69,12 +69,12 @@ namespace waka.lib.Repositories
                             {
                                 throw new Exception(response.ToString());
                             }
-                            var doc = JsonConvert.DeserializeObject<List<WakaSakushaDocument>>(await response.Content.ReadAsStringAsync());
-                            if (doc == null)
+                            var docs = JsonConvert.DeserializeObject<List<WakaSakushaDocument>>(await response.Content.ReadAsStringAsync());
+                            if (docs == null)
                             {
                                 throw new Exception("作者を取得できない sakusha=" + sakusha);
                             }
-                            return doc;
+                            return docs;
                         }
                     }
                 }
