@@ -169,8 +169,7 @@ namespace waka.lib.Repositories
                 {
                     using (var request = new HttpRequestMessage(HttpMethod.Post, TargetUrl + "getkumi.php") )
                     {
-                        var hdr = "PHPSESSID=" + SessId;
-                        request.Headers.Add("Cookie", hdr);
+                        request.Headers.Add("Cookie", "PHPSESSID=" + SessId);
                         request.Content = postContent;
                         using (var response = await client.SendAsync(request) )
                         {
