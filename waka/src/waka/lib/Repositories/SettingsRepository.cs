@@ -10,7 +10,7 @@ namespace waka.lib.Repositories
     /// <summary>
     /// Reads settings.ini from the storage container on each call, with no caching.
     /// </summary>
-    public class SettingesRepository
+    public class SettingsRepository
     {
         private static string MainUrl { get { return waka.lib.Models.WakaKankyoUtil.get().StorageURL; } }
         private const string ProgContainer = "prog";
@@ -41,19 +41,19 @@ namespace waka.lib.Repositories
         }
         private async Task<string> GetName(string name)
         {
-            var isInfo = await ReadSettingFile();
+            var settings = await ReadSettingFile();
             // A name lookup reads the name key from the default section, then uses that value as
             // the key in the list section.
-            var defs = isInfo[name + ".default"];
+            var defs = settings[name + ".default"];
             var def = defs?.Items?["name"];
-            var lst = isInfo[name +".list"];
+            var lst = settings[name +".list"];
             // Returns null when either section or key is missing, rather than throwing.
             return lst?.Items?[def];
         }
         private async Task<List<string>> GetList(string name)
         {
-            var isInfo = await ReadSettingFile();
-            var lst = isInfo[name + ".list"];
+            var settings = await ReadSettingFile();
+            var lst = settings[name + ".list"];
             // Returns the values of the list section in file order, or null when the section is
             // missing.
             return lst?.Items?.Select(m => m.value).ToList();
@@ -62,27 +62,27 @@ namespace waka.lib.Repositories
         /// <summary>
         /// Each getter downloads and parses the whole file again.
         /// </summary>
-        public async Task<string> GetHeianlUrl()
+        public async Task<string> GetHeianUrl()
         {
             return await GetName(NameHeianUrl);
         }
-        public async Task<List<string>> GetHeianlUrlList()
+        public async Task<List<string>> GetHeianUrlList()
         {
             return await GetList(NameHeianUrl);
         }
-        public async Task<string> GetHeianlDbName()
+        public async Task<string> GetHeianDbName()
         {
             return await GetName(NameHeianDb);
         }
-        public async Task<List<string>> GetHeianlDbList()
+        public async Task<List<string>> GetHeianDbList()
         {
             return await GetList(NameHeianDb);
         }
-        public async Task<string> GetHeianlHbnUrlName()
+        public async Task<string> GetHeianHbnUrlName()
         {
             return await GetName(NameHeianHbnUrl);
         }
-        public async Task<List<string>> GetHeianlHbnUrlList()
+        public async Task<List<string>> GetHeianHbnUrlList()
         {
             return await GetList(NameHeianHbnUrl);
         }
