@@ -86,7 +86,7 @@ namespace waka.lib.Models
 	/// <summary>
 	/// 描画する文字のインターフェース
 	/// </summary>
-	public interface W2AbstarctWaxChar
+	public interface W2AbstractWaxChar
 	{
 		/// <summary>
 		/// Position and ruby offsets are settable. Size, Width and TagFlag are read-only to

@@ -157,14 +157,14 @@ namespace waka.lib.Models
         }
     }
 
-    public class W2AbstarctWaxCharList : List<W2AbstarctWaxChar>
+    public class W2AbstractWaxCharList : List<W2AbstractWaxChar>
     {
 
 
         /// <summary>
         /// Throws on an empty list, because Count - 1 is then -1.
         /// </summary>
-        public W2AbstarctWaxChar Last
+        public W2AbstractWaxChar Last
         {
             get
             {
@@ -197,7 +197,7 @@ namespace waka.lib.Models
     /// A laid-out character run with its tag bits, position and font size. Ruby, emphasis and
     /// advance settings come from Attrs by key.
     /// </summary>
-    public class W2WaxCharBase : W2AbstarctWaxChar
+    public class W2WaxCharBase : W2AbstractWaxChar
     {
         private const long FLAG_SHITA = 8L; // 下付
         private const long FLAG_NAKA = 16L; // 中付

@@ -111,12 +111,12 @@ namespace waka.lib.Models
             }
         }
 
-        private W2AbstarctWaxChar createWaxChar(string text, float posy, float fs, long tagflag, pelvodex.kihon.AttrList tagattrs, bool bCalcWidth)
+        private W2AbstractWaxChar createWaxChar(string text, float posy, float fs, long tagflag, pelvodex.kihon.AttrList tagattrs, bool bCalcWidth)
         {
             // Only the first matching flag decides the class: warichu, then shita, naka, uetuki,
             // tateyoko, then zukei. A run with several of these bits set is built as the first
             // one.
-            W2AbstarctWaxChar ch = null;
+            W2AbstractWaxChar ch = null;
             if ((tagflag & TAG_WARICHU) != 0)
             {
                 ch = new W2WaxWarichu(text, tagflag, posy, fs, PrintMode);
@@ -240,7 +240,7 @@ namespace waka.lib.Models
 
                         if (!isNariyuki())
                         {
-                            W2AbstarctWaxChar ch = createWaxChar(text.Text, posy, HonbunSize, text.TagFlag, text.TagAttrs, bCalcWidth);
+                            W2AbstractWaxChar ch = createWaxChar(text.Text, posy, HonbunSize, text.TagFlag, text.TagAttrs, bCalcWidth);
 
                             //ルビー縦位置デフォルトでは行位置
                             if (text.RubyForceY > 0)
@@ -285,7 +285,7 @@ namespace waka.lib.Models
 
         private void addCharTateChuyokoWarichu(WakaTagText tag, WakaTagPara para, bool bCalcWidth, ref float posy, ref WakaWaxLines lines)
         {
-            W2AbstarctWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+            W2AbstractWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
             posy += ch.Width;
             lines.Last.Chars.Add(ch);
 
@@ -302,7 +302,7 @@ namespace waka.lib.Models
 
         private void addCharTateWarichu_obsolete(WakaTagText tag, WakaTagPara para, bool bCalcWidth, ref float posy, ref WakaWaxLines lines)
         {
-            W2AbstarctWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+            W2AbstractWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
             posy += ch.Width;
             lines.Last.Chars.Add(ch);
 
@@ -322,7 +322,7 @@ namespace waka.lib.Models
             for (int ci = 0; ci < clist.Count; ci++)
             {
                 string ict = clist[ci];
-                W2AbstarctWaxChar ch = createWaxChar(ict, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+                W2AbstractWaxChar ch = createWaxChar(ict, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
                 float w = ch.getCharWidth(0);
                 // A character that may not end a line but would land at the end of one moves to
                 // a new line first; PosY must be reset because the character was built at the old
@@ -400,7 +400,7 @@ namespace waka.lib.Models
             else if ((tag.TagFlag & TAG_ZUKEI) != 0)
             {
                 //図形ゾーン
-                W2AbstarctWaxChar ch = createWaxChar("", posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+                W2AbstractWaxChar ch = createWaxChar("", posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
                 lines.Last.Chars.Add(ch);
 
                 // A figure advances by its "長さ" attribute in character widths; a missing or
@@ -418,7 +418,7 @@ namespace waka.lib.Models
         /// If the previous character's ruby runs past its own width, the new character's ruby is
         /// pushed down by the overflow so the two readings do not overlap.
         /// </summary>
-        private void chnagePosLongRuby(WakaWaxLines lines, ref W2AbstarctWaxChar ch)
+        private void chnagePosLongRuby(WakaWaxLines lines, ref W2AbstractWaxChar ch)
         {
             WakaWaxLine curline;
 
@@ -469,7 +469,7 @@ namespace waka.lib.Models
                     // Bottom-aligned lines are moved down by the space left to the line depth, so
                     // they end exactly at Depth.
                     float diffY = Depth - line.Width;
-                    foreach (W2AbstarctWaxChar ch in line.Chars)
+                    foreach (W2AbstractWaxChar ch in line.Chars)
                     {
                         ch.PosY += diffY;
                     }

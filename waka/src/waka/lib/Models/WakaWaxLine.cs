@@ -9,7 +9,7 @@ namespace waka.lib.Models
 {
     public class WakaWaxLine
     {
-        W2AbstarctWaxCharList chars_ = new W2AbstarctWaxCharList();
+        W2AbstractWaxCharList chars_ = new W2AbstractWaxCharList();
         string name_;
         string lnkname_;
         bool bYokokei_;
@@ -26,7 +26,7 @@ namespace waka.lib.Models
         /// </summary>
         public float DanTopY {
             set {
-                foreach (W2AbstarctWaxChar wch in chars_) {
+                foreach (W2AbstractWaxChar wch in chars_) {
                     wch.DanTopY = value;
                 }
             }
@@ -74,7 +74,7 @@ namespace waka.lib.Models
         {
             gyokan_ = ((float)gyokan1000) / 1000.0f;
         }
-        public W2AbstarctWaxCharList Chars { get => chars_; set => chars_ = value; }
+        public W2AbstractWaxCharList Chars { get => chars_; set => chars_ = value; }
 
         public WakaWaxLine()
         {
@@ -84,7 +84,7 @@ namespace waka.lib.Models
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (W2AbstarctWaxChar wch in chars_) {
+            foreach (W2AbstractWaxChar wch in chars_) {
                 sb.Append(wch.ToString());
             }
             return sb.ToString();
@@ -135,7 +135,7 @@ namespace waka.lib.Models
         public string getTextCopyText()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (W2AbstarctWaxChar wch in chars_) {
+            foreach (W2AbstractWaxChar wch in chars_) {
                 sb.Append(wch.Text);
                 string ruby =wch.Attrs["ruby"];
                 if(ruby.Length>0) {
@@ -222,7 +222,7 @@ namespace waka.lib.Models
                 g.DrawImage(img, ix, iy, dw, dh);
                 return;
             }
-            foreach (W2AbstarctWaxChar wch in chars_) {
+            foreach (W2AbstractWaxChar wch in chars_) {
                 wch.draw(g, fnt, sx, bSel, gamenw, topy,gaidir);
             }
             if (Yokokei) {
