@@ -36,7 +36,7 @@ namespace waka.gui.lib.Component
 		/// <summary>
 		/// 履歴を新しい順にドロップダウンへ入れる。入力中の文字はそのまま残す。
 		/// </summary>
-		public void updateHistory(WakaHistroyList h)
+		public void updateHistory(WakaHistoryList h)
 		{
 			string text = cmbPad.Text;
 			cmbPad.Items.Clear();

@@ -80,7 +80,7 @@ namespace waka.gui.lib.Controls
 		/// <summary>
 		/// 入力履歴を各入力欄の自動補完と右クリックメニュー (最近の10件) に反映する。
 		/// </summary>
-		public void updateAutoCompleteList(WakaHistroyList h)
+		public void updateAutoCompleteList(WakaHistoryList h)
 		{
 			AutoCompleteStringCollection src = new AutoCompleteStringCollection();
 			src.AddRange(h.ToArray());
@@ -96,7 +96,7 @@ namespace waka.gui.lib.Controls
 		/// <summary>
 		/// 検索に使う入力を履歴に加えてから、補完の一覧を更新する。
 		/// </summary>
-		public void addTextAutoComlete(WakaHistroyList h)
+		public void addTextAutoComlete(WakaHistoryList h)
 		{
 			foreach (YomiItem item in Items)
 			{

@@ -42,8 +42,8 @@ namespace waka.gui.lib.Models
         public KSSearchKotaHito SearchKotaHito;
         public KSSearchRenkuComp RenkuComp;
         #endregion
-        WakaHistroyList histList_ = new WakaHistroyList();
-        private WakaHistroyList HistList
+        WakaHistoryList histList_ = new WakaHistoryList();
+        private WakaHistoryList HistList
         {
             get
             {

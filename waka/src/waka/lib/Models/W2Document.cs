@@ -1380,7 +1380,7 @@ namespace waka.lib.Models
     /// 同じ項目を消して
     /// 最後尾に追加する
     /// </summary>
-    public class WakaHistroyList : List<string>
+    public class WakaHistoryList : List<string>
     {
         const char CHAR_KUGIRI = '|'; // 区切り
 
