@@ -10,7 +10,7 @@ namespace waka.Tests
 {
     public class KihonTagTests
     {
-        // 本文を読んだ WakaStory をバイナリに書き（BinaryWriter と BinaryFormatter）、WakaStoryBinayReader で読み戻す
+        // 本文を読んだ WakaStory をバイナリに書き（BinaryWriter と BinaryFormatter）、WakaStoryBinaryReader で読み戻す
         [Fact]
         public async Task StoryWrittenToBinaryReadsBack()
         {
@@ -30,7 +30,7 @@ namespace waka.Tests
             {
                 reader.WakaStory.write(bw);
             }
-            WakaStory story = new WakaStoryBinayReader(null).readFromFile_obsolete(bin);
+            WakaStory story = new WakaStoryBinaryReader(null).readFromFile_obsolete(bin);
 
             Assert.Equal("古今和歌集", story.Title);
             Assert.Equal("春歌上", story.MadoList[0].ToString());
@@ -47,7 +47,7 @@ namespace waka.Tests
             {
                 new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, reader.WakaStory);
             }
-            WakaStory story2 = new WakaStoryBinayReader(null).readFromFile_oboslete(ser);
+            WakaStory story2 = new WakaStoryBinaryReader(null).readFromFile_oboslete(ser);
             Assert.Equal("1000", story2.Paras.Single().TagTexts[0].Attrs["字送"]);
 
             // ないファイルは読まずに空の本文のまま

@@ -9,7 +9,7 @@ using System.Diagnostics;
 namespace waka.lib.Models
 {
 
-    public class WakaStoryBinayReader
+    public class WakaStoryBinaryReader
     {
         private sealed class WakaStoryBinder : SerializationBinder
         {
@@ -37,7 +37,7 @@ namespace waka.lib.Models
         }
 
         WakaLogger log_;
-        public WakaStoryBinayReader(WakaLogger log)
+        public WakaStoryBinaryReader(WakaLogger log)
         {
             log_ = log;
         }
