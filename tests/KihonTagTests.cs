@@ -47,7 +47,7 @@ namespace waka.Tests
             {
                 new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(fs, reader.WakaStory);
             }
-            WakaStory story2 = new WakaStoryBinaryReader(null).readFromFile_oboslete(ser);
+            WakaStory story2 = new WakaStoryBinaryReader(null).deserializeFromFile_obsolete(ser);
             Assert.Equal("1000", story2.Paras.Single().TagTexts[0].Attrs["字送"]);
 
             // ないファイルは読まずに空の本文のまま

@@ -55,7 +55,7 @@ namespace waka.lib.Models
             var elapsedMilliseconds = sw.Elapsed;
             return story;
         }
-        public WakaStory readFromFile_oboslete(string path)
+        public WakaStory deserializeFromFile_obsolete(string path)
         {
             var sw = Stopwatch.StartNew();
             WakaStory story = null;
