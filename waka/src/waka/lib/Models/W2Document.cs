@@ -1100,7 +1100,7 @@ namespace waka.lib.Models
             }
 
             KSZukeiUtil.drawZukeiCore(g,
-                sx + this.Size * 0.7 + gamenw, (float)popy  + topy + this.Size * 0.2,
+                sx + this.Size * 0.7 + gamenw, popy  + topy + this.Size * 0.2,
                 int.Parse(zukei), len, this.Size, bPrint_);
 
         }

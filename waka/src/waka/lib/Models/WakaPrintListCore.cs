@@ -102,8 +102,8 @@ namespace waka.lib.Models
             g.PageUnit = System.Drawing.GraphicsUnit.Point;
 
             PaperSize paper = prtdlg_.PrinterSettings.DefaultPageSettings.PaperSize;
-            float paperWidth = (float)paper.Width;
-            float paperHeight = (float)paper.Height;
+            float paperWidth = paper.Width;
+            float paperHeight = paper.Height;
             var pageSize = new Rectangle(0, 0, (int)paperWidth, (int)paperHeight);
             createPageList(g, pageSize);
         }

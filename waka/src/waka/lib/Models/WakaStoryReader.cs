@@ -404,22 +404,22 @@ namespace waka.lib.Models
                     }
                 }
                 getAttrsFromXmlTag(tr_, ref tagattrs_);
-                if (((string)tr_.Name).ToLower() == "rt")
+                if (tr_.Name.ToLower() == "rt")
                 {
                     if (tagattrs_["変形"].Length > 0)
                     {
                         rbtxt_.ruby_s = ConvUtil.toInt(tagattrs_["変形"], 50);
                     }
                 }
-                if (((string)tr_.Name).ToLower() == "lt")
+                if (tr_.Name.ToLower() == "lt")
                 {
                     rbtxt_.rubyl_s = ConvUtil.toInt(tagattrs_["変形"], 50);
                 }
-                if (((string)tr_.Name).ToLower() == "r2")
+                if (tr_.Name.ToLower() == "r2")
                 {
                     rbtxt_.rubyr2_s = ConvUtil.toInt(tagattrs_["変形"], 50);
                 }
-                if (((string)tr_.Name).ToLower() == "l2")
+                if (tr_.Name.ToLower() == "l2")
                 {
                     rbtxt_.rubyl2_s = ConvUtil.toInt(tagattrs_["変形"], 50);
                 }
@@ -453,7 +453,7 @@ namespace waka.lib.Models
                 }
                 // Case-insensitive match, so "ruby" and "RUBY" both set the forced ruby offset and
                 // base size, which defaults to 50.
-                if (((string)curtag_).ToLower() == "ruby")
+                if (curtag_.ToLower() == "ruby")
                 {
                     ruby_force_y_ = ConvUtil.toFloat2(tagattrs_["Y"], 0f);
                     rbtxt_.ruby_s = ConvUtil.toInt(tagattrs_["ruby_s"], 50);
@@ -489,7 +489,7 @@ namespace waka.lib.Models
                 // or 項段 becomes a '|' separator between note columns.
                 if ((tagflag_ & TAG_WARICHU) != 0)
                 {
-                    if (((string)curtag_).ToLower() == "k" || (curtag_ == "項段"))
+                    if (curtag_.ToLower() == "k" || (curtag_ == "項段"))
                     {
                         curtext_ += "|";
                     }
@@ -848,7 +848,7 @@ namespace waka.lib.Models
                 }
                 // A ruby run carries the base text plus all four ruby strings and sizes. The ruby
                 // state is reset so the next ruby starts empty.
-                if (((string)tr_.Name).ToLower() == "ruby")
+                if (tr_.Name.ToLower() == "ruby")
                 {
                     WakaTagText io = new WakaTagText(curtext_, tagflag_, kumino_, tagattrs_);
                     io.Ruby = rbtxt_.ruby;
@@ -882,7 +882,7 @@ namespace waka.lib.Models
                 }
                 // The name is lower-cased before the lookup; the lookup ignores case, so RUBY or RT
                 // lose their flag here as well.
-                WakaTagItem tagItem = tagList_.find(((string)tr_.Name).ToLower());
+                WakaTagItem tagItem = tagList_.find(tr_.Name.ToLower());
                 if (tagItem != null)
                 {
                     tagflag_ &= ~tagItem.flag;

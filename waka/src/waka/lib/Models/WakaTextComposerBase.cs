@@ -425,7 +425,7 @@ namespace waka.lib.Models
             curline = lines.Last;
             int preidx = curline.Chars.Count - 2;
             // The previous character must be a W2WaxCharBase, otherwise this cast throws.
-            W2WaxCharBase prech = (W2WaxCharBase)(object)curline.Chars[preidx];
+            W2WaxCharBase prech = (W2WaxCharBase)curline.Chars[preidx];
             float rubyrate = prech.RubySize;
             string ruby = prech.Attrs["ruby"];
             float rubylen = rubyrate * KSTextUtil.calcTagTextWidth(ruby, HonbunSize, false);

@@ -72,7 +72,7 @@ namespace waka.lib.Models
         /// </summary>
         public void setGyokan1000(int gyokan1000)
         {
-            gyokan_ = ((float)gyokan1000) / 1000.0f;
+            gyokan_ = gyokan1000 / 1000.0f;
         }
         public W2AbstractWaxCharList Chars { get => chars_; set => chars_ = value; }
 
