@@ -157,8 +157,7 @@ namespace waka.lib.Models
                     }
                     else
                     {
-                        string reptext = replaceAkajiText(SecurityElement.Escape(xmlReader.Value),isMushihanrei);
-                        sw.Write(reptext);
+                        sw.Write(replaceAkajiText(SecurityElement.Escape(xmlReader.Value),isMushihanrei));
                     }
                 }
                 if (xmlReader.NodeType == XmlNodeType.EndElement)

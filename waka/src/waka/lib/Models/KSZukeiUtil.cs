@@ -33,7 +33,7 @@ namespace waka.lib.Models
                 var hdc = g.GetHdc();
                 try
                 {
-                    int ret = drawText(hdc, x, y, buf, ptsz, color);
+                    drawText(hdc, x, y, buf, ptsz, color);
                 }
                 finally
                 {
@@ -63,7 +63,7 @@ namespace waka.lib.Models
                 var hdc = g.GetHdc();
                 try
                 {
-                    int ret = drawZukei(hdc, x, y, typeIndex, bai, ptsz);
+                    drawZukei(hdc, x, y, typeIndex, bai, ptsz);
                 }
                 finally
                 {

@@ -1636,8 +1636,7 @@ namespace waka.lib.Models
         public float getGyokanPT()
         {
             // Base size times the spacing factor. With the default factor, 10 * 1.8 = 18 pt.
-            float pt = this.HonbunSize * this.Gyokan;
-            return pt;
+            return this.HonbunSize * this.Gyokan;
         }
 
         private float HonbunSize
@@ -1662,16 +1661,14 @@ namespace waka.lib.Models
         {
             // 72pt=1inch
 
-            float pt = (pix / g.DpiX) * 72;
-            return pt;
+            return (pix / g.DpiX) * 72;
         }
 
         private float pt2pix(Graphics g, float pt)
         {
             // 72pt=1inch
 
-            float pix = (pt * g.DpiX) / 72;
-            return pix;
+            return (pt * g.DpiX) / 72;
         }
         static public float inch2pt(float value)
         {
@@ -1688,8 +1685,7 @@ namespace waka.lib.Models
             Graphics g = gra_;
 
             float imgw = pix2pt(g, gamw_);
-            int sho = (int)(imgw / pt);
-            return sho;
+            return (int)(imgw / pt);
         }
 
         protected WakaWaxLines linesPtr_;

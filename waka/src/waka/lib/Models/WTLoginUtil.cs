@@ -156,9 +156,7 @@ namespace waka.lib.Models
         public string getContentFromURL(string url, string sessID, string postData )
         {
             WebGetUtil wgu = new WebGetUtil(WakaKankyoUtil.get().Log);
-            string res = wgu.getContentFromURL(url, getEnc(), sessID, postData);
-
-            return res;
+            return wgu.getContentFromURL(url, getEnc(), sessID, postData);
         }
 
         public WTContentList getContentListFromURLGet(string url, string sessID)

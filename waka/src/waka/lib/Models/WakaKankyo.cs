@@ -392,8 +392,7 @@ namespace waka.lib.Models
         {
             get
             {
-                var rate = getRate();
-                return  WakaKankyo.DEFAULT_FONTSIZE * rate;
+                return  WakaKankyo.DEFAULT_FONTSIZE * getRate();
             }
         }
         public KSFONTLEVEL FontLevel

@@ -155,8 +155,7 @@ namespace waka.lib.Models
             float paperWidth = WakaHonbunDraw.inch2pt(pageSize.Width / 100.0f);
             float paperHeight = WakaHonbunDraw.inch2pt(pageSize.Height / 100.0f);
 
-            var dhs = new System.Drawing.SizeF(paperWidth - MG_BTM, paperHeight - 25 - 25 - 25);
-            return dhs;
+            return new System.Drawing.SizeF(paperWidth - MG_BTM, paperHeight - 25 - 25 - 25);
         }
         private float charw(System.Drawing.Graphics g, char ch, System.Drawing.Font fnt)
         {

@@ -52,7 +52,6 @@ namespace waka.lib.Models
                 reader.Close();
             }
             sw.Stop();
-            var elapsedMilliseconds = sw.Elapsed;
             return story;
         }
         public WakaStory deserializeFromFile_obsolete(string path)
@@ -77,7 +76,6 @@ namespace waka.lib.Models
                 log_.err(path, 0, "binstory", "ファイルを読み込めません msg=" + ex.Message);
             }
             sw.Stop();
-            var elapsedMilliseconds = sw.Elapsed;
 
             return story;
         }
