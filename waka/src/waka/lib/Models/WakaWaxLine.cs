@@ -99,9 +99,9 @@ namespace waka.lib.Models
         {
             foreach (var ch in Chars) {
                 if (ch.PosY + ch.Size * 0.5 <= y_pt && y_pt <= ch.PosY + ch.Size * 1.5) {
-                    // 1099511627776 is 1L << 40, so only bit 40 of TagFlag marks a character as a
+                    // Only the TAG_SANSHO bit (1L << 40) of TagFlag marks a character as a
                     // reference link.
-                    if ((ch.TagFlag & 1099511627776L) != 0) {
+                    if ((ch.TagFlag & WakaStoryReader.TAG_SANSHO) != 0) {
                         string idstr = ch.Attrs["ID"];
                         string titlestr = ch.Attrs["title"];
                         // ID and title are parallel comma lists, and title i is paired with id i
