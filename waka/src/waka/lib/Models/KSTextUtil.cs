@@ -184,7 +184,7 @@ namespace waka.lib.Models
             TagList lst = new TagList();
             string err = "";
             TagTextUtil.parseText(text, ref lst, false, ref err);
-            var bTateyko = false;
+            var bTateyoko = false;
             float width = 0;
             /*
              * 縦横はひらがな一文字
@@ -193,13 +193,13 @@ namespace waka.lib.Models
             {
                 if (tag.isOpen() && tag.getName() == "縦横")
                 {
-                    bTateyko = true;
+                    bTateyoko = true;
                 }
                 else if (tag.isClose() && tag.getName() == "縦横")
                 {
-                    bTateyko = false;
+                    bTateyoko = false;
                 }
-                else if (bTateyko)
+                else if (bTateyoko)
                 {
                     width += calcCharWidth("あ", fs,  bCalcWidth);
                 }

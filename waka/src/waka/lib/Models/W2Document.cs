@@ -678,7 +678,7 @@ namespace waka.lib.Models
             if (bHiratai)
             { // 平体を エミュレートする
                 // この大きさは 大きめに文字を縮小することに使っている
-                float hirai_ratio = 5f;
+                float hiratai_ratio = 5f;
                 // The glyph is drawn stretched twice as wide at five times its size onto a 300x600
                 // bitmap, then drawn back at a fifth of that size into a 60x120 box, so it comes
                 // out flattened.
@@ -692,13 +692,13 @@ namespace waka.lib.Models
 
                     bmpgra.ScaleTransform(2f, 1f);
 
-                    using (Font bmpfont = new Font(fontName, hbnsz * hirai_ratio, fstyle))
+                    using (Font bmpfont = new Font(fontName, hbnsz * hiratai_ratio, fstyle))
                     {
                         bmpgra.DrawString(pelvodex.kihon.CharUtil.sjis2utf_ch(ch), bmpfont, System.Drawing.Brushes.Black,
                             0, 0);
                     }
 
-                    Rectangle rct = new Rectangle(0, 0, (int)(bmpyoko / hirai_ratio), (int)(bmptate / hirai_ratio));
+                    Rectangle rct = new Rectangle(0, 0, (int)(bmpyoko / hiratai_ratio), (int)(bmptate / hiratai_ratio));
                     g.DrawImage(bmp, rct, 0, 0, bmpyoko, bmptate, GraphicsUnit.Point);
                 }
             }

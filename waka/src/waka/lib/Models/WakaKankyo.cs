@@ -138,8 +138,8 @@ namespace waka.lib.Models
         private string getRandom()
         {
             Random rnd = new Random();
-            int randon_int = rnd.Next(9999);
-            return string.Format("{0:0000}", randon_int);
+            int randomInt = rnd.Next(9999);
+            return string.Format("{0:0000}", randomInt);
         }
         public void addLog( string jobname, string buf)
         {
@@ -430,7 +430,7 @@ namespace waka.lib.Models
         /// </summary>
         ~WakaKankyo()
         {
-            delegteTempPaths();
+            deleteTempPaths();
         }
 
         /// <summary>
@@ -526,7 +526,7 @@ namespace waka.lib.Models
         {
             tempFiles_.Add(path);
         }
-        private void delegteTempPaths()
+        private void deleteTempPaths()
         {
             foreach (var tempPath in tempFiles_)
             {

@@ -262,7 +262,7 @@ namespace waka.lib.Models
                             {
                                 if (curline.Chars.Count >= 2)
                                 {
-                                    chnagePosLongRuby(lines, ref ch);
+                                    changePosLongRuby(lines, ref ch);
                                 }
                             }
                         }
@@ -316,7 +316,7 @@ namespace waka.lib.Models
 
         private void addCharNariyukiNormal(WakaTagText tag, bool bLast, WakaTagPara para, bool bCalcWidth, ref float posy, ref WakaWaxLines lines)
         {
-            bool bExistRUby = false;
+            bool bExistRuby = false;
             // Each character is placed and wrapped on its own.
             List<string> clist = pelvodex.kihon.TagTextUtil.createCharList(tag.Text);
             for (int ci = 0; ci < clist.Count; ci++)
@@ -338,11 +338,11 @@ namespace waka.lib.Models
 
                 if (ch.Attrs["ruby"].Length > 0)
                 {
-                    bExistRUby = true;
+                    bExistRuby = true;
                     ch.Attrs["ruby_s"] = tag.TagAttrs["ruby_s"];
                 }
 
-                if (bExistRUby)
+                if (bExistRuby)
                 {
                     // Only the first character keeps the run's ruby; the others have it cleared so
                     // the reading is drawn once.
@@ -383,7 +383,7 @@ namespace waka.lib.Models
                 //前後がルビーの組で、ルビーの収まりが悪いとき
                 if (lines.Last.Chars.Count >= 2)
                 {
-                    chnagePosLongRuby(lines, ref ch);
+                    changePosLongRuby(lines, ref ch);
                 }
             }
         }//end function
@@ -418,7 +418,7 @@ namespace waka.lib.Models
         /// If the previous character's ruby runs past its own width, the new character's ruby is
         /// pushed down by the overflow so the two readings do not overlap.
         /// </summary>
-        private void chnagePosLongRuby(WakaWaxLines lines, ref W2AbstractWaxChar ch)
+        private void changePosLongRuby(WakaWaxLines lines, ref W2AbstractWaxChar ch)
         {
             WakaWaxLine curline;
 
