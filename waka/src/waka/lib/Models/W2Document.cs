@@ -449,12 +449,12 @@ namespace waka.lib.Models
         {
             get
             {
-                var harfbun = Size;
+                var charSize = Size;
                 if (hasFlag(FLAG_HANGO))
                 {
-                    harfbun = harfbun * 0.7f;
+                    charSize = charSize * 0.7f;
                 }
-                return KSTextUtil.calcCharWidth(Text, harfbun, CalcWidth) * JiokuriY;
+                return KSTextUtil.calcCharWidth(Text, charSize, CalcWidth) * JiokuriY;
             }
         }
         protected void drawLeftRuby(Graphics g, float sx, string fnt, bool bSel, float gamenw, float topy, string gaidir)
@@ -601,32 +601,32 @@ namespace waka.lib.Models
         private void drawUtaban(Graphics g, string text, float curx, float cury, string fntname, float hbnsz,
             Brush brush, System.Drawing.StringFormat sf, bool bSel)
         {
-            float sz84 = hbnsz * 0.7f;
+            float utabanSize = hbnsz * 0.7f;
 
-            Font fnt = new Font("ＭＳ ゴシック", sz84, FontStyle.Bold);
-            Font fntW = new Font(fntname, sz84, FontStyle.Regular);
+            Font fnt = new Font("ＭＳ ゴシック", utabanSize, FontStyle.Bold);
+            Font fntW = new Font(fntname, utabanSize, FontStyle.Regular);
             Tokens tk = new Tokens(text, new char[] { '|' });
             if (tk.Count >= 2)
             {
-                var pldRight = "　";
+                var padRight = "　";
                 // When the text has no full-width lowercase letter, a full-width space pad is
                 // added before measuring, which lifts the label up by one more character.
                 if (System.Text.RegularExpressions.Regex.IsMatch(tk[0], "[ａ-ｚ]"))
                 {
-                    pldRight = "";
+                    padRight = "";
                 }
-                float chw = KSTextUtil.calcCharWidth(tk[0] + pldRight, sz84, CalcWidth);
+                float chw = KSTextUtil.calcCharWidth(tk[0] + padRight, utabanSize, CalcWidth);
 
                 float x = curx + hbnsz / 4; ;
                 float y = cury - chw;
                 drawString(g, tk[0], fnt, brush, x, y, sf, bSel);
 
-                pldRight = "　";
+                padRight = "　";
                 if (System.Text.RegularExpressions.Regex.IsMatch(tk[1], "[ａ-ｚ]"))
                 {
-                    pldRight = "";
+                    padRight = "";
                 }
-                chw = KSTextUtil.calcCharWidth(tk[1] + pldRight, sz84, CalcWidth);
+                chw = KSTextUtil.calcCharWidth(tk[1] + padRight, utabanSize, CalcWidth);
 
                 x = curx - (hbnsz / 4) * 3;
                 y = cury - chw;
@@ -634,12 +634,12 @@ namespace waka.lib.Models
             }
             else
             {
-                String pldRight = "　";
+                String padRight = "　";
                 if (System.Text.RegularExpressions.Regex.IsMatch(text, "[ａ-ｚ]"))
                 {
-                    pldRight = "";
+                    padRight = "";
                 }
-                float charw = KSTextUtil.calcCharWidth(text + pldRight, sz84, CalcWidth);
+                float charw = KSTextUtil.calcCharWidth(text + padRight, utabanSize, CalcWidth);
 
                 float x = curx - hbnsz / 4;
                 float y = cury - charw;
@@ -1017,11 +1017,11 @@ namespace waka.lib.Models
                 throw new Exception("外字ファイルがない PATH=" + path);
             }
             var img = System.Drawing.Image.FromFile(path);
-            float sx84 = hbnsz;
-            float sy84 = img.Height * hbnsz / img.Width;
+            float imgWidth = hbnsz;
+            float imgHeight = img.Height * hbnsz / img.Width;
 
             sx += fs_ / 10;
-            float posY84 = posY + hbnsz / 20;
+            float imgY = posY + hbnsz / 20;
 
 
             System.Drawing.Imaging.ImageAttributes ia =
@@ -1032,7 +1032,7 @@ namespace waka.lib.Models
                            System.Drawing.Color.White);
 
 
-            g.DrawImage(img, sx, posY84, sx84, sy84);
+            g.DrawImage(img, sx, imgY, imgWidth, imgHeight);
             img.Dispose();
         }
     }
@@ -1574,7 +1574,7 @@ namespace waka.lib.Models
             System.Drawing.Graphics g = gra_;
             float gyokanPT = getGyokanPT();
 
-            var shw = getLineCountForViewWidth();
+            var lineCount = getLineCountForViewWidth();
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
             // PageUnit is switched to points, so every coordinate drawn after this, including the
             // translate below, is in points rather than pixels.
@@ -1592,14 +1592,14 @@ namespace waka.lib.Models
 
             g.TranslateTransform(GAMEN_w, GAMEN_topYpix);
 
-            float gnv = 0.0f;
-            // The end index is inclusive, so up to shw + 1 lines are drawn. When it overshoots it
+            float curx = 0.0f;
+            // The end index is inclusive, so up to lineCount + 1 lines are drawn. When it overshoots it
             // is pulled back to the last valid index, and the loop's bounds check stops any index
             // still out of range.
-            int end_Gyouhi = sttLine + shw;
-            if (end_Gyouhi > lines.Count)
+            int endLine = sttLine + lineCount;
+            if (endLine > lines.Count)
             {
-                end_Gyouhi = lines.Count - 1;
+                endLine = lines.Count - 1;
             }
 
             // 描画の直前に行テキストをクリアしないと重複する
@@ -1608,7 +1608,7 @@ namespace waka.lib.Models
             gamtxt_.Length = 0;
 
 
-            for (int ctr = sttLine; ctr <= end_Gyouhi; ctr++)
+            for (int ctr = sttLine; ctr <= endLine; ctr++)
             {
                 if (ctr < 0 || lines.Count <= ctr)
                 {
@@ -1616,11 +1616,11 @@ namespace waka.lib.Models
                 }
 
                 bool bSel = isSelectedText(ctr, gyo_s, gyo_e);
-                lines[ctr].draw(g, fnt_, gnv, bSel, GAMEN_w, GAMEN_topYpix, gaidir_);
+                lines[ctr].draw(g, fnt_, curx, bSel, GAMEN_w, GAMEN_topYpix, gaidir_);
 
                 // Each later line lies further left by the base line pitch times that line's own
                 // spacing factor.
-                gnv -= gyokanPT * lines[ctr].Gyokan;
+                curx -= gyokanPT * lines[ctr].Gyokan;
 
                 if (bSel)
                 {
