@@ -40,9 +40,9 @@ namespace waka.lib.Models
                 return "";
             }
             set {
-                WTData v1 = Find((WTData item) => { return item.Name == name; });
-                if (v1!=null) {
-                    v1.Value = value;
+                WTData found = Find((WTData item) => { return item.Name == name; });
+                if (found!=null) {
+                    found.Value = value;
                 }else {
                     Add(new WTData(name, value));
                 }

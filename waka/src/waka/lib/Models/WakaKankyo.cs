@@ -123,9 +123,9 @@ namespace waka.lib.Models
                 _logpath = FileUtil.getTempPath(string.Format("{0}.log", Guid.NewGuid()));
                 if ( File.Exists( _logpath ) ){ File.Delete(_logpath);}
             }
-            catch(Exception ignor)
+            catch(Exception ex)
             {
-                MessageBox.Show("waka const err msg=" + ignor.Message);
+                MessageBox.Show("waka const err msg=" + ex.Message);
             }
 
 

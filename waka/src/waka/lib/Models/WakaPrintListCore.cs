@@ -121,8 +121,8 @@ namespace waka.lib.Models
                 curPage_ = sttPage_;
             }
 
-            float patrnWidth = WakaHonbunDraw.inch2pt((e.PageBounds.Width - 25 - 25) / 100.0f);
-            outFooter(e.Graphics, patrnWidth);
+            float pageWidth = WakaHonbunDraw.inch2pt((e.PageBounds.Width - 25 - 25) / 100.0f);
+            outFooter(e.Graphics, pageWidth);
             drawPage(e.Graphics, pglst_[curPage_ - 1]);
 
             curPage_++;

@@ -642,9 +642,9 @@ namespace waka.lib.Models
         {
             if (buf.Length > 0)
             {
-                string cour;
-                cour = buf.Substring(buf.Length - 1, 1);
-                if (cour == "・" || cour == "～")
+                string lastChar;
+                lastChar = buf.Substring(buf.Length - 1, 1);
+                if (lastChar == "・" || lastChar == "～")
                 {
                     return true;
                 }

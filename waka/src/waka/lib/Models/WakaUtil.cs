@@ -70,7 +70,7 @@ namespace waka.lib.Models
         public static void downloadPadPath(WakaUtil.PADTYPE padtype, string outpath)
         {
             string fname = getFnameFromPadType(padtype);
-            string katasiki = WTLoginUtil.GetKokuTreeUri(fname);
+            string url = WTLoginUtil.GetKokuTreeUri(fname);
             // The old file is deleted before downloading, so a failed download leaves no file at
             // the path.
             if (System.IO.File.Exists(outpath))
@@ -80,7 +80,7 @@ namespace waka.lib.Models
             using (WebClient wc = new WebClient())
             {
                 wc.Encoding = Encoding.UTF8;
-                string cont = wc.DownloadString(katasiki);
+                string cont = wc.DownloadString(url);
                 writeTextToPath(cont, outpath);
             }
         }
