@@ -249,7 +249,7 @@ namespace waka.lib.Models
         /// <summary>
         /// Any integer is cast straight to the enum, so undefined values pass through unchecked.
         /// </summary>
-        public static AppType appTypeFromString(int appId)
+        public static AppType appTypeFromInt(int appId)
         {
             return (AppType)Enum.ToObject(typeof(AppType), appId);
         }
@@ -311,7 +311,7 @@ namespace waka.lib.Models
             return CharUtil.daku2sei(yomi);
         }
 
-        public static string getAssembly()
+        public static string getAssemblyVersion()
         {
             return Assembly.GetExecutingAssembly().GetName().Version.ToString();
         }
