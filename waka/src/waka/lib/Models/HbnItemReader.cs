@@ -39,11 +39,10 @@ namespace waka.lib.Models
                 }
                 // Missing or non-numeric numbers default to 1, except the index, which defaults to
                 // 0.
-                var fileIndex = xr.v[1].toInt(1);
                 hbnlst.Add(new HbnItem
                 {
                     Index = xr.v[0].toInt(0),
-                    FileId = fileIndex,
+                    FileId = xr.v[1].toInt(1),
                     StartGyo = xr.v[2].toInt(1),
                     EndGyo = xr.v[3].toInt(1),
                     Text = xr.v[4],
