@@ -79,7 +79,7 @@ namespace waka.lib.Models
             string current = "";
             bool isHonbun = false;
             string tagName = "";
-            bool isMushihanrei = false;
+            bool isWarichu = false;
             while (xmlReader.Read())
             {
                 // Skips whitespace and comments so only elements, text and end tags are handled
@@ -94,7 +94,7 @@ namespace waka.lib.Models
                     }
                     if (tagName == "割注" && !xmlReader.IsEmptyElement)
                     {
-                        isMushihanrei = true;
+                        isWarichu = true;
                     }
 
                     // The reader's Value is unescaped, so attribute values and text are escaped
@@ -157,14 +157,14 @@ namespace waka.lib.Models
                     }
                     else
                     {
-                        sw.Write(replaceAkajiText(SecurityElement.Escape(xmlReader.Value),isMushihanrei));
+                        sw.Write(replaceAkajiText(SecurityElement.Escape(xmlReader.Value),isWarichu));
                     }
                 }
                 if (xmlReader.NodeType == XmlNodeType.EndElement)
                 {
                     if (xmlReader.Name == "割注")
                     {
-                        isMushihanrei = false;
+                        isWarichu = false;
                     }
                     // 反転 is closed at the first end tag whose name matches the element that opened
                     // it, so a nested element of the same name closes it early.

@@ -128,10 +128,10 @@ namespace waka.lib.Models
                 }
                 else if (tag.isText())
                 {
-                   var text2 = tag.ToString();
-                    for (var i = 0; i < text2.Length; i++)
+                   var tagText = tag.ToString();
+                    for (var i = 0; i < tagText.Length; i++)
                     {
-                        var ch = text2[i];
+                        var ch = tagText[i];
                         if (ch == 8201)
                         {
                             sumWidth += 0.5f;

@@ -44,10 +44,10 @@ namespace waka.lib.Models
                     }
                     else
                     { 
-                        var buf2 = tag.ToString();
-                        for (int i = 0; i < buf2.Length; i++)
+                        var tagText = tag.ToString();
+                        for (int i = 0; i < tagText.Length; i++)
                         {
-                            var ch = buf2[i];
+                            var ch = tagText[i];
                             addchar(ch.ToString());
                         }
                     }

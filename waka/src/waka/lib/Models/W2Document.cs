@@ -908,8 +908,8 @@ namespace waka.lib.Models
         {
             float posy = sy;
             TagList tgs = new TagList();
-            string tt = "";
-            TagTextUtil.parseText(text, ref tgs, false, ref tt);
+            string err = "";
+            TagTextUtil.parseText(text, ref tgs, false, ref err);
             long tagflag = 0L;
             foreach (var tg in tgs)
             {
@@ -1089,7 +1089,7 @@ namespace waka.lib.Models
 
         public override void draw(System.Drawing.Graphics g, string fnt, float sx, bool bSel, float gamenw, float topy, string gaidir)
         {
-            var popy = PosY + DanTopY;
+            var posy = PosY + DanTopY;
 
             var zukei = Type;
             // A missing or non-numeric length counts as 1. The type is parsed strictly, so a
@@ -1100,7 +1100,7 @@ namespace waka.lib.Models
             }
 
             KSZukeiUtil.drawZukeiCore(g,
-                sx + this.Size * 0.7 + gamenw, popy  + topy + this.Size * 0.2,
+                sx + this.Size * 0.7 + gamenw, posy  + topy + this.Size * 0.2,
                 int.Parse(zukei), len, this.Size, bPrint_);
 
         }

@@ -294,9 +294,9 @@ namespace waka.lib.Models
             if (posy >= this.Depth)
             {
                 posy = getStartY();
-                WakaWaxLine curline2 = lines.addLineNextGyo(para);
+                WakaWaxLine curline = lines.addLineNextGyo(para);
                 // A continued line is indented by the paragraph's indent plus its mondo amount.
-                posy += (curline2.Jisage + curline2.Mondo) * HonbunSize;
+                posy += (curline.Jisage + curline.Mondo) * HonbunSize;
             }
         }
 
