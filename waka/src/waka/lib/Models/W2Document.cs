@@ -601,7 +601,7 @@ namespace waka.lib.Models
         private void drawUtaban(Graphics g, string text, float curx, float cury, string fntname, float hbnsz,
             Brush brush, System.Drawing.StringFormat sf, bool bSel)
         {
-            float utabanSize = hbnsz * 0.7f;
+            float utabanSize = hbnsz * SizeUtaban;
 
             Font fnt = new Font("ＭＳ ゴシック", utabanSize, FontStyle.Bold);
             Font fntW = new Font(fntname, utabanSize, FontStyle.Regular);
