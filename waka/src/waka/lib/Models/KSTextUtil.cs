@@ -443,7 +443,7 @@ namespace waka.lib.Models
         /// </summary>
         public static string getTypeText(string buf, TYPE type)
         {
-            MODE sv = getModeFromText(buf);
+            MODE mode = getModeFromText(buf);
             string retstr = getYomiText(buf);
             retstr = retstr.Replace("$", "");
             switch (type)
@@ -462,9 +462,9 @@ namespace waka.lib.Models
                 default:
                     throw new System.Exception("無効な形式です(getTypeText) TYPE=" + type.ToString());
             }
-            if (sv != MODE.Kanji)
+            if (mode != MODE.Kanji)
             {
-                retstr = getModeText(retstr, sv);
+                retstr = getModeText(retstr, mode);
             }
 
             return retstr;

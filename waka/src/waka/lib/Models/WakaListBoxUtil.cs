@@ -18,9 +18,9 @@ namespace waka.lib.Models
             {
                 idxlst.Add(lstbox.SelectedIndices[i]);
             }
-            foreach (int org in idxlst)
+            foreach (int idx in idxlst)
             {
-                lstbox.SetSelected(org, false);
+                lstbox.SetSelected(idx, false);
             }
             lstbox.EndUpdate();
         }

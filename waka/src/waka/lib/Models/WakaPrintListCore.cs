@@ -191,13 +191,13 @@ namespace waka.lib.Models
 
             Font fnt = getFont();
             float curY = 0;
-            foreach (string strtmp in this.strlst_)
+            foreach (string srcLine in this.strlst_)
             {
                 float curX = 0;
                 string txt = "";
-                for (int i = 0; i < strtmp.Length; i++)
+                for (int i = 0; i < srcLine.Length; i++)
                 {
-                    char ch = strtmp[i];
+                    char ch = srcLine[i];
                     txt += ch;
                     float charW = charw(g, ch, fnt);
                     curX += charW;
@@ -217,7 +217,7 @@ namespace waka.lib.Models
                     }
 
                 }
-                if (txt.Length > 0 || strtmp.Length == 0)
+                if (txt.Length > 0 || srcLine.Length == 0)
                 {
                     System.Console.WriteLine("printlist createpagelist 3 addline おつり txt={0}", txt);
                     addLine(txt);

@@ -363,16 +363,16 @@ namespace waka.lib.Models
                     nstr = clist[ci + 1];
                 }
 
-                bool b2Last = false;
+                bool bLastChar = false;
                 if (bLast && ci == clist.Count - 1)
                 {
-                    b2Last = true;
+                    bLastChar = true;
                 }
 
                 // No wrap after the last character of the paragraph, or when the next character
                 // may not start a line. In that case it stays on this line and the line overflows.
                 if (posy >= this.Depth &&
-                    !b2Last &&
+                    !bLastChar &&
                     !pelvodex.kihon.Utils.KinsokuUtil.isEndChar(nstr))
                 {
                     posy = getStartY();
