@@ -128,10 +128,10 @@ namespace waka.lib.Models
                 }
                 else if (tag.isText())
                 {
-                   var text2 = tag.ToString();
-                    for (var i = 0; i < text2.Length; i++)
+                   var tagText = tag.ToString();
+                    for (var i = 0; i < tagText.Length; i++)
                     {
-                        var ch = text2[i];
+                        var ch = tagText[i];
                         if (ch == 8201)
                         {
                             sumWidth += 0.5f;
@@ -184,7 +184,7 @@ namespace waka.lib.Models
             TagList lst = new TagList();
             string err = "";
             TagTextUtil.parseText(text, ref lst, false, ref err);
-            var bTateyko = false;
+            var bTateyoko = false;
             float width = 0;
             /*
              * 縦横はひらがな一文字
@@ -193,13 +193,13 @@ namespace waka.lib.Models
             {
                 if (tag.isOpen() && tag.getName() == "縦横")
                 {
-                    bTateyko = true;
+                    bTateyoko = true;
                 }
                 else if (tag.isClose() && tag.getName() == "縦横")
                 {
-                    bTateyko = false;
+                    bTateyoko = false;
                 }
-                else if (bTateyko)
+                else if (bTateyoko)
                 {
                     width += calcCharWidth("あ", fs,  bCalcWidth);
                 }
@@ -443,7 +443,7 @@ namespace waka.lib.Models
         /// </summary>
         public static string getTypeText(string buf, TYPE type)
         {
-            MODE sv = getModeFromText(buf);
+            MODE mode = getModeFromText(buf);
             string retstr = getYomiText(buf);
             retstr = retstr.Replace("$", "");
             switch (type)
@@ -462,9 +462,9 @@ namespace waka.lib.Models
                 default:
                     throw new System.Exception("無効な形式です(getTypeText) TYPE=" + type.ToString());
             }
-            if (sv != MODE.Kanji)
+            if (mode != MODE.Kanji)
             {
-                retstr = getModeText(retstr, sv);
+                retstr = getModeText(retstr, mode);
             }
 
             return retstr;

@@ -157,14 +157,14 @@ namespace waka.lib.Models
         }
     }
 
-    public class W2AbstarctWaxCharList : List<W2AbstarctWaxChar>
+    public class W2AbstractWaxCharList : List<W2AbstractWaxChar>
     {
 
 
         /// <summary>
         /// Throws on an empty list, because Count - 1 is then -1.
         /// </summary>
-        public W2AbstarctWaxChar Last
+        public W2AbstractWaxChar Last
         {
             get
             {
@@ -197,7 +197,7 @@ namespace waka.lib.Models
     /// A laid-out character run with its tag bits, position and font size. Ruby, emphasis and
     /// advance settings come from Attrs by key.
     /// </summary>
-    public class W2WaxCharBase : W2AbstarctWaxChar
+    public class W2WaxCharBase : W2AbstractWaxChar
     {
         private const long FLAG_SHITA = 8L; // 下付
         private const long FLAG_NAKA = 16L; // 中付
@@ -449,12 +449,12 @@ namespace waka.lib.Models
         {
             get
             {
-                var harfbun = Size;
+                var charSize = Size;
                 if (hasFlag(FLAG_HANGO))
                 {
-                    harfbun = harfbun * 0.7f;
+                    charSize = charSize * 0.7f;
                 }
-                return KSTextUtil.calcCharWidth(Text, harfbun, CalcWidth) * JiokuriY;
+                return KSTextUtil.calcCharWidth(Text, charSize, CalcWidth) * JiokuriY;
             }
         }
         protected void drawLeftRuby(Graphics g, float sx, string fnt, bool bSel, float gamenw, float topy, string gaidir)
@@ -601,32 +601,32 @@ namespace waka.lib.Models
         private void drawUtaban(Graphics g, string text, float curx, float cury, string fntname, float hbnsz,
             Brush brush, System.Drawing.StringFormat sf, bool bSel)
         {
-            float sz84 = hbnsz * 0.7f;
+            float utabanSize = hbnsz * SizeUtaban;
 
-            Font fnt = new Font("ＭＳ ゴシック", sz84, FontStyle.Bold);
-            Font fntW = new Font(fntname, sz84, FontStyle.Regular);
+            Font fnt = new Font("ＭＳ ゴシック", utabanSize, FontStyle.Bold);
+            Font fntW = new Font(fntname, utabanSize, FontStyle.Regular);
             Tokens tk = new Tokens(text, new char[] { '|' });
             if (tk.Count >= 2)
             {
-                var pldRight = "　";
+                var padRight = "　";
                 // When the text has no full-width lowercase letter, a full-width space pad is
                 // added before measuring, which lifts the label up by one more character.
                 if (System.Text.RegularExpressions.Regex.IsMatch(tk[0], "[ａ-ｚ]"))
                 {
-                    pldRight = "";
+                    padRight = "";
                 }
-                float chw = KSTextUtil.calcCharWidth(tk[0] + pldRight, sz84, CalcWidth);
+                float chw = KSTextUtil.calcCharWidth(tk[0] + padRight, utabanSize, CalcWidth);
 
                 float x = curx + hbnsz / 4; ;
                 float y = cury - chw;
                 drawString(g, tk[0], fnt, brush, x, y, sf, bSel);
 
-                pldRight = "　";
+                padRight = "　";
                 if (System.Text.RegularExpressions.Regex.IsMatch(tk[1], "[ａ-ｚ]"))
                 {
-                    pldRight = "";
+                    padRight = "";
                 }
-                chw = KSTextUtil.calcCharWidth(tk[1] + pldRight, sz84, CalcWidth);
+                chw = KSTextUtil.calcCharWidth(tk[1] + padRight, utabanSize, CalcWidth);
 
                 x = curx - (hbnsz / 4) * 3;
                 y = cury - chw;
@@ -634,12 +634,12 @@ namespace waka.lib.Models
             }
             else
             {
-                String pldRight = "　";
+                String padRight = "　";
                 if (System.Text.RegularExpressions.Regex.IsMatch(text, "[ａ-ｚ]"))
                 {
-                    pldRight = "";
+                    padRight = "";
                 }
-                float charw = KSTextUtil.calcCharWidth(text + pldRight, sz84, CalcWidth);
+                float charw = KSTextUtil.calcCharWidth(text + padRight, utabanSize, CalcWidth);
 
                 float x = curx - hbnsz / 4;
                 float y = cury - charw;
@@ -678,7 +678,7 @@ namespace waka.lib.Models
             if (bHiratai)
             { // 平体を エミュレートする
                 // この大きさは 大きめに文字を縮小することに使っている
-                float hirai_ratio = 5f;
+                float hiratai_ratio = 5f;
                 // The glyph is drawn stretched twice as wide at five times its size onto a 300x600
                 // bitmap, then drawn back at a fifth of that size into a 60x120 box, so it comes
                 // out flattened.
@@ -692,13 +692,13 @@ namespace waka.lib.Models
 
                     bmpgra.ScaleTransform(2f, 1f);
 
-                    using (Font bmpfont = new Font(fontName, hbnsz * hirai_ratio, fstyle))
+                    using (Font bmpfont = new Font(fontName, hbnsz * hiratai_ratio, fstyle))
                     {
                         bmpgra.DrawString(pelvodex.kihon.CharUtil.sjis2utf_ch(ch), bmpfont, System.Drawing.Brushes.Black,
                             0, 0);
                     }
 
-                    Rectangle rct = new Rectangle(0, 0, (int)(bmpyoko / hirai_ratio), (int)(bmptate / hirai_ratio));
+                    Rectangle rct = new Rectangle(0, 0, (int)(bmpyoko / hiratai_ratio), (int)(bmptate / hiratai_ratio));
                     g.DrawImage(bmp, rct, 0, 0, bmpyoko, bmptate, GraphicsUnit.Point);
                 }
             }
@@ -908,8 +908,8 @@ namespace waka.lib.Models
         {
             float posy = sy;
             TagList tgs = new TagList();
-            string tt = "";
-            TagTextUtil.parseText(text, ref tgs, false, ref tt);
+            string err = "";
+            TagTextUtil.parseText(text, ref tgs, false, ref err);
             long tagflag = 0L;
             foreach (var tg in tgs)
             {
@@ -1017,11 +1017,11 @@ namespace waka.lib.Models
                 throw new Exception("外字ファイルがない PATH=" + path);
             }
             var img = System.Drawing.Image.FromFile(path);
-            float sx84 = hbnsz;
-            float sy84 = img.Height * hbnsz / img.Width;
+            float imgWidth = hbnsz;
+            float imgHeight = img.Height * hbnsz / img.Width;
 
             sx += fs_ / 10;
-            float posY84 = posY + hbnsz / 20;
+            float imgY = posY + hbnsz / 20;
 
 
             System.Drawing.Imaging.ImageAttributes ia =
@@ -1032,7 +1032,7 @@ namespace waka.lib.Models
                            System.Drawing.Color.White);
 
 
-            g.DrawImage(img, sx, posY84, sx84, sy84);
+            g.DrawImage(img, sx, imgY, imgWidth, imgHeight);
             img.Dispose();
         }
     }
@@ -1089,7 +1089,7 @@ namespace waka.lib.Models
 
         public override void draw(System.Drawing.Graphics g, string fnt, float sx, bool bSel, float gamenw, float topy, string gaidir)
         {
-            var popy = PosY + DanTopY;
+            var posy = PosY + DanTopY;
 
             var zukei = Type;
             // A missing or non-numeric length counts as 1. The type is parsed strictly, so a
@@ -1100,7 +1100,7 @@ namespace waka.lib.Models
             }
 
             KSZukeiUtil.drawZukeiCore(g,
-                sx + this.Size * 0.7 + gamenw, (float)popy  + topy + this.Size * 0.2,
+                sx + this.Size * 0.7 + gamenw, posy  + topy + this.Size * 0.2,
                 int.Parse(zukei), len, this.Size, bPrint_);
 
         }
@@ -1380,7 +1380,7 @@ namespace waka.lib.Models
     /// 同じ項目を消して
     /// 最後尾に追加する
     /// </summary>
-    public class WakaHistroyList : List<string>
+    public class WakaHistoryList : List<string>
     {
         const char CHAR_KUGIRI = '|'; // 区切り
 
@@ -1574,7 +1574,7 @@ namespace waka.lib.Models
             System.Drawing.Graphics g = gra_;
             float gyokanPT = getGyokanPT();
 
-            var shw = getLineCountForViewWidth();
+            var lineCount = getLineCountForViewWidth();
             g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SystemDefault;
             // PageUnit is switched to points, so every coordinate drawn after this, including the
             // translate below, is in points rather than pixels.
@@ -1592,14 +1592,14 @@ namespace waka.lib.Models
 
             g.TranslateTransform(GAMEN_w, GAMEN_topYpix);
 
-            float gnv = 0.0f;
-            // The end index is inclusive, so up to shw + 1 lines are drawn. When it overshoots it
+            float curx = 0.0f;
+            // The end index is inclusive, so up to lineCount + 1 lines are drawn. When it overshoots it
             // is pulled back to the last valid index, and the loop's bounds check stops any index
             // still out of range.
-            int end_Gyouhi = sttLine + shw;
-            if (end_Gyouhi > lines.Count)
+            int endLine = sttLine + lineCount;
+            if (endLine > lines.Count)
             {
-                end_Gyouhi = lines.Count - 1;
+                endLine = lines.Count - 1;
             }
 
             // 描画の直前に行テキストをクリアしないと重複する
@@ -1608,7 +1608,7 @@ namespace waka.lib.Models
             gamtxt_.Length = 0;
 
 
-            for (int ctr = sttLine; ctr <= end_Gyouhi; ctr++)
+            for (int ctr = sttLine; ctr <= endLine; ctr++)
             {
                 if (ctr < 0 || lines.Count <= ctr)
                 {
@@ -1616,11 +1616,11 @@ namespace waka.lib.Models
                 }
 
                 bool bSel = isSelectedText(ctr, gyo_s, gyo_e);
-                lines[ctr].draw(g, fnt_, gnv, bSel, GAMEN_w, GAMEN_topYpix, gaidir_);
+                lines[ctr].draw(g, fnt_, curx, bSel, GAMEN_w, GAMEN_topYpix, gaidir_);
 
                 // Each later line lies further left by the base line pitch times that line's own
                 // spacing factor.
-                gnv -= gyokanPT * lines[ctr].Gyokan;
+                curx -= gyokanPT * lines[ctr].Gyokan;
 
                 if (bSel)
                 {
@@ -1636,8 +1636,7 @@ namespace waka.lib.Models
         public float getGyokanPT()
         {
             // Base size times the spacing factor. With the default factor, 10 * 1.8 = 18 pt.
-            float pt = this.HonbunSize * this.Gyokan;
-            return pt;
+            return this.HonbunSize * this.Gyokan;
         }
 
         private float HonbunSize
@@ -1662,16 +1661,14 @@ namespace waka.lib.Models
         {
             // 72pt=1inch
 
-            float pt = (pix / g.DpiX) * 72;
-            return pt;
+            return (pix / g.DpiX) * 72;
         }
 
         private float pt2pix(Graphics g, float pt)
         {
             // 72pt=1inch
 
-            float pix = (pt * g.DpiX) / 72;
-            return pix;
+            return (pt * g.DpiX) / 72;
         }
         static public float inch2pt(float value)
         {
@@ -1688,8 +1685,7 @@ namespace waka.lib.Models
             Graphics g = gra_;
 
             float imgw = pix2pt(g, gamw_);
-            int sho = (int)(imgw / pt);
-            return sho;
+            return (int)(imgw / pt);
         }
 
         protected WakaWaxLines linesPtr_;

@@ -123,9 +123,9 @@ namespace waka.lib.Models
                 _logpath = FileUtil.getTempPath(string.Format("{0}.log", Guid.NewGuid()));
                 if ( File.Exists( _logpath ) ){ File.Delete(_logpath);}
             }
-            catch(Exception ignor)
+            catch(Exception ex)
             {
-                MessageBox.Show("waka const err msg=" + ignor.Message);
+                MessageBox.Show("waka const err msg=" + ex.Message);
             }
 
 
@@ -138,8 +138,8 @@ namespace waka.lib.Models
         private string getRandom()
         {
             Random rnd = new Random();
-            int randon_int = rnd.Next(9999);
-            return string.Format("{0:0000}", randon_int);
+            int randomInt = rnd.Next(9999);
+            return string.Format("{0:0000}", randomInt);
         }
         public void addLog( string jobname, string buf)
         {
@@ -392,8 +392,7 @@ namespace waka.lib.Models
         {
             get
             {
-                var rate = getRate();
-                return  WakaKankyo.DEFAULT_FONTSIZE * rate;
+                return  WakaKankyo.DEFAULT_FONTSIZE * getRate();
             }
         }
         public KSFONTLEVEL FontLevel
@@ -431,7 +430,7 @@ namespace waka.lib.Models
         /// </summary>
         ~WakaKankyo()
         {
-            delegteTempPaths();
+            deleteTempPaths();
         }
 
         /// <summary>
@@ -527,7 +526,7 @@ namespace waka.lib.Models
         {
             tempFiles_.Add(path);
         }
-        private void delegteTempPaths()
+        private void deleteTempPaths()
         {
             foreach (var tempPath in tempFiles_)
             {

@@ -102,8 +102,8 @@ namespace waka.lib.Models
             g.PageUnit = System.Drawing.GraphicsUnit.Point;
 
             PaperSize paper = prtdlg_.PrinterSettings.DefaultPageSettings.PaperSize;
-            float paperWidth = (float)paper.Width;
-            float paperHeight = (float)paper.Height;
+            float paperWidth = paper.Width;
+            float paperHeight = paper.Height;
             var pageSize = new Rectangle(0, 0, (int)paperWidth, (int)paperHeight);
             createPageList(g, pageSize);
         }
@@ -121,8 +121,8 @@ namespace waka.lib.Models
                 curPage_ = sttPage_;
             }
 
-            float patrnWidth = WakaHonbunDraw.inch2pt((e.PageBounds.Width - 25 - 25) / 100.0f);
-            outFooter(e.Graphics, patrnWidth);
+            float pageWidth = WakaHonbunDraw.inch2pt((e.PageBounds.Width - 25 - 25) / 100.0f);
+            outFooter(e.Graphics, pageWidth);
             drawPage(e.Graphics, pglst_[curPage_ - 1]);
 
             curPage_++;
@@ -155,8 +155,7 @@ namespace waka.lib.Models
             float paperWidth = WakaHonbunDraw.inch2pt(pageSize.Width / 100.0f);
             float paperHeight = WakaHonbunDraw.inch2pt(pageSize.Height / 100.0f);
 
-            var dhs = new System.Drawing.SizeF(paperWidth - MG_BTM, paperHeight - 25 - 25 - 25);
-            return dhs;
+            return new System.Drawing.SizeF(paperWidth - MG_BTM, paperHeight - 25 - 25 - 25);
         }
         private float charw(System.Drawing.Graphics g, char ch, System.Drawing.Font fnt)
         {
@@ -192,13 +191,13 @@ namespace waka.lib.Models
 
             Font fnt = getFont();
             float curY = 0;
-            foreach (string strtmp in this.strlst_)
+            foreach (string srcLine in this.strlst_)
             {
                 float curX = 0;
                 string txt = "";
-                for (int i = 0; i < strtmp.Length; i++)
+                for (int i = 0; i < srcLine.Length; i++)
                 {
-                    char ch = strtmp[i];
+                    char ch = srcLine[i];
                     txt += ch;
                     float charW = charw(g, ch, fnt);
                     curX += charW;
@@ -218,7 +217,7 @@ namespace waka.lib.Models
                     }
 
                 }
-                if (txt.Length > 0 || strtmp.Length == 0)
+                if (txt.Length > 0 || srcLine.Length == 0)
                 {
                     System.Console.WriteLine("printlist createpagelist 3 addline おつり txt={0}", txt);
                     addLine(txt);

@@ -111,12 +111,12 @@ namespace waka.lib.Models
             }
         }
 
-        private W2AbstarctWaxChar createWaxChar(string text, float posy, float fs, long tagflag, pelvodex.kihon.AttrList tagattrs, bool bCalcWidth)
+        private W2AbstractWaxChar createWaxChar(string text, float posy, float fs, long tagflag, pelvodex.kihon.AttrList tagattrs, bool bCalcWidth)
         {
             // Only the first matching flag decides the class: warichu, then shita, naka, uetuki,
             // tateyoko, then zukei. A run with several of these bits set is built as the first
             // one.
-            W2AbstarctWaxChar ch = null;
+            W2AbstractWaxChar ch = null;
             if ((tagflag & TAG_WARICHU) != 0)
             {
                 ch = new W2WaxWarichu(text, tagflag, posy, fs, PrintMode);
@@ -240,7 +240,7 @@ namespace waka.lib.Models
 
                         if (!isNariyuki())
                         {
-                            W2AbstarctWaxChar ch = createWaxChar(text.Text, posy, HonbunSize, text.TagFlag, text.TagAttrs, bCalcWidth);
+                            W2AbstractWaxChar ch = createWaxChar(text.Text, posy, HonbunSize, text.TagFlag, text.TagAttrs, bCalcWidth);
 
                             //ルビー縦位置デフォルトでは行位置
                             if (text.RubyForceY > 0)
@@ -262,7 +262,7 @@ namespace waka.lib.Models
                             {
                                 if (curline.Chars.Count >= 2)
                                 {
-                                    chnagePosLongRuby(lines, ref ch);
+                                    changePosLongRuby(lines, ref ch);
                                 }
                             }
                         }
@@ -285,7 +285,7 @@ namespace waka.lib.Models
 
         private void addCharTateChuyokoWarichu(WakaTagText tag, WakaTagPara para, bool bCalcWidth, ref float posy, ref WakaWaxLines lines)
         {
-            W2AbstarctWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+            W2AbstractWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
             posy += ch.Width;
             lines.Last.Chars.Add(ch);
 
@@ -294,15 +294,15 @@ namespace waka.lib.Models
             if (posy >= this.Depth)
             {
                 posy = getStartY();
-                WakaWaxLine curline2 = lines.addLineNextGyo(para);
+                WakaWaxLine curline = lines.addLineNextGyo(para);
                 // A continued line is indented by the paragraph's indent plus its mondo amount.
-                posy += (curline2.Jisage + curline2.Mondo) * HonbunSize;
+                posy += (curline.Jisage + curline.Mondo) * HonbunSize;
             }
         }
 
         private void addCharTateWarichu_obsolete(WakaTagText tag, WakaTagPara para, bool bCalcWidth, ref float posy, ref WakaWaxLines lines)
         {
-            W2AbstarctWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+            W2AbstractWaxChar ch = createWaxChar(tag.Text, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
             posy += ch.Width;
             lines.Last.Chars.Add(ch);
 
@@ -316,13 +316,13 @@ namespace waka.lib.Models
 
         private void addCharNariyukiNormal(WakaTagText tag, bool bLast, WakaTagPara para, bool bCalcWidth, ref float posy, ref WakaWaxLines lines)
         {
-            bool bExistRUby = false;
+            bool bExistRuby = false;
             // Each character is placed and wrapped on its own.
             List<string> clist = pelvodex.kihon.TagTextUtil.createCharList(tag.Text);
             for (int ci = 0; ci < clist.Count; ci++)
             {
                 string ict = clist[ci];
-                W2AbstarctWaxChar ch = createWaxChar(ict, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+                W2AbstractWaxChar ch = createWaxChar(ict, posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
                 float w = ch.getCharWidth(0);
                 // A character that may not end a line but would land at the end of one moves to
                 // a new line first; PosY must be reset because the character was built at the old
@@ -338,11 +338,11 @@ namespace waka.lib.Models
 
                 if (ch.Attrs["ruby"].Length > 0)
                 {
-                    bExistRUby = true;
+                    bExistRuby = true;
                     ch.Attrs["ruby_s"] = tag.TagAttrs["ruby_s"];
                 }
 
-                if (bExistRUby)
+                if (bExistRuby)
                 {
                     // Only the first character keeps the run's ruby; the others have it cleared so
                     // the reading is drawn once.
@@ -363,16 +363,16 @@ namespace waka.lib.Models
                     nstr = clist[ci + 1];
                 }
 
-                bool b2Last = false;
+                bool bLastChar = false;
                 if (bLast && ci == clist.Count - 1)
                 {
-                    b2Last = true;
+                    bLastChar = true;
                 }
 
                 // No wrap after the last character of the paragraph, or when the next character
                 // may not start a line. In that case it stays on this line and the line overflows.
                 if (posy >= this.Depth &&
-                    !b2Last &&
+                    !bLastChar &&
                     !pelvodex.kihon.Utils.KinsokuUtil.isEndChar(nstr))
                 {
                     posy = getStartY();
@@ -383,7 +383,7 @@ namespace waka.lib.Models
                 //前後がルビーの組で、ルビーの収まりが悪いとき
                 if (lines.Last.Chars.Count >= 2)
                 {
-                    chnagePosLongRuby(lines, ref ch);
+                    changePosLongRuby(lines, ref ch);
                 }
             }
         }//end function
@@ -400,7 +400,7 @@ namespace waka.lib.Models
             else if ((tag.TagFlag & TAG_ZUKEI) != 0)
             {
                 //図形ゾーン
-                W2AbstarctWaxChar ch = createWaxChar("", posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
+                W2AbstractWaxChar ch = createWaxChar("", posy, HonbunSize, tag.TagFlag, tag.TagAttrs, bCalcWidth);
                 lines.Last.Chars.Add(ch);
 
                 // A figure advances by its "長さ" attribute in character widths; a missing or
@@ -418,14 +418,14 @@ namespace waka.lib.Models
         /// If the previous character's ruby runs past its own width, the new character's ruby is
         /// pushed down by the overflow so the two readings do not overlap.
         /// </summary>
-        private void chnagePosLongRuby(WakaWaxLines lines, ref W2AbstarctWaxChar ch)
+        private void changePosLongRuby(WakaWaxLines lines, ref W2AbstractWaxChar ch)
         {
             WakaWaxLine curline;
 
             curline = lines.Last;
             int preidx = curline.Chars.Count - 2;
             // The previous character must be a W2WaxCharBase, otherwise this cast throws.
-            W2WaxCharBase prech = (W2WaxCharBase)(object)curline.Chars[preidx];
+            W2WaxCharBase prech = (W2WaxCharBase)curline.Chars[preidx];
             float rubyrate = prech.RubySize;
             string ruby = prech.Attrs["ruby"];
             float rubylen = rubyrate * KSTextUtil.calcTagTextWidth(ruby, HonbunSize, false);
@@ -469,7 +469,7 @@ namespace waka.lib.Models
                     // Bottom-aligned lines are moved down by the space left to the line depth, so
                     // they end exactly at Depth.
                     float diffY = Depth - line.Width;
-                    foreach (W2AbstarctWaxChar ch in line.Chars)
+                    foreach (W2AbstractWaxChar ch in line.Chars)
                     {
                         ch.PosY += diffY;
                     }

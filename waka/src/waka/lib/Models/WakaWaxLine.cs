@@ -9,7 +9,7 @@ namespace waka.lib.Models
 {
     public class WakaWaxLine
     {
-        W2AbstarctWaxCharList chars_ = new W2AbstarctWaxCharList();
+        W2AbstractWaxCharList chars_ = new W2AbstractWaxCharList();
         string name_;
         string lnkname_;
         bool bYokokei_;
@@ -26,7 +26,7 @@ namespace waka.lib.Models
         /// </summary>
         public float DanTopY {
             set {
-                foreach (W2AbstarctWaxChar wch in chars_) {
+                foreach (W2AbstractWaxChar wch in chars_) {
                     wch.DanTopY = value;
                 }
             }
@@ -72,9 +72,9 @@ namespace waka.lib.Models
         /// </summary>
         public void setGyokan1000(int gyokan1000)
         {
-            gyokan_ = ((float)gyokan1000) / 1000.0f;
+            gyokan_ = gyokan1000 / 1000.0f;
         }
-        public W2AbstarctWaxCharList Chars { get => chars_; set => chars_ = value; }
+        public W2AbstractWaxCharList Chars { get => chars_; set => chars_ = value; }
 
         public WakaWaxLine()
         {
@@ -84,7 +84,7 @@ namespace waka.lib.Models
         public override string ToString()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (W2AbstarctWaxChar wch in chars_) {
+            foreach (W2AbstractWaxChar wch in chars_) {
                 sb.Append(wch.ToString());
             }
             return sb.ToString();
@@ -99,9 +99,9 @@ namespace waka.lib.Models
         {
             foreach (var ch in Chars) {
                 if (ch.PosY + ch.Size * 0.5 <= y_pt && y_pt <= ch.PosY + ch.Size * 1.5) {
-                    // 1099511627776 is 1L << 40, so only bit 40 of TagFlag marks a character as a
+                    // Only the TAG_SANSHO bit (1L << 40) of TagFlag marks a character as a
                     // reference link.
-                    if ((ch.TagFlag & 1099511627776L) != 0) {
+                    if ((ch.TagFlag & WakaStoryReader.TAG_SANSHO) != 0) {
                         string idstr = ch.Attrs["ID"];
                         string titlestr = ch.Attrs["title"];
                         // ID and title are parallel comma lists, and title i is paired with id i
@@ -135,7 +135,7 @@ namespace waka.lib.Models
         public string getTextCopyText()
         {
             StringBuilder sb = new StringBuilder();
-            foreach (W2AbstarctWaxChar wch in chars_) {
+            foreach (W2AbstractWaxChar wch in chars_) {
                 sb.Append(wch.Text);
                 string ruby =wch.Attrs["ruby"];
                 if(ruby.Length>0) {
@@ -222,7 +222,7 @@ namespace waka.lib.Models
                 g.DrawImage(img, ix, iy, dw, dh);
                 return;
             }
-            foreach (W2AbstarctWaxChar wch in chars_) {
+            foreach (W2AbstractWaxChar wch in chars_) {
                 wch.draw(g, fnt, sx, bSel, gamenw, topy,gaidir);
             }
             if (Yokokei) {

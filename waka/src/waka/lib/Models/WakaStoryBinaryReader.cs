@@ -9,7 +9,7 @@ using System.Diagnostics;
 namespace waka.lib.Models
 {
 
-    public class WakaStoryBinayReader
+    public class WakaStoryBinaryReader
     {
         private sealed class WakaStoryBinder : SerializationBinder
         {
@@ -37,7 +37,7 @@ namespace waka.lib.Models
         }
 
         WakaLogger log_;
-        public WakaStoryBinayReader(WakaLogger log)
+        public WakaStoryBinaryReader(WakaLogger log)
         {
             log_ = log;
         }
@@ -52,10 +52,9 @@ namespace waka.lib.Models
                 reader.Close();
             }
             sw.Stop();
-            var elapsedMilliseconds = sw.Elapsed;
             return story;
         }
-        public WakaStory readFromFile_oboslete(string path)
+        public WakaStory deserializeFromFile_obsolete(string path)
         {
             var sw = Stopwatch.StartNew();
             WakaStory story = null;
@@ -77,7 +76,6 @@ namespace waka.lib.Models
                 log_.err(path, 0, "binstory", "ファイルを読み込めません msg=" + ex.Message);
             }
             sw.Stop();
-            var elapsedMilliseconds = sw.Elapsed;
 
             return story;
         }
